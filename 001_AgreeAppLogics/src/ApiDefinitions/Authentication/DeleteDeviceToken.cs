@@ -1,0 +1,14 @@
+using AgreeApp.Logics.Infrastructure.Network.Base;
+using Newtonsoft.Json;
+
+namespace AgreeApp.Logics.ApiDefinitions.Authentication;
+
+public class DeleteDeviceTokenReponse : ResponseBase
+{
+}
+
+public class DeleteDeviceTokenRequest : RequestBase
+{
+    [JsonProperty("device_id")]
+    public string DeviceId { get; set; }
+}

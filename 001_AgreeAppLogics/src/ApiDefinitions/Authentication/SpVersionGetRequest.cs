@@ -1,0 +1,13 @@
+using AgreeApp.Logics.Helper.Network;
+using AgreeApp.Logics.Infrastructure.Network.Base;
+using Newtonsoft.Json;
+namespace AgreeApp.Logics.ApiDefinitions.Authentication;
+
+/// <summary>
+/// Asks for the version list of one platform.
+/// </summary>
+public class SpVersionGetRequest : RequestBase
+{
+    [JsonProperty("type")]
+    public Enums.PlatformType Type { get; set; }
+}

@@ -1,0 +1,13 @@
+using AgreeApp.Logics.Resources;
+
+namespace AgreeApp.Logics.Enums
+{
+    /// <summary>
+    /// No is zero and the default; keep the explicit numbers.
+    /// </summary>
+    public enum IsManaged
+    {
+        No = 0,
+        Yes = 1,
+    }
+}

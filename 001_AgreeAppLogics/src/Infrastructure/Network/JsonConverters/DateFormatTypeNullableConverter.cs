@@ -1,0 +1,38 @@
+using System;
+
+using AgreeApp.Logics.Enums;
+using AgreeApp.Logics.Util;
+
+using Newtonsoft.Json;
+
+namespace AgreeApp.Logics.Infrastructure.Network.JsonConverters;
+
+/// <summary>
+/// Writes the date format type as its numeric string; null stays JSON null.
+/// </summary>
+public class DateFormatTypeNullableConverter : JsonConverter<DateFormatType?>
+{
+    public override DateFormatType? ReadJson(JsonReader reader, Type objectType, DateFormatType? existingValue, bool hasExistingValue, JsonSerializer serializer)
+    {
+        return EnumHelper.TryParse<DateFormatType>(reader.Value?.ToString());
+    }
+
+    public override void WriteJson(JsonWriter writer, DateFormatType? value, JsonSerializer serializer)
+    {
+        if (value == null)
+        {
+            writer.WriteNull();
+            return;
+        }
+
+        // Range check: every value from yyyy_mm_dd through us_d_m_yyyy is accepted, so enum order
+        // matters.
+        if (value is >= DateFormatType.yyyy_mm_dd and <= DateFormatType.us_d_m_yyyy)
+        {
+            writer.WriteValue(value.Value.ToString("d"));
+            return;
+        }
+
+        throw new ArgumentOutOfRangeException(nameof(value));
+    }
+}

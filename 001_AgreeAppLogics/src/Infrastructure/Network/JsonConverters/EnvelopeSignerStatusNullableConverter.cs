@@ -1,0 +1,40 @@
+using System;
+
+using AgreeApp.Logics.Enums;
+using AgreeApp.Logics.Util;
+
+using Newtonsoft.Json;
+
+namespace AgreeApp.Logics.Infrastructure.Network.JsonConverters;
+
+/// <summary>
+/// Reads signer statuses leniently; writes them as their numeric string.
+/// </summary>
+public class EnvelopeSignerStatusNullableConverter : JsonConverter<EnvelopeSignerStatus?>
+{
+    public override EnvelopeSignerStatus? ReadJson(JsonReader reader, Type objectType, EnvelopeSignerStatus? existingValue, bool hasExistingValue, JsonSerializer serializer)
+    {
+        return EnumHelper.TryParse<EnvelopeSignerStatus>(reader.Value?.ToString());
+    }
+
+    public override void WriteJson(JsonWriter writer, EnvelopeSignerStatus? value, JsonSerializer serializer)
+    {
+        if (value == null)
+        {
+            writer.WriteNull();
+            return;
+        }
+
+        // Only these four statuses are writable; any other value throws. Null stays JSON null.
+        if (value is EnvelopeSignerStatus.Ready
+         or EnvelopeSignerStatus.SignatureComplete
+         or EnvelopeSignerStatus.SignatureReject
+         or EnvelopeSignerStatus.SignatureExpired)
+        {
+            writer.WriteValue(value.Value.ToString("d"));
+            return;
+        }
+
+        throw new ArgumentOutOfRangeException(nameof(value));
+    }
+}

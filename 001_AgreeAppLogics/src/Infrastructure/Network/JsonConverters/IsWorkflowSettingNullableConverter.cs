@@ -1,0 +1,33 @@
+using AgreeApp.Logics.Enums;
+using AgreeApp.Logics.Util;
+using Newtonsoft.Json;
+
+namespace AgreeApp.Logics.Infrastructure.Network.JsonConverters;
+
+/// <summary>
+/// Converts IsWorkflowSetting? to and from the digit string of its underlying number.
+/// </summary>
+public class IsWorkflowSettingNullableConverter : JsonConverter<IsWorkflowSetting?>
+{
+    public override IsWorkflowSetting? ReadJson(JsonReader reader, Type objectType, IsWorkflowSetting? existingValue, bool hasExistingValue, JsonSerializer serializer)
+    {
+        return EnumHelper.TryParse<IsWorkflowSetting>(reader.Value?.ToString());
+    }
+    
+    public override void WriteJson(JsonWriter writer, IsWorkflowSetting? value, JsonSerializer serializer)
+    {
+        // A missing value is sent as JSON null, not as NoWorkflow.
+        if (!value.HasValue)
+        {
+            writer.WriteNull();
+            return;
+        }
+        if (value is IsWorkflowSetting.NoWorkflow or IsWorkflowSetting.UseWorkflow)
+        {
+            writer.WriteValue(value.Value.ToString("d"));
+            return;
+        }
+        // Any value outside NoWorkflow or UseWorkflow throws ArgumentOutOfRangeException.
+        throw new ArgumentOutOfRangeException(nameof(value));
+    }
+}

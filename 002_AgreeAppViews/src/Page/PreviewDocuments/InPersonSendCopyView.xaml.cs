@@ -1,0 +1,5 @@
+namespace AgreeApp.Views.Page.PreviewDocuments;
+
+public partial class InPersonSendCopyView : Grid
+{
+}

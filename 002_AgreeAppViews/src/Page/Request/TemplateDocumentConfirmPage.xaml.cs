@@ -1,0 +1,23 @@
+using AgreeApp.Views.Page.Bases;
+
+namespace AgreeApp.Views.Page.Request;
+
+/// <summary>
+/// 書類テンプレート選択確認画面
+/// </summary>
+public partial class TemplateDocumentConfirmPage : PageBase
+{
+    #region コンストラクタ
+
+    /// <summary>
+    /// コンストラクタ
+    /// </summary>
+    public TemplateDocumentConfirmPage()
+    {
+        // Loads the XAML layout; named elements such as rowBottomButton exist only after this
+        // call.
+        this.InitializeComponent();
+    }
+
+    #endregion
+}
