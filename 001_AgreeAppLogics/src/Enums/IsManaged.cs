@@ -1,5 +1,3 @@
-using AgreeApp.Logics.Resources;
-
 namespace AgreeApp.Logics.Enums
 {
     /// <summary>

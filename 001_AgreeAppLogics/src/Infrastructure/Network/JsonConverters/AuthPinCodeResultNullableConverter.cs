@@ -27,7 +27,7 @@ public class AuthPinCodeResultNullableConverter : JsonConverter<AuthPinCodeResul
         }
 
         // Only Invalid and Success are writable; anything else throws.
-        if (value is AuthPinCodeResult.Invalid or AuthPinCodeResult.Success)
+        if (value is AuthPinCodeResult.Invalid or AuthPinCodeResult.Valid)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

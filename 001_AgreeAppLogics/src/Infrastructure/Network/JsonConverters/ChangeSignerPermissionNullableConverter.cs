@@ -26,7 +26,7 @@ public class ChangeSignerPermissionNullableConverter : JsonConverter<ChangeSigne
         }
 
         // Only the two listed permissions are writable; any other value throws.
-        if (value is ChangeSignerPermission.AllowUnAuthorized or ChangeSignerPermission.ProhibitUnAuthorized)
+        if (value is ChangeSignerPermission.Allow or ChangeSignerPermission.DoNotAllow)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

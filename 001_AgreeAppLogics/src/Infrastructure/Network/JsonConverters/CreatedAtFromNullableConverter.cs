@@ -26,7 +26,7 @@ public class CreatedAtFromNullableConverter : JsonConverter<CreateAtFrom?>
         }
 
         // Only Week, Specified and Month are writable; anything else throws.
-        if (value is CreateAtFrom.Week or CreateAtFrom.Specified or CreateAtFrom.Month)
+        if (value is CreateAtFrom.Week or CreateAtFrom.HalfYear or CreateAtFrom.Month)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

@@ -27,7 +27,7 @@ public class CreatedAtFromUnitNullableConverter : JsonConverter<CreatedAtFromUni
 
         // The check is a range, so any member declared between Minute and Day by value passes, not
         // just named ones.
-        if (value is >= CreatedAtFromUnit.Minute and <= CreatedAtFromUnit.Day)
+        if (value is >= CreatedAtFromUnit.Day and <= CreatedAtFromUnit.Year)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

@@ -27,7 +27,7 @@ public class DateFormatTypeNullableConverter : JsonConverter<DateFormatType?>
 
         // Range check: every value from yyyy_mm_dd through us_d_m_yyyy is accepted, so enum order
         // matters.
-        if (value is >= DateFormatType.yyyy_mm_dd and <= DateFormatType.us_d_m_yyyy)
+        if (value is >= DateFormatType.YearMonthDay and <= DateFormatType.MonthDayYearEN)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

@@ -26,10 +26,10 @@ public class DocumentFlowStatusNullableConverter : JsonConverter<DocumentFlowSta
         }
 
         // Only these six statuses are writable; any other value throws.
-        if (value is DocumentFlowStatus.Before or
-            DocumentFlowStatus.Processing or
-            DocumentFlowStatus.Complete or
-            DocumentFlowStatus.Stopped or
+        if (value is DocumentFlowStatus.Unregistered or
+            DocumentFlowStatus.RegistrationOnly or
+            DocumentFlowStatus.UntilDocumentInformationRegistration or
+            DocumentFlowStatus.UntilSigaturePositionRegistration or
             DocumentFlowStatus.Deleted or
             DocumentFlowStatus.Signed)
         {

@@ -29,10 +29,10 @@ public class DocumentStateNullableConverter : JsonConverter<DocumentState?>
             return;
         }
         // Only these four states are writable; any other value throws. Null stays JSON null.
-        if (value is DocumentState.Writing or
-            DocumentState.Compelete or
-            DocumentState.Modified or
-            DocumentState.Signed)
+        if (value is DocumentState.CorrespondenceRequired or
+            DocumentState.Completed or
+            DocumentState.Suspended or
+            DocumentState.Requesting)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

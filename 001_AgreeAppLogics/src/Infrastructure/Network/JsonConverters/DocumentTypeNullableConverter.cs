@@ -25,10 +25,11 @@ public class DocumentTypeNullableConverter : JsonConverter<DocumentType?>
             return;
         }
         // Only the four agreement and document kinds are writable; anything else throws.
-        if (value is DocumentType.AgreementCommon or
-            DocumentType.AgreementForm or
-            DocumentType.DocumentCommon or
-            DocumentType.DocumentForm)
+        if (value is DocumentType.Self or
+            DocumentType.RealSeal or
+            DocumentType.ContractSeal or
+            DocumentType.Confirm or
+            DocumentType.MyNumber)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

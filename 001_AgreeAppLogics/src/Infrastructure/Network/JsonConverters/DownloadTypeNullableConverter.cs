@@ -26,7 +26,7 @@ public class DownloadTypeNullableConverter : JsonConverter<DownloadType?>
         }
 
         // Only Automatic and Manual are writable; anything else throws. Null stays JSON null.
-        if (value is DownloadType.Automatic or DownloadType.Manual)
+        if (value is DownloadType.DataUriScheme or DownloadType.DownloadUrl)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

@@ -25,8 +25,8 @@ public class EnvelopeCommentSearchTypeNullableConverter : JsonConverter<Envelope
         }
 
         // Only envelopeSubject and envelopeName are writable; any other value throws.
-        if (value is EnvelopeCommentSearchType.envelopeSubject
-         or EnvelopeCommentSearchType.envelopeName
+        if (value is EnvelopeCommentSearchType.CommentsForSigner
+         or EnvelopeCommentSearchType.DeclineComments
             )
         {
             writer.WriteValue(value.Value.ToString("d"));

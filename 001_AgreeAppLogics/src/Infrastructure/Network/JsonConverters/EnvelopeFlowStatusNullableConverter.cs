@@ -26,13 +26,13 @@ public class EnvelopeFlowStatusNullableConverter : JsonConverter<EnvelopeFlowSta
         }
 
         // Only these seven statuses are writable; any other value throws. Null stays JSON null.
-        if (value is EnvelopeFlowStatus.Before
-         or EnvelopeFlowStatus.Processing
-         or EnvelopeFlowStatus.Complete
-         or EnvelopeFlowStatus.Stopped
-         or EnvelopeFlowStatus.Request
+        if (value is EnvelopeFlowStatus.WaitingForWorkflowApproval
+         or EnvelopeFlowStatus.WaitingForSignature
+         or EnvelopeFlowStatus.SignatureCompleted
+         or EnvelopeFlowStatus.SignerDeclines
+         or EnvelopeFlowStatus.FinalSignatureCompleted
          or EnvelopeFlowStatus.Deleted
-         or EnvelopeFlowStatus.BeforeSent)
+         or EnvelopeFlowStatus.WorkflowReject)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

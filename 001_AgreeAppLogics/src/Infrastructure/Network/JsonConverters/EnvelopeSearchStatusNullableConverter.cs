@@ -24,9 +24,9 @@ public class EnvelopeSearchStatusNullableConverter : JsonConverter<EnvelopeSearc
         }
 
         // Only subject, document name and envelope name are writable; any other value throws.
-        if (value is EnvelopeSearchStatus.EnvelopeSubject
-            or EnvelopeSearchStatus.DocName
-            or EnvelopeSearchStatus.EnvelopeName)
+        if (value is EnvelopeSearchStatus.Canceled
+            or EnvelopeSearchStatus.SignerDeclines
+            or EnvelopeSearchStatus.WorkflowRejected)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

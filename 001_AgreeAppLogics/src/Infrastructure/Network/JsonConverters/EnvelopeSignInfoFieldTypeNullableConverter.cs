@@ -30,9 +30,10 @@ namespace AgreeApp.Logics.Infrastructure.Network.JsonConverters
             }
             switch (value)
             {
-                case EnvelopeSignInfoFieldType.Text:
-                case EnvelopeSignInfoFieldType.Image:
-                case EnvelopeSignInfoFieldType.SealMark:
+                case EnvelopeSignInfoFieldType.FreeText:
+                case EnvelopeSignInfoFieldType.AdditionalSignature:
+                case EnvelopeSignInfoFieldType.Checkbox:
+                case EnvelopeSignInfoFieldType.Date:
                     // Writes the member's number as a string, matching the text codes the web API
                     // uses.
                     writer.WriteValue(((EnvelopeSignInfoFieldType)value).ToString("d"));

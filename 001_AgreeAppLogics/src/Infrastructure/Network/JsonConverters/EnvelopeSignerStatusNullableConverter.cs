@@ -26,10 +26,11 @@ public class EnvelopeSignerStatusNullableConverter : JsonConverter<EnvelopeSigne
         }
 
         // Only these four statuses are writable; any other value throws. Null stays JSON null.
-        if (value is EnvelopeSignerStatus.Ready
-         or EnvelopeSignerStatus.SignatureComplete
-         or EnvelopeSignerStatus.SignatureReject
-         or EnvelopeSignerStatus.SignatureExpired)
+        if (value is EnvelopeSignerStatus.BeforeRequesting
+         or EnvelopeSignerStatus.Signed
+         or EnvelopeSignerStatus.Rejected
+         or EnvelopeSignerStatus.Unopened
+         or EnvelopeSignerStatus.Opened)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

@@ -31,8 +31,8 @@ namespace AgreeApp.Logics.Infrastructure.Network.JsonConverters
             }
             switch (value)
             {
-                case FolderState.Valid:
-                case FolderState.Invalid:
+                case FolderState.Default:
+                case FolderState.NotDefault:
                     writer.WriteValue(((FolderState)value).ToString("d"));
                     return;
                 default:

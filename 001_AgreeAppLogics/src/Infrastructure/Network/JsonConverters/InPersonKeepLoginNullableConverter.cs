@@ -31,8 +31,8 @@ namespace AgreeApp.Logics.Infrastructure.Network.JsonConverters
             }
             switch (value)
             {
-                case InPersonKeepLogin.NoKeep:
-                case InPersonKeepLogin.Keep:
+                case InPersonKeepLogin.NotKeepLogin:
+                case InPersonKeepLogin.KeepLogin:
                     writer.WriteValue(((InPersonKeepLogin)value).ToString("d"));
                     return;
                 default:

@@ -30,8 +30,8 @@ namespace AgreeApp.Logics.Infrastructure.Network.JsonConverters
             }
             switch (value)
             {
-                case InPersonRestrictHandwrite.NotRestrictInPersonSign:
-                case InPersonRestrictHandwrite.RestrictInPersonSign:
+                case InPersonRestrictHandwrite.NotRestrictHandwrite:
+                case InPersonRestrictHandwrite.RestrictHandwrite:
                     // Writes the member's number as text; an undefined value cast to this enum
                     // throws instead.
                     writer.WriteValue(((InPersonRestrictHandwrite)value).ToString("d"));

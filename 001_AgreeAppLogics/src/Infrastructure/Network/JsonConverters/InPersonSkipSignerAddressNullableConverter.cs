@@ -30,8 +30,8 @@ namespace AgreeApp.Logics.Infrastructure.Network.JsonConverters
             }
             switch (value)
             {
-                case InPersonSkipSignerAddress.Normal:
-                case InPersonSkipSignerAddress.Skip:
+                case InPersonSkipSignerAddress.NotSkipSignerAddress:
+                case InPersonSkipSignerAddress.SkipSignerAddress:
                     // Format "d" yields the underlying number as a string, not the member name.
                     writer.WriteValue(((InPersonSkipSignerAddress)value).ToString("d"));
                     return;

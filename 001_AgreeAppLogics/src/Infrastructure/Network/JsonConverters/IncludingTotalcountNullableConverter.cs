@@ -31,8 +31,8 @@ namespace AgreeApp.Logics.Infrastructure.Network.JsonConverters
             }
             switch (value)
             {
-                case IncludingTotalcount.NotGetCount:
-                case IncludingTotalcount.GetCount:
+                case IncludingTotalcount.None:
+                case IncludingTotalcount.Include:
                     writer.WriteValue(((IncludingTotalcount)value).ToString("d"));
                     return;
                 default:

@@ -33,7 +33,7 @@ namespace AgreeApp.Logics.Infrastructure.Network.JsonConverters
             switch (value)
             {
                 case IsAutoLogin.Normal:
-                case IsAutoLogin.Automatic:
+                case IsAutoLogin.AutoLogin:
                     writer.WriteValue(((IsAutoLogin)value).ToString("d"));
                     return;
                 default:

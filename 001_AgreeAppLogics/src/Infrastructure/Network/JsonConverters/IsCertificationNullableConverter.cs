@@ -33,7 +33,7 @@ namespace AgreeApp.Logics.Infrastructure.Network.JsonConverters
             switch (value)
             {
                 case IsCertification.NotSpecified:
-                case IsCertification.Specify:
+                case IsCertification.Specified:
                     writer.WriteValue(((IsCertification)value).ToString("d"));
                     return;
                 default:

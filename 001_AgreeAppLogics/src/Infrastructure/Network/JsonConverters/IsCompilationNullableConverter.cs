@@ -30,8 +30,8 @@ namespace AgreeApp.Logics.Infrastructure.Network.JsonConverters
             }
             switch (value)
             {
-                case IsCompilation.NoGet:
-                case IsCompilation.Get:
+                case IsCompilation.WorkflowNotCompile:
+                case IsCompilation.WorkflowDone:
                     // Writes the member's number as a string; other values throw.
                     writer.WriteValue(((IsCompilation)value).ToString("d"));
                     return;

@@ -33,7 +33,7 @@ namespace AgreeApp.Logics.Infrastructure.Network.JsonConverters
             switch (value)
             {
                 case IsConfirmDocument.NotConfirmDocument:
-                case IsConfirmDocument.ConfirmDocument:
+                case IsConfirmDocument.IsConfirmDocument:
                     writer.WriteValue(((IsConfirmDocument)value).ToString("d"));
                     return;
                 default:

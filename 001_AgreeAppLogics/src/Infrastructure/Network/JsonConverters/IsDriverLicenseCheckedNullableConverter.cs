@@ -33,7 +33,7 @@ namespace AgreeApp.Logics.Infrastructure.Network.JsonConverters
             switch (value)
             {
                 case IsDriverLicenseChecked.Incomplete:
-                case IsDriverLicenseChecked.Complete:
+                case IsDriverLicenseChecked.Completed:
                     writer.WriteValue(((IsDriverLicenseChecked)value).ToString("d"));
                     return;
                 default:

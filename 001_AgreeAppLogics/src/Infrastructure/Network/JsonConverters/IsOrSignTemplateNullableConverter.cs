@@ -23,7 +23,7 @@ public class IsOrSignTemplateNullableConverter : JsonConverter<IsOrSignTemplate?
             writer.WriteNull();
             return;
         }
-        if (value is IsOrSignTemplate.Normal or IsOrSignTemplate.OrSignTemplate)
+        if (value is IsOrSignTemplate.And or IsOrSignTemplate.Or)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

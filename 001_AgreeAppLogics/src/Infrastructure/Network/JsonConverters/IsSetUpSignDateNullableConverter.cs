@@ -22,7 +22,7 @@ public class IsSetUpSignDateNullableConverter : JsonConverter<IsSetUpSignDate?>
             writer.WriteNull();
             return;
         }
-        if (value is IsSetUpSignDate.NotSetUp or IsSetUpSignDate.SetUp)
+        if (value is IsSetUpSignDate.NoSetting or IsSetUpSignDate.Setting)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

@@ -24,7 +24,7 @@ public class IsSignerChangeTemplateNullableConverter : JsonConverter<IsSignerCha
             writer.WriteNull();
             return;
         }
-        if (value is IsSignerChangeTemplate.NotSignerChangeTemplate or IsSignerChangeTemplate.SignerChangeTemplate)
+        if (value is IsSignerChangeTemplate.NotAllow or IsSignerChangeTemplate.Allow)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

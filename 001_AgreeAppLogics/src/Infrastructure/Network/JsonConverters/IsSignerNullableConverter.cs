@@ -22,7 +22,7 @@ public class IsSignerNullableConverter : JsonConverter<IsSigner?>
             writer.WriteNull();
             return;
         }
-        if (value is IsSigner.NotSigner or IsSigner.Signer)
+        if (value is IsSigner.NotSpecify or IsSigner.Specify)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

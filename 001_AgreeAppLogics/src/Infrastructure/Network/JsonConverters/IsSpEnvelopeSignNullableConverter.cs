@@ -22,7 +22,7 @@ public class IsSpEnvelopeSignNullableConverter : JsonConverter<IsSpEnvelopeSign?
             writer.WriteNull();
             return;
         }
-        if (value is IsSpEnvelopeSign.NotSpEnvelopeSign or IsSpEnvelopeSign.SpEnvelopeSign)
+        if (value is IsSpEnvelopeSign.NotASmartPhone or IsSpEnvelopeSign.SmartPhone)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

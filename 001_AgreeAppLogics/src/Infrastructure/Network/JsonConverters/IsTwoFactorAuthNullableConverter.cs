@@ -22,7 +22,7 @@ public class IsTwoFactorAuthNullableConverter : JsonConverter<IsTwoFactorAuth?>
             writer.WriteNull();
             return;
         }
-        if (value is IsTwoFactorAuth.NoAuthentication or IsTwoFactorAuth.Authentication)
+        if (value is IsTwoFactorAuth.NotRequired or IsTwoFactorAuth.Required)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

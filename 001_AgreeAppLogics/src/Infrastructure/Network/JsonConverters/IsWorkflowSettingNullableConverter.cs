@@ -22,7 +22,7 @@ public class IsWorkflowSettingNullableConverter : JsonConverter<IsWorkflowSettin
             writer.WriteNull();
             return;
         }
-        if (value is IsWorkflowSetting.NoWorkflow or IsWorkflowSetting.UseWorkflow)
+        if (value is IsWorkflowSetting.NotSetting or IsWorkflowSetting.Setting)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

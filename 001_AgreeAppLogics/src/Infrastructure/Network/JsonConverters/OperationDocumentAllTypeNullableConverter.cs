@@ -23,7 +23,7 @@ public class OperationDocumentAllTypeNullableConverter : JsonConverter<Operation
             writer.WriteNull();
             return;
         }
-        if (value is OperationDocumentAllType.Export or OperationDocumentAllType.Import)
+        if (value is OperationDocumentAllType.GetDocument or OperationDocumentAllType.GetSignedDocument)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

@@ -23,7 +23,7 @@ public class OperationTypeNullableConverter : JsonConverter<OperationType?>
             writer.WriteNull();
             return;
         }
-        if (value is OperationType.Reading or OperationType.Changing)
+        if (value is OperationType.Get or OperationType.Edit)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

@@ -24,7 +24,7 @@ public class PlatformTypeNullableConverter : JsonConverter<PlatformType?>
             writer.WriteValue(string.Empty);
             return;
         }
-        if (value is PlatformType.Android or PlatformType.Ios)
+        if (value is PlatformType.Android or PlatformType.iOS)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

@@ -24,7 +24,7 @@ public class ReceiverDocumentSendingSettingNullableConverter : JsonConverter<Rec
             writer.WriteValue(ReceiverDocumentSendingSetting.Send.ToString("d"));
             return;
         }
-        if (value is ReceiverDocumentSendingSetting.Send or ReceiverDocumentSendingSetting.NotSend)
+        if (value is ReceiverDocumentSendingSetting.Send or ReceiverDocumentSendingSetting.DoNotSend)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

@@ -23,7 +23,7 @@ public class SearchTypeNullableConverter : JsonConverter<SearchType?>
             writer.WriteValue(SearchType.GetListData.ToString("d"));
             return;
         }
-        if (value is SearchType.GetListData or SearchType.GetData)
+        if (value is SearchType.GetListData or SearchType.GetCountInfo)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

@@ -24,7 +24,7 @@ public class SignatureIncludingDataConverter : JsonConverter<SignatureIncludingD
             writer.WriteNull();
             return;
         }
-        if (value is SignatureIncludingData.WithoutData or SignatureIncludingData.WithData)
+        if (value is SignatureIncludingData.NotInclude or SignatureIncludingData.Include)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

@@ -24,7 +24,7 @@ public class SignedFieldRequriedNullableConverter : JsonConverter<SignFieldRequr
             writer.WriteNull();
             return;
         }
-        if (value is SignFieldRequried.UnsignedSign or SignFieldRequried.SignRequired)
+        if (value is SignFieldRequried.NotRequried or SignFieldRequried.Requried)
         {
             writer.WriteValue(value.Value.ToString("d"));
             return;

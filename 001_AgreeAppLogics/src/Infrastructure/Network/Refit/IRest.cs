@@ -20,7 +20,7 @@ namespace AgreeApp.Logics.Infrastructure.Network.Refit
         /// <param name="taskFunction">A function that represents the task to be performed with the API.</param>
         /// <param name="token">A cancellation token used to cancel the operation if necessary.</param>
         /// <returns>A Task representing the asynchronous operation, with a TResult containing the API response data.</returns>
-        public Task<TResult> CallWithRetry<TResult>(Func<TApi, Task<IApiResponse<TResult>>> taskFunction, CancellationToken token, RetryMode retryMode = RetryMode.Confirm, bool shouldRefreshToken = true) where TResult : ResponseBase;
+        public Task<TResult> CallWithRetry<TResult>(Func<TApi, Task<IApiResponse<TResult>>> taskFunction, CancellationToken token, RetryMode retryMode = RetryMode.Confirm, bool skipNetworkError = false, bool modifyResponse = true, bool shouldRefreshToken = true) where TResult : ResponseBase;
     }
 
     /// <summary>

@@ -30,7 +30,7 @@ namespace AgreeApp.Logics.Infrastructure.Network.Refit
 		/// timeout; None never asks and only resends after a token refresh. Any other mode throws
 		/// NotSupportedException.
 		/// </summary>
-		public async Task<TResponseBase> CallWithRetry<TResponseBase>(Func<TApi, Task<global::Refit.IApiResponse<TResponseBase>>> taskFunction, CancellationToken token, RetryMode retryMode = RetryMode.Confirm, bool shouldRefreshToken = true)
+		public async Task<TResponseBase> CallWithRetry<TResponseBase>(Func<TApi, Task<global::Refit.IApiResponse<TResponseBase>>> taskFunction, CancellationToken token, RetryMode retryMode = RetryMode.Confirm, bool skipNetworkError = false, bool modifyResponse = true, bool shouldRefreshToken = true)
 			where TResponseBase : ResponseBase
 		{
 			if (taskFunction == null) throw new ArgumentNullException(nameof(taskFunction));
@@ -39,12 +39,12 @@ namespace AgreeApp.Logics.Infrastructure.Network.Refit
 			{
 				case RetryMode.None:
 					{
-						using var callInSilentTask = CallInSilent(taskFunction, token, shouldRefreshToken);
+						using var callInSilentTask = CallInSilent(taskFunction, token, modifyResponse, shouldRefreshToken);
 						return await callInSilentTask;
 					}
 				case RetryMode.Confirm:
 					{
-						using var callWithConfirmationTask = CallWithConfirmation(taskFunction, token, shouldRefreshToken);
+						using var callWithConfirmationTask = CallWithConfirmation(taskFunction, token, skipNetworkError, modifyResponse, shouldRefreshToken);
 						return await callWithConfirmationTask;
 					}
 			}
@@ -68,7 +68,7 @@ namespace AgreeApp.Logics.Infrastructure.Network.Refit
 			}
 		}
 
-		private async Task<TResponseBase> CallWithConfirmation<TResponseBase>(Func<TApi, Task<global::Refit.IApiResponse<TResponseBase>>> taskFunc, CancellationToken token, bool shouldRefreshToken)
+		private async Task<TResponseBase> CallWithConfirmation<TResponseBase>(Func<TApi, Task<global::Refit.IApiResponse<TResponseBase>>> taskFunc, CancellationToken token, bool skipNetworkError, bool modifyResponse, bool shouldRefreshToken)
 			where TResponseBase : ResponseBase
 		{
 			TResponseBase result = default(TResponseBase);
@@ -86,6 +86,8 @@ namespace AgreeApp.Logics.Infrastructure.Network.Refit
 						var name = $"api: {requestedUri?.AbsolutePath}";
 						_logger.Log(name, nameof(CallWithConfirmation));
 						if (requestedUri is null) break;
+						// skipNetworkError: a failed call is returned as is, without the network-error prompt.
+						if (skipNetworkError && internalPhysical == PhysicalResultInternal.Failed) break;
 						if (!await _restFactory.ConfirmOnMainThreadAsync(internalPhysical == PhysicalResultInternal.Failed, requestedUri)) break;
 					}
 					using var actionTask = ActionSendAsync<TResponseBase>(taskFunc);
@@ -101,7 +103,7 @@ namespace AgreeApp.Logics.Infrastructure.Network.Refit
 						throw result.SerializerError;
 					}
 
-					PrepareResponse(result, response);
+					if (modifyResponse) PrepareResponse(result, response);
 
 					result.ConnectionResult = ConnectionResult.Succeeded;
 					internalPhysical = PhysicalResultInternal.Succeeded;
@@ -292,7 +294,7 @@ namespace AgreeApp.Logics.Infrastructure.Network.Refit
 			return result;
 		}
 
-		private async Task<TResponseBase> CallInSilent<TResponseBase>(Func<TApi, Task<global::Refit.IApiResponse<TResponseBase>>> taskFunction, CancellationToken token, bool shouldRefreshToken)
+		private async Task<TResponseBase> CallInSilent<TResponseBase>(Func<TApi, Task<global::Refit.IApiResponse<TResponseBase>>> taskFunction, CancellationToken token, bool modifyResponse, bool shouldRefreshToken)
 			where TResponseBase : ResponseBase
 		{
 			// In silent mode the loop repeats only on TokenExpired; failures, timeouts and
@@ -310,7 +312,7 @@ namespace AgreeApp.Logics.Infrastructure.Network.Refit
 					using var actionTask = ActionSendAsync(taskFunction);
 					var response = await actionTask;
 					result = response.Content ?? Activator.CreateInstance<TResponseBase>();
-					PrepareResponse(result, response);
+					if (modifyResponse) PrepareResponse(result, response);
 
 					result.ConnectionResult = ConnectionResult.Succeeded;
 					internalPhysical = PhysicalResultInternal.Succeeded;

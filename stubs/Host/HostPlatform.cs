@@ -1,0 +1,234 @@
+// Stand-in for Android's main thread and for MAUI Essentials on the console: a dispatcher, a
+// synchronization context that keeps async work countable, and Preferences, SecureStorage, files,
+// device, network, app, browser, share and photo picker answered on the host.
+using System.Globalization;
+using System.Reflection;
+using Microsoft.Maui.ApplicationModel.DataTransfer;
+using Microsoft.Maui.Dispatching;
+using Microsoft.Maui.Media;
+using Microsoft.Maui.Networking;
+using Newtonsoft.Json;
+
+namespace AgreeApp.Host;
+
+/// <summary>Runs work at once on the calling thread; delayed work and timers on the thread pool.</summary>
+sealed class HostDispatcher : IDispatcher, IDispatcherProvider
+{
+    public static int Pending;
+    public bool IsDispatchRequired => false;
+    public IDispatcher GetForCurrentThread() => this;
+    public bool Dispatch(Action action) { action(); return true; }
+    public IDispatcherTimer CreateTimer() => new HostTimer();
+
+    public bool DispatchDelayed(TimeSpan delay, Action action)
+    {
+        Interlocked.Increment(ref Pending);
+        Task.Delay(delay).ContinueWith(_ => { try { action(); } catch (Exception e) { HostApp.Fault(e); } finally { Interlocked.Decrement(ref Pending); } });
+        return true;
+    }
+
+    sealed class HostTimer : IDispatcherTimer
+    {
+        Timer _timer;
+        public TimeSpan Interval { get; set; }
+        public bool IsRepeating { get; set; } = true;
+        public bool IsRunning => _timer != null;
+        public event EventHandler Tick;
+        public void Start() { Stop(); _timer = new Timer(_ => OnTick(), null, Interval, IsRepeating ? Interval : Timeout.InfiniteTimeSpan); }
+        public void Stop() { _timer?.Dispose(); _timer = null; }
+        void OnTick() { if (!IsRepeating) Stop(); try { Tick?.Invoke(this, EventArgs.Empty); } catch (Exception e) { HostApp.Fault(e); } }
+    }
+}
+
+/// <summary>
+/// Posts to the thread pool like no context at all, so blocking waits never deadlock, but counts
+/// posted work and running async void methods (commands, handlers) so the host can tell when the
+/// app is idle, and reports their exceptions instead of ending the process.
+/// </summary>
+sealed class HostSyncContext : SynchronizationContext
+{
+    public int Posted, AsyncVoid;
+    public override void OperationStarted() => Interlocked.Increment(ref AsyncVoid);
+    public override void OperationCompleted() => Interlocked.Decrement(ref AsyncVoid);
+    public override SynchronizationContext CreateCopy() => this;
+
+    public override void Post(SendOrPostCallback d, object state)
+    {
+        Interlocked.Increment(ref Posted);
+        ThreadPool.UnsafeQueueUserWorkItem(_ =>
+        {
+            var old = Current;
+            SetSynchronizationContext(this);
+            try { d(state); }
+            catch (Exception e) { HostApp.Fault(e); }
+            finally { SetSynchronizationContext(old); Interlocked.Decrement(ref Posted); }
+        }, null);
+    }
+}
+
+/// <summary>A JSON file of string values: the host's Preferences and SecureStorage.</summary>
+sealed class FileStore
+{
+    readonly string _path;
+    readonly Dictionary<string, string> _values;
+
+    public FileStore(string path)
+    {
+        _path = path;
+        _values = File.Exists(path) ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(path)) : new();
+    }
+
+    public string Get(string key) { lock (_values) return _values.TryGetValue(key, out var v) ? v : null; }
+    public bool Has(string key) { lock (_values) return _values.ContainsKey(key); }
+    public bool Remove(string key) => Change(() => _values.Remove(key));
+    public void RemoveWhere(Func<string, bool> match) => Change(() => { foreach (var k in _values.Keys.Where(match).ToList()) _values.Remove(k); return true; });
+    public void Set(string key, string value) => Change(() => { if (value == null) _values.Remove(key); else _values[key] = value; return true; });
+
+    bool Change(Func<bool> change)
+    {
+        lock (_values)
+        {
+            var done = change();
+            File.WriteAllText(_path, JsonConvert.SerializeObject(_values, Formatting.Indented));
+            return done;
+        }
+    }
+}
+
+sealed class HostPreferences(FileStore store) : IPreferences
+{
+    static string Key(string key, string sharedName) => $"{sharedName}|{key}";
+    public bool ContainsKey(string key, string sharedName = null) => store.Has(Key(key, sharedName));
+    public void Remove(string key, string sharedName = null) => store.Remove(Key(key, sharedName));
+    public void Clear(string sharedName = null) => store.RemoveWhere(k => k.StartsWith($"{sharedName}|"));
+
+    public void Set<T>(string key, T value, string sharedName = null) => store.Set(Key(key, sharedName), value switch
+    {
+        null => null,
+        DateTime d => d.ToBinary().ToString(CultureInfo.InvariantCulture),
+        DateTimeOffset o => o.ToString("O", CultureInfo.InvariantCulture),
+        _ => Convert.ToString(value, CultureInfo.InvariantCulture),
+    });
+
+    public T Get<T>(string key, T defaultValue, string sharedName = null)
+    {
+        var v = store.Get(Key(key, sharedName));
+        if (v == null) return defaultValue;
+        if (typeof(T) == typeof(DateTime)) return (T)(object)DateTime.FromBinary(long.Parse(v, CultureInfo.InvariantCulture));
+        if (typeof(T) == typeof(DateTimeOffset)) return (T)(object)DateTimeOffset.Parse(v, CultureInfo.InvariantCulture);
+        return (T)Convert.ChangeType(v, typeof(T), CultureInfo.InvariantCulture);
+    }
+}
+
+sealed class HostSecureStorage(FileStore store) : ISecureStorage
+{
+    public Task<string> GetAsync(string key) => Task.FromResult(store.Get(key));
+    public Task SetAsync(string key, string value) { store.Set(key, value); return Task.CompletedTask; }
+    public bool Remove(string key) => store.Remove(key);
+    public void RemoveAll() => store.RemoveWhere(_ => true);
+}
+
+sealed class HostFileSystem(string dataDir) : IFileSystem
+{
+    public string CacheDirectory => Directory.CreateDirectory(Path.Combine(dataDir, "cache")).FullName;
+    public string AppDataDirectory => Directory.CreateDirectory(Path.Combine(dataDir, "files")).FullName;
+    public Task<Stream> OpenAppPackageFileAsync(string filename) => Task.FromResult<Stream>(File.OpenRead(Path.Combine(AppContext.BaseDirectory, filename)));
+    public Task<bool> AppPackageFileExistsAsync(string filename) => Task.FromResult(File.Exists(Path.Combine(AppContext.BaseDirectory, filename)));
+}
+
+sealed class HostDeviceInfo : IDeviceInfo
+{
+    public string Model => "Pixel 7";
+    public string Manufacturer => "Google";
+    public string Name => "AgreeApp host";
+    public string VersionString => "14";
+    public Version Version => new(14, 0);
+    public DevicePlatform Platform => DevicePlatform.Android;
+    public DeviceIdiom Idiom => DeviceIdiom.Phone;
+    public DeviceType DeviceType => DeviceType.Physical;
+}
+
+/// <summary>A 390x844 phone screen at density 3.</summary>
+sealed class HostDeviceDisplay : IDeviceDisplay
+{
+    public bool KeepScreenOn { get; set; }
+    public DisplayInfo MainDisplayInfo => new(1170, 2532, 3, DisplayOrientation.Portrait, DisplayRotation.Rotation0, 60);
+    public event EventHandler<DisplayInfoChangedEventArgs> MainDisplayInfoChanged;
+}
+
+sealed class HostConnectivity : IConnectivity
+{
+    public IEnumerable<ConnectionProfile> ConnectionProfiles => new[] { ConnectionProfile.WiFi };
+    public NetworkAccess NetworkAccess => NetworkAccess.Internet;
+    public event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged;
+}
+
+sealed class HostAppInfo(string version) : IAppInfo
+{
+    public string PackageName => "com.agreeapp";
+    public string Name => "AgreeApp";
+    public string VersionString => version;
+    public Version Version => Version.Parse(version);
+    public string BuildString => "1";
+    public void ShowSettingsUI() => HostApp.Current?.Notice("SETTINGS");
+    public AppTheme RequestedTheme => AppTheme.Light;
+    public AppPackagingModel PackagingModel => AppPackagingModel.Packaged;
+    public LayoutDirection RequestedLayoutDirection => LayoutDirection.LeftToRight;
+}
+
+/// <summary>The browser, the launcher and the share sheet print what they would open.</summary>
+sealed class HostOpeners : IBrowser, ILauncher, IShare
+{
+    static Task<bool> Open(object address) { HostApp.Current?.Notice($"BROWSER {address}"); return Task.FromResult(true); }
+    public Task<bool> OpenAsync(Uri uri, BrowserLaunchOptions options) => Open(uri);
+    public Task<bool> CanOpenAsync(Uri uri) => Task.FromResult(true);
+    public Task<bool> OpenAsync(Uri uri) => Open(uri);
+    public Task<bool> OpenAsync(OpenFileRequest request) => Open(request.File?.FullPath);
+    public Task<bool> TryOpenAsync(Uri uri) => Open(uri);
+    static Task Share(string what) { HostApp.Current?.Notice($"SHARE {what}"); return Task.CompletedTask; }
+    public Task RequestAsync(ShareTextRequest request) => Share(request.Uri ?? request.Text);
+    public Task RequestAsync(ShareFileRequest request) => Share(request.File?.FullPath);
+    public Task RequestAsync(ShareMultipleFilesRequest request) => Share(string.Join(" ", request.Files.Select(f => f.FullPath)));
+}
+
+/// <summary>The photo picker opens as a dialog on the screen; `answer PATH` picks that file.</summary>
+sealed class HostMediaPicker : IMediaPicker
+{
+    public bool IsCaptureSupported => true;
+    public Task<FileResult> PickPhotoAsync(MediaPickerOptions options = null) => Pick("PHOTO");
+    public Task<FileResult> CapturePhotoAsync(MediaPickerOptions options = null) => Pick("CAMERA");
+    public Task<FileResult> PickVideoAsync(MediaPickerOptions options = null) => Pick("VIDEO");
+    public Task<FileResult> CaptureVideoAsync(MediaPickerOptions options = null) => Pick("VIDEO CAMERA");
+    public async Task<List<FileResult>> PickPhotosAsync(MediaPickerOptions options = null) => (await Pick("PHOTO")) is { } f ? new() { f } : new();
+    public async Task<List<FileResult>> PickVideosAsync(MediaPickerOptions options = null) => (await Pick("VIDEO")) is { } f ? new() { f } : new();
+
+    static async Task<FileResult> Pick(string kind)
+    {
+        var path = await HostApp.Current.Dialogs.Show(kind, "file path", null, "cancel", null);
+        return path == null ? null : new FileResult(Path.GetFullPath(path));
+    }
+}
+
+static class HostPlatform
+{
+    /// <summary>Installs the dispatcher and the Essentials implementations through MAUI's own hooks.</summary>
+    public static void Install(HostApp host)
+    {
+        DispatcherProvider.SetCurrent(new HostDispatcher());
+        var openers = new HostOpeners();
+        Hook(typeof(Preferences), "SetDefault", new HostPreferences(new FileStore(Path.Combine(host.DataDir, "preferences.json"))));
+        Hook(typeof(SecureStorage), "SetDefault", new HostSecureStorage(new FileStore(Path.Combine(host.DataDir, "securestorage.json"))));
+        Hook(typeof(FileSystem), "SetCurrent", new HostFileSystem(host.DataDir));
+        Hook(typeof(DeviceInfo), "SetCurrent", new HostDeviceInfo());
+        Hook(typeof(DeviceDisplay), "SetCurrent", new HostDeviceDisplay());
+        Hook(typeof(Connectivity), "SetCurrent", new HostConnectivity());
+        Hook(typeof(AppInfo), "SetCurrent", new HostAppInfo(host.Setting("AGREE_APP_VERSION", "1.0.0")));
+        Hook(typeof(Browser), "SetDefault", openers);
+        Hook(typeof(Launcher), "SetDefault", openers);
+        Hook(typeof(Share), "SetDefault", openers);
+        Hook(typeof(MediaPicker), "SetDefault", new HostMediaPicker());
+    }
+
+    static void Hook(Type type, string method, object implementation) =>
+        type.GetMethod(method, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)!.Invoke(null, new[] { implementation });
+}
