@@ -4,16 +4,19 @@ using AgreeApp.Logics.Service;
 using AgreeApp.Views;
 using AgreeApp.Views.Markup.Effect;
 using AgreeApp.Views.Service;
+using AgreeApp.Views.Styles;
+using Mopups.Hosting;
+#if ANDROID
 using AgreeAppMaui.Platforms.Android.Markup.Effect;
-using SignaturePad.Forms;
 using CustomEditor = AgreeApp.Views.Markup.Control.ExtendedElements.CustomEditor;
 using AgreeAppMaui.Platforms.Android.Markup.Renderer;
 using AgreeAppMaui.Platforms.Android.Markup.Renderer.FlyoutPageGroup;
 using AgreeAppMaui.Platforms.Android.Markup.Renderer.ListView;
 using AgreeAppMaui.Platforms.Android.Markup.Renderer.PdfViews;
-using AgreeAppMaui.Platforms.Android.Markup.Renderer.Signature;
+#endif
 using Prism;
 using Prism.Ioc;
+#if ANDROID
 using BorderEntry = AgreeApp.Views.Markup.Control.ExtendedElements.BorderEntry;
 using BorderPicker = AgreeApp.Views.Markup.Control.ExtendedElements.BorderPicker;
 using BottomTabbedPage = AgreeApp.Views.Markup.Control.ExtendedElements.BottomTabbedPage;
@@ -27,8 +30,11 @@ using PdfView = AgreeApp.Views.Markup.Control.ExtendedElements.PdfView;
 using SecureWebView = AgreeApp.Views.Markup.Control.ExtendedElements.SecureWebView;
 using AgreeApp.Views.Markup.Control.GroupElements;
 using AgreeAppMaui.Platforms.Android.Markup.Handlers;
+#endif
 using Microsoft.Maui.Controls.Hosting;
+#if ANDROID
 using Microsoft.Maui.Controls.Compatibility.Hosting;
+#endif
 
 namespace AgreeAppMaui;
 
@@ -38,6 +44,30 @@ namespace AgreeAppMaui;
 /// </summary>
 public static class MauiProgram
 {
+	/// <summary>
+	/// Shared start of the app: each platform head passes its own service registrations.
+	/// </summary>
+	public static MauiApp CreateMauiApp(Action<IContainerRegistry> registerPlatform)
+	{
+		var builder = MauiApp.CreateBuilder();
+		builder
+			.UseMauiApp<App>()
+			.UsePrism(prism => PrismStartup.Configure(prism, registerPlatform))
+			.ConfigureMopups()
+#if ANDROID
+			.UseMauiCompatibility()
+			.ConfigureEffects(ConfigureEffects)
+			.ConfigureMauiHandlers(ConfigureMauiHandlers)
+#endif
+			.ConfigureFonts(fonts =>
+			{
+				fonts.AddFont(Fonts.FontJapanRegularFileName, Fonts.JapanRegular);
+				fonts.AddFont(Fonts.FontJapanBoldFileName, Fonts.JapanBold);
+			});
+		return builder.Build();
+	}
+
+#if ANDROID
 	/// <summary>
 	/// Each Add pairs a cross-platform effect with its Android implementation; an effect attached
 	/// in shared code without a pair here has no effect on Android.
@@ -91,4 +121,5 @@ public static class MauiProgram
 		// handler rather than WebviewCustomHandler.
 		handlersCollection.AddHandler<SecureWebView, WebviewHandlerCustom>();
 	}
+#endif
 }

@@ -9,6 +9,7 @@ using AgreeApp.Logics.ApiDefinitions.Template;
 using AgreeApp.Logics.Enums;
 using AgreeApp.Logics.Infrastructure.Network.JsonConverters;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace ApiServer;
 
@@ -25,14 +26,18 @@ public class State
     public List<Notice> Notifications = new();
     public List<AppVersion> Versions = new();
     public List<Session> Sessions = new();
-    public List<Device> Devices = new();
+    public List<PushDevice> Devices = new();
     public List<PasswordReset> PasswordResets = new();
     public List<MyNumberOrder> MyNumberOrders = new();
     public int NextId = 1000;
 
     public static State Load(string path)
     {
-        var s = JsonConvert.DeserializeObject<State>(File.ReadAllText(path), Json.Settings);
+        var text = File.ReadAllText(path);
+        var s = JsonConvert.DeserializeObject<State>(text, Json.Settings);
+        // New ids continue after the largest numeric id of the seed.
+        s.NextId = JObject.Parse(text).Descendants().OfType<JProperty>().Where(p => p.Name.EndsWith("id", StringComparison.OrdinalIgnoreCase))
+            .Select(p => int.TryParse(p.Value.ToString(), out var n) ? n : 0).Append(s.NextId).Max();
         var dir = Path.GetDirectoryName(Path.GetFullPath(path));
         string Pdf(string v) => v != null && v.EndsWith(".pdf", StringComparison.OrdinalIgnoreCase) ? Convert.ToBase64String(File.ReadAllBytes(Path.Combine(dir, v))) : v;
         s.DefaultPdf = Pdf(s.DefaultPdf);
@@ -41,7 +46,12 @@ public class State
         {
             e.Id ??= "";
             foreach (var d in e.Documents) { d.Id ??= s.NewId(); d.InfosId ??= d.Id; d.ControlNumber ??= d.Id; d.Pdf = Pdf(d.Pdf) ?? s.DefaultPdf; }
-            foreach (var x in e.Signers) { x.Id ??= s.NewId(); x.Token ??= NewToken(); }
+            foreach (var x in e.Signers)
+            {
+                x.Id ??= s.NewId();
+                x.Token ??= NewToken();
+                if (x.Docs.Count == 0) x.Docs = e.Documents.Select(d => new SignerDoc { DocumentId = d.Id }).ToList();
+            }
             foreach (var st in e.Workflow?.Hierarchies.SelectMany(h => h) ?? []) st.Token ??= NewToken();
         }
         foreach (var t in s.Templates) foreach (var k in t.Pdfs.Keys.ToList()) t.Pdfs[k] = Pdf(t.Pdfs[k]);
@@ -181,7 +191,6 @@ public class Signer
     public bool LicenseCheck, LicenseChecked;
     public List<SignerDoc> Docs = new();
     public List<Attachment> Attachments = new();
-    public List<string> SignedImages = new();
 }
 
 // What one signer signs in one document: the main signing field and the extra fields.
@@ -212,12 +221,12 @@ public class Comment { public EnvelopeCommentSearchType Type = EnvelopeCommentSe
 public class Attachment { public string Id, FileName, Data; }
 public class Tmpl { public TemplateDetailResult Detail; public Dictionary<string, string> Pdfs = new(); }
 public class Imprint { public string Id, UserId, FileName, Data; }
-public class Notice { public string Id, Title, Content, StartAt, Lang = "ja"; }
+public class Notice { public string Id, Title, Content, Lang = "ja"; public DateTime? StartAt; }
 public class AppVersion { public string Version; public bool Required; public PlatformType? Platform; }
 public class Session { public string AccessToken, RefreshToken, UserId; public DateTime Expires, RefreshExpires; }
-public class Device { public string Id, UserId, Token; }
+public class PushDevice { public string Id, UserId, Token; }
 public class PasswordReset { public string LoginId, Token; public bool SendMail, Used; public DateTime CreatedAt = DateTime.Now; }
-public class MyNumberOrder { public string Id, UserId, EnvelopeId, SignerId, Pk, Ac; public MyNumberData Registered; }
+public class MyNumberOrder { public string Id, UserId, DocumentInfosId, SignerId, Pk, Ac; public MyNumberData Registered; }
 
 // Local copy of the JsonSerializerSettings that RestFactory.BuildInternal hands to Refit (not reachable from outside 001).
 public static class Json

@@ -39,12 +39,14 @@ namespace Mopups.Services
 
 		public IReadOnlyList<PopupPage> PopupStack => _stack;
 
-		static INavigation Navigation => Application.Current.Windows[0].Page.Navigation;
+		/// <summary>Null while the first window is still being made: popups pushed then stay in the stack only.</summary>
+		static INavigation Navigation => Application.Current?.Windows.FirstOrDefault()?.Page?.Navigation;
 
 		public async Task PushAsync(PopupPage page, bool animate = true)
 		{
 			_stack.Add(page);
-			await Navigation.PushModalAsync(page, animate);
+			if (Navigation is { } navigation)
+				await navigation.PushModalAsync(page, animate);
 		}
 
 		public Task PopAsync(bool animate = true) =>
@@ -61,14 +63,15 @@ namespace Mopups.Services
 			if (!_stack.Remove(page))
 				throw new InvalidOperationException("The page has not been pushed yet or has been removed already");
 			// MAUI can only pop the top modal page: pop down to the popup, then put back the ones above it.
-			if (!Navigation.ModalStack.Contains(page))
+			var navigation = Navigation;
+			if (navigation == null || !navigation.ModalStack.Contains(page))
 				return;
 			var above = new Stack<Page>();
-			while (Navigation.ModalStack[^1] != page)
-				above.Push(await Navigation.PopModalAsync(false));
-			await Navigation.PopModalAsync(animate);
+			while (navigation.ModalStack[^1] != page)
+				above.Push(await navigation.PopModalAsync(false));
+			await navigation.PopModalAsync(animate);
 			while (above.Count > 0)
-				await Navigation.PushModalAsync(above.Pop(), false);
+				await navigation.PushModalAsync(above.Pop(), false);
 		}
 	}
 }

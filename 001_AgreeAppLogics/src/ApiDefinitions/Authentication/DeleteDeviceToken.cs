@@ -3,10 +3,6 @@ using Newtonsoft.Json;
 
 namespace AgreeApp.Logics.ApiDefinitions.Authentication;
 
-public class DeleteDeviceTokenReponse : ResponseBase
-{
-}
-
 public class DeleteDeviceTokenRequest : RequestBase
 {
     [JsonProperty("device_id")]

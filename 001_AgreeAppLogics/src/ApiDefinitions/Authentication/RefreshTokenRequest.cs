@@ -1,5 +1,4 @@
 using AgreeApp.Logics.Configurations;
-using AgreeApp.Logics.Helper.Network;
 using AgreeApp.Logics.Infrastructure.Network.Base;
 using Newtonsoft.Json;
 

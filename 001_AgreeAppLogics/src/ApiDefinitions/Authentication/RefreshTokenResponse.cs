@@ -1,6 +1,4 @@
 using AgreeApp.Logics.Infrastructure.Network.Base;
-using AgreeApp.Logics.Infrastructure.Network.Exceptions;
-using AgreeApp.Logics.Infrastructure.Network.Models;
 using Newtonsoft.Json;
 
 namespace AgreeApp.Logics.ApiDefinitions.Authentication;

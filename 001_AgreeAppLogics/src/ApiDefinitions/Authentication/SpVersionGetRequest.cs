@@ -1,4 +1,3 @@
-using AgreeApp.Logics.Helper.Network;
 using AgreeApp.Logics.Infrastructure.Network.Base;
 using Newtonsoft.Json;
 namespace AgreeApp.Logics.ApiDefinitions.Authentication;

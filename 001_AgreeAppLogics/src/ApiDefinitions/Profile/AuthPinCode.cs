@@ -17,15 +17,6 @@ public class UserAuthPinCodeRequest : RequestBase
    
 }
 
-public class UserAuthPinCodeResponse : ResponseBase
-{
-    /// <summary>
-    /// The verdict is nested twice, as result.result, so callers must read Result?.Result.
-    /// </summary>
-    [JsonProperty("result")]
-    public AuthPinResult? Result { get; set; }
-}
-
 public class AuthPinResult
 {
 

@@ -1,9 +1,6 @@
 using AgreeApp.Logics.Enums;
-using AgreeApp.Logics.Extensions;
-using AgreeApp.Views.Coordinators;
 using AgreeApp.Views.Styles;
 using AgreeApp.Views.Util;
-using AgreeApp.Views.ViewModels;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
 using Prism.Mvvm;

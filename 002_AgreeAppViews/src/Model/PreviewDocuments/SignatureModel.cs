@@ -1,6 +1,5 @@
 using System;
 using AgreeApp.Logics.Enums;
-using AgreeApp.Logics.Extensions;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
 

@@ -1,4 +1,3 @@
-using AgreeApp.Logics.ApiDefinitions.Document;
 using Prism.Mvvm;
 
 namespace AgreeApp.Views.Model.Request;

@@ -4,6 +4,7 @@ using AgreeApp.Views.Markup.Control.ExtendedElements;
 using AgreeApp.Views.Markup.Effect;
 using AgreeApp.Views.Markup.Extension;
 using AgreeApp.Views.Page.Bases;
+using AgreeApp.Views.ViewModel.Authentication;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
@@ -14,11 +15,41 @@ using StyleColors = AgreeApp.Views.Styles.Colors;
 using StyleFonts = AgreeApp.Views.Styles.Fonts;
 namespace AgreeApp.Views.Page.Authentication;
 
-public partial class MailSendConfirmationPage : PageBase, IAnimateAlongsideTransition
+public partial class MailSendConfirmationPage : PageBase
 {
+	private Grid gridMain, gridContent;
+	private RowDefinition rowSafeAreaTop, rowButtonBack, rowContent, rowSafeAreaBottom, rowBlankTop, rowDistanceLogoAndTitle,
+		rowDistanceTitleAndDescription, rowDistanceDescriptionAndEntry, rowFirstEntryName, rowSecondEntryName,
+		rowConfirmPasswordEntry, rowDistanceEntryAndBottomButton, rowBlankBottom;
+	private HightlightBoxView boxBack;
+	private Image imgLogo;
+	private Label lbTextTitle, lbTextDescription, lbRegisterdEmail, lbConfirmPassword;
+	private Border borderRegisteredEmail, borderEntryNewPassword, borderEntryConfirmPassword;
+	private Entry entryRegisteredEmail, entryNewPassword, entryConfirmPassword;
+	private ButtonDisabledStates buttonBottom;
+
 	public MailSendConfirmationPage()
 	{
 		InitializeComponent();
+	}
+
+	/// <summary>
+	/// The confirmation rows keep no height until the view model shows the new-password entries.
+	/// </summary>
+	protected override void OnBindingContextChanged()
+	{
+		base.OnBindingContextChanged();
+		if (BindingContext is MailSendConfirmationPageViewModel viewModel)
+		{
+			viewModel.PropertyChanged += (sender, e) =>
+			{
+				if (e.PropertyName != nameof(viewModel.VisibleConfirmPassword))
+					return;
+
+				rowSecondEntryName.Height = viewModel.VisibleConfirmPassword ? DynamicSize.CalculateSize(45) : 0;
+				rowConfirmPasswordEntry.Height = viewModel.VisibleConfirmPassword ? DynamicSize.CalculateSize(46) : 0;
+			};
+		}
 	}
 
 	private void InitializeComponent()

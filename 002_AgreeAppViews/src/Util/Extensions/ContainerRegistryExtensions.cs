@@ -13,7 +13,6 @@ public static class ContainerRegistryExtensions
     /// desktop, tablet or phone (any other idiom counts as phone). A null type falls back to TView.
     /// </summary>
     public static IContainerRegistry RegisterForNavigationOnIdiom<TView, TViewModel>(this IContainerRegistry containerRegistry, string name, Type desktop, Type tablet, Type phone)
-        where TView : Microsoft.Maui.Controls.Page
     {
         var idiom = DeviceInfo.Idiom;
         var view = idiom == DeviceIdiom.Desktop ? desktop : idiom == DeviceIdiom.Tablet ? tablet : phone;

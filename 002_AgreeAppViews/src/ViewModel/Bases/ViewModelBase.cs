@@ -42,8 +42,8 @@ namespace AgreeApp.Views.ViewModel.Bases;
 public abstract class ViewModelBase : BindableBase, INavigatedAware, IPageLifecycleAware, IDestructible, IInitializeAsync, IActiveAware, IApplicationLifecycleAware
 {
     private readonly ILoadingService _loadingService;
-    private readonly INavigationInternalService _navigationInternalService;
-    private readonly IPlatformInfoService _platformInfoService;
+    protected readonly INavigationInternalService _navigationInternalService;
+    protected readonly IPlatformInfoService _platformInfoService;
     private bool _isActive;
     private string _title;
     private bool _isBusy;
@@ -170,6 +170,15 @@ public abstract class ViewModelBase : BindableBase, INavigatedAware, IPageLifecy
     /// <param name="parameters">Navigation Parameters.</param>
     /// <returns>Task.</returns>
     public virtual Task InitializeAsync(INavigationParameters parameters)
+    {
+        return Task.CompletedTask;
+    }
+
+    /// <summary>
+    /// Loads the screen's data.
+    /// </summary>
+    /// <returns>Task.</returns>
+    public virtual Task LoadAsync()
     {
         return Task.CompletedTask;
     }
@@ -349,7 +358,7 @@ public abstract class ViewModelBase : BindableBase, INavigatedAware, IPageLifecy
         {
             // Failed or cancelled requests are ignored, as are HTTP codes other than 200 and
             // 500–599. For example, a 404 returns NothingHappen with no dialog.
-            if (dto.ConnectionResult is ConnectionResult.RequestFailure or ConnectionResult.RequestCanceled
+            if (dto.ConnectionResult is ConnectionResult.Failed or ConnectionResult.Canceled
                 || !IsStatusCodeInRange(dto.StatusCode))
             {
                 return ProcessResult.NothingHappen;
@@ -530,6 +539,7 @@ public abstract class ViewModelBase : BindableBase, INavigatedAware, IPageLifecy
         // Local state is cleared before the server calls. The device token is deleted before the
         // logout request, then signature page, popups and modal pages close before navigating.
         MemoryStorage.Instance.Reset();
+        storageService.RemoveSecure(NavigationShortcuts.LoggedInLoginIdKey);
 
         var deviceId = await storageService.GetOrCreateAsync<string>("DeviceId");
         var deleteDeviceTokenRequest = new DeleteDeviceTokenRequest()

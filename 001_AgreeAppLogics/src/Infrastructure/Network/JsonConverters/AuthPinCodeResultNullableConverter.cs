@@ -26,7 +26,7 @@ public class AuthPinCodeResultNullableConverter : JsonConverter<AuthPinCodeResul
             return;
         }
 
-        // Only Invalid and Success are writable; anything else throws.
+        // Only Invalid and Valid are writable; anything else throws.
         if (value is AuthPinCodeResult.Invalid or AuthPinCodeResult.Valid)
         {
             writer.WriteValue(value.Value.ToString("d"));

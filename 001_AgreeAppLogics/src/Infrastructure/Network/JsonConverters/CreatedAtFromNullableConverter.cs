@@ -25,7 +25,7 @@ public class CreatedAtFromNullableConverter : JsonConverter<CreateAtFrom?>
             return;
         }
 
-        // Only Week, Specified and Month are writable; anything else throws.
+        // Only Week, HalfYear and Month are writable; anything else throws.
         if (value is CreateAtFrom.Week or CreateAtFrom.HalfYear or CreateAtFrom.Month)
         {
             writer.WriteValue(value.Value.ToString("d"));

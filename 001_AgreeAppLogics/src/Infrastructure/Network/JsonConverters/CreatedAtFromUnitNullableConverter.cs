@@ -25,7 +25,7 @@ public class CreatedAtFromUnitNullableConverter : JsonConverter<CreatedAtFromUni
             return;
         }
 
-        // The check is a range, so any member declared between Minute and Day by value passes, not
+        // The check is a range, so any member declared between Day and Year by value passes, not
         // just named ones.
         if (value is >= CreatedAtFromUnit.Day and <= CreatedAtFromUnit.Year)
         {

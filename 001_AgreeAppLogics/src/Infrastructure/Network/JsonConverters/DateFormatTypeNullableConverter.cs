@@ -25,7 +25,7 @@ public class DateFormatTypeNullableConverter : JsonConverter<DateFormatType?>
             return;
         }
 
-        // Range check: every value from yyyy_mm_dd through us_d_m_yyyy is accepted, so enum order
+        // Range check: every value from YearMonthDay through MonthDayYearEN is accepted, so enum order
         // matters.
         if (value is >= DateFormatType.YearMonthDay and <= DateFormatType.MonthDayYearEN)
         {

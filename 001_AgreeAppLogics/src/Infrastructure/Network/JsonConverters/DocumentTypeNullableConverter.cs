@@ -24,7 +24,7 @@ public class DocumentTypeNullableConverter : JsonConverter<DocumentType?>
             writer.WriteNull();
             return;
         }
-        // Only the four agreement and document kinds are writable; anything else throws.
+        // Only the five document kinds are writable; anything else throws.
         if (value is DocumentType.Self or
             DocumentType.RealSeal or
             DocumentType.ContractSeal or

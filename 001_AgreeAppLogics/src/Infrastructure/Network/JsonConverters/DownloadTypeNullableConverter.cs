@@ -25,7 +25,7 @@ public class DownloadTypeNullableConverter : JsonConverter<DownloadType?>
             return;
         }
 
-        // Only Automatic and Manual are writable; anything else throws. Null stays JSON null.
+        // Only DataUriScheme and DownloadUrl are writable; anything else throws. Null stays JSON null.
         if (value is DownloadType.DataUriScheme or DownloadType.DownloadUrl)
         {
             writer.WriteValue(value.Value.ToString("d"));

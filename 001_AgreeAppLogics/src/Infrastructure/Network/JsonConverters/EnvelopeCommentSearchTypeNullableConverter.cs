@@ -24,7 +24,7 @@ public class EnvelopeCommentSearchTypeNullableConverter : JsonConverter<Envelope
             return;
         }
 
-        // Only envelopeSubject and envelopeName are writable; any other value throws.
+        // Only CommentsForSigner and DeclineComments are writable; any other value throws.
         if (value is EnvelopeCommentSearchType.CommentsForSigner
          or EnvelopeCommentSearchType.DeclineComments
             )

@@ -23,7 +23,7 @@ public class EnvelopeSearchStatusNullableConverter : JsonConverter<EnvelopeSearc
             return;
         }
 
-        // Only subject, document name and envelope name are writable; any other value throws.
+        // Only Canceled, SignerDeclines and WorkflowRejected are writable; any other value throws.
         if (value is EnvelopeSearchStatus.Canceled
             or EnvelopeSearchStatus.SignerDeclines
             or EnvelopeSearchStatus.WorkflowRejected)

@@ -25,7 +25,7 @@ public class EnvelopeSignerStatusNullableConverter : JsonConverter<EnvelopeSigne
             return;
         }
 
-        // Only these four statuses are writable; any other value throws. Null stays JSON null.
+        // Only these five statuses are writable; any other value throws. Null stays JSON null.
         if (value is EnvelopeSignerStatus.BeforeRequesting
          or EnvelopeSignerStatus.Signed
          or EnvelopeSignerStatus.Rejected

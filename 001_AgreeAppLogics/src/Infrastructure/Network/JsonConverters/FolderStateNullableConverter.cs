@@ -20,7 +20,7 @@ namespace AgreeApp.Logics.Infrastructure.Network.JsonConverters
         }
 
         /// <summary>
-        /// Null stays null on the wire; only Valid and Invalid are written, anything else throws.
+        /// Null stays null on the wire; only Default and NotDefault are written, anything else throws.
         /// </summary>
         public override void WriteJson(JsonWriter writer, [AllowNull] FolderState? value, JsonSerializer serializer)
         {

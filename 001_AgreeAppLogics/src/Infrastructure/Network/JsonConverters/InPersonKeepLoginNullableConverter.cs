@@ -20,7 +20,7 @@ namespace AgreeApp.Logics.Infrastructure.Network.JsonConverters
         }
 
         /// <summary>
-        /// Null is written as JSON null; only NoKeep and Keep map to numeric text codes.
+        /// Null is written as JSON null; only NotKeepLogin and KeepLogin map to numeric text codes.
         /// </summary>
         public override void WriteJson(JsonWriter writer, [AllowNull] InPersonKeepLogin? value, JsonSerializer serializer)
         {

@@ -19,7 +19,7 @@ namespace AgreeApp.Logics.Infrastructure.Network.JsonConverters
         }
 
         /// <summary>
-        /// Null stays null; only Normal and Skip are written as numeric strings.
+        /// Null stays null; only NotSkipSignerAddress and SkipSignerAddress are written as numeric strings.
         /// </summary>
         public override void WriteJson(JsonWriter writer, [AllowNull] InPersonSkipSignerAddress? value, JsonSerializer serializer)
         {

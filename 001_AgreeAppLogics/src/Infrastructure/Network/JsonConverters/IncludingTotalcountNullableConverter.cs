@@ -20,7 +20,7 @@ namespace AgreeApp.Logics.Infrastructure.Network.JsonConverters
 
         /// <summary>
         /// Null is sent as JSON null, so the request leaves the count choice unset instead of
-        /// picking NotGetCount.
+        /// picking None.
         /// </summary>
         public override void WriteJson(JsonWriter writer, IncludingTotalcount? value, JsonSerializer serializer)
         {

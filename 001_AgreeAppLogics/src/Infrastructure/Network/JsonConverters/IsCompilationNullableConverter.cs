@@ -19,7 +19,7 @@ namespace AgreeApp.Logics.Infrastructure.Network.JsonConverters
         }
 
         /// <summary>
-        /// Null is written as JSON null, leaving the breakdown choice unset instead of NoGet.
+        /// Null is written as JSON null, leaving the breakdown choice unset instead of WorkflowNotCompile.
         /// </summary>
         public override void WriteJson(JsonWriter writer, [AllowNull] IsCompilation? value, JsonSerializer serializer)
         {

@@ -28,7 +28,7 @@ public class IsOrSignTemplateNullableConverter : JsonConverter<IsOrSignTemplate?
             writer.WriteValue(value.Value.ToString("d"));
             return;
         }
-        // Throws for any value other than Normal or OrSignTemplate.
+        // Throws for any value other than And or Or.
         throw new ArgumentOutOfRangeException(nameof(value));
     }
 }

@@ -27,7 +27,7 @@ public class IsSetUpSignDateNullableConverter : JsonConverter<IsSetUpSignDate?>
             writer.WriteValue(value.Value.ToString("d"));
             return;
         }
-        // Only NotSetUp or SetUp are written; anything else throws.
+        // Only NoSetting or Setting are written; anything else throws.
         throw new ArgumentOutOfRangeException(nameof(value));
     }
 }

@@ -29,7 +29,7 @@ public class IsSignerChangeTemplateNullableConverter : JsonConverter<IsSignerCha
             writer.WriteValue(value.Value.ToString("d"));
             return;
         }
-        // Values outside NotSignerChangeTemplate or SignerChangeTemplate throw.
+        // Values outside NotAllow or Allow throw.
         throw new ArgumentOutOfRangeException(nameof(value));
     }
 }

@@ -16,7 +16,7 @@ public class IsSignerNullableConverter : JsonConverter<IsSigner?>
     
     public override void WriteJson(JsonWriter writer, IsSigner? value, JsonSerializer serializer)
     {
-        // Null is written as JSON null, so an unknown role is not reported as NotSigner.
+        // Null is written as JSON null, so an unknown role is not reported as NotSpecify.
         if (!value.HasValue)
         {
             writer.WriteNull();
@@ -27,7 +27,7 @@ public class IsSignerNullableConverter : JsonConverter<IsSigner?>
             writer.WriteValue(value.Value.ToString("d"));
             return;
         }
-        // Throws for any value other than NotSigner or Signer.
+        // Throws for any value other than NotSpecify or Specify.
         throw new ArgumentOutOfRangeException(nameof(value));
     }
 }

@@ -16,7 +16,7 @@ public class IsSpEnvelopeSignNullableConverter : JsonConverter<IsSpEnvelopeSign?
     
     public override void WriteJson(JsonWriter writer, IsSpEnvelopeSign? value, JsonSerializer serializer)
     {
-        // Writes JSON null for a missing value instead of falling back to NotSpEnvelopeSign.
+        // Writes JSON null for a missing value instead of falling back to NotASmartPhone.
         if (!value.HasValue)
         {
             writer.WriteNull();
@@ -27,7 +27,7 @@ public class IsSpEnvelopeSignNullableConverter : JsonConverter<IsSpEnvelopeSign?
             writer.WriteValue(value.Value.ToString("d"));
             return;
         }
-        // Only NotSpEnvelopeSign or SpEnvelopeSign are written; anything else throws.
+        // Only NotASmartPhone or SmartPhone are written; anything else throws.
         throw new ArgumentOutOfRangeException(nameof(value));
     }
 }

@@ -27,7 +27,7 @@ public class IsTwoFactorAuthNullableConverter : JsonConverter<IsTwoFactorAuth?>
             writer.WriteValue(value.Value.ToString("d"));
             return;
         }
-        // Only NoAuthentication or Authentication pass; other cast numbers throw.
+        // Only NotRequired or Required pass; other cast numbers throw.
         throw new ArgumentOutOfRangeException(nameof(value));
     }
 }

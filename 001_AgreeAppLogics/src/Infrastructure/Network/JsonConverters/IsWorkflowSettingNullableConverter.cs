@@ -16,7 +16,7 @@ public class IsWorkflowSettingNullableConverter : JsonConverter<IsWorkflowSettin
     
     public override void WriteJson(JsonWriter writer, IsWorkflowSetting? value, JsonSerializer serializer)
     {
-        // A missing value is sent as JSON null, not as NoWorkflow.
+        // A missing value is sent as JSON null, not as NotSetting.
         if (!value.HasValue)
         {
             writer.WriteNull();
@@ -27,7 +27,7 @@ public class IsWorkflowSettingNullableConverter : JsonConverter<IsWorkflowSettin
             writer.WriteValue(value.Value.ToString("d"));
             return;
         }
-        // Any value outside NoWorkflow or UseWorkflow throws ArgumentOutOfRangeException.
+        // Any value outside NotSetting or Setting throws ArgumentOutOfRangeException.
         throw new ArgumentOutOfRangeException(nameof(value));
     }
 }

@@ -17,7 +17,7 @@ public class OperationDocumentAllTypeNullableConverter : JsonConverter<Operation
     
     public override void WriteJson(JsonWriter writer, [System.Diagnostics.CodeAnalysis.AllowNull] OperationDocumentAllType? value, JsonSerializer serializer)
     {
-        // Null stays JSON null; neither Export nor Import is assumed.
+        // Null stays JSON null; neither GetDocument nor GetSignedDocument is assumed.
         if (!value.HasValue)
         {
             writer.WriteNull();
@@ -28,7 +28,7 @@ public class OperationDocumentAllTypeNullableConverter : JsonConverter<Operation
             writer.WriteValue(value.Value.ToString("d"));
             return;
         }
-        // Only Export or Import are written; any other number cast to the enum throws.
+        // Only GetDocument or GetSignedDocument are written; any other number cast to the enum throws.
         throw new ArgumentOutOfRangeException(nameof(value));
     }
 }

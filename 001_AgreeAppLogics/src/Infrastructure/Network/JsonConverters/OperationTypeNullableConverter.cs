@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 namespace AgreeApp.Logics.Infrastructure.Network.JsonConverters;
 
 /// <summary>
-/// Reads any choice EnumHelper.TryParse accepts, but writes only Reading or Changing as numeric
+/// Reads any choice EnumHelper.TryParse accepts, but writes only Get or Edit as numeric
 /// text; null goes out as JSON null.
 /// </summary>
 public class OperationTypeNullableConverter : JsonConverter<OperationType?>

@@ -29,7 +29,7 @@ public class PlatformTypeNullableConverter : JsonConverter<PlatformType?>
             writer.WriteValue(value.Value.ToString("d"));
             return;
         }
-        // Only Android and Ios are ever written.
+        // Only Android and iOS are ever written.
         throw new ArgumentOutOfRangeException(nameof(value));
     }
 }

@@ -29,7 +29,7 @@ public class ReceiverDocumentSendingSettingNullableConverter : JsonConverter<Rec
             writer.WriteValue(value.Value.ToString("d"));
             return;
         }
-        // Only Send and NotSend are accepted; anything else throws.
+        // Only Send and DoNotSend are accepted; anything else throws.
         throw new ArgumentOutOfRangeException(nameof(value));
     }
 }

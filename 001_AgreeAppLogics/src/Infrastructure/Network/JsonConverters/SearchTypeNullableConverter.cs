@@ -28,7 +28,7 @@ public class SearchTypeNullableConverter : JsonConverter<SearchType?>
             writer.WriteValue(value.Value.ToString("d"));
             return;
         }
-        // Only GetListData and GetData are written.
+        // Only GetListData and GetCountInfo are written.
         throw new ArgumentOutOfRangeException(nameof(value));
     }
 }

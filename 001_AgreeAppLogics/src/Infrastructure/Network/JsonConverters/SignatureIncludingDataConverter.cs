@@ -19,7 +19,7 @@ public class SignatureIncludingDataConverter : JsonConverter<SignatureIncludingD
     {
         if (value == null)
         {
-            // Null is kept rather than replaced by WithoutData, so the service can tell unset
+            // Null is kept rather than replaced by NotInclude, so the service can tell unset
             // apart.
             writer.WriteNull();
             return;
@@ -29,7 +29,7 @@ public class SignatureIncludingDataConverter : JsonConverter<SignatureIncludingD
             writer.WriteValue(value.Value.ToString("d"));
             return;
         }
-        // Only WithoutData and WithData are accepted; other values throw.
+        // Only NotInclude and Include are accepted; other values throw.
         throw new ArgumentOutOfRangeException(nameof(value));
     }
 }

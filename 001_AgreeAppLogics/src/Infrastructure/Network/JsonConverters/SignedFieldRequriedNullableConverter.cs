@@ -29,7 +29,7 @@ public class SignedFieldRequriedNullableConverter : JsonConverter<SignFieldRequr
             writer.WriteValue(value.Value.ToString("d"));
             return;
         }
-        // Only UnsignedSign and SignRequired are written; anything else throws.
+        // Only NotRequried and Requried are written; anything else throws.
         throw new ArgumentOutOfRangeException(nameof(value));
     }
 }

@@ -355,18 +355,23 @@ public class RestFactory : IRestFactory
         return true;
     }
 
+    /// <summary>
+    /// The server root; the AGREE_API_ROOT environment variable replaces it when set.
+    /// </summary>
+    private static readonly string ApiRoot = Environment.GetEnvironmentVariable("AGREE_API_ROOT") ?? "https://sp.contracts.example/agree-api";
+
     private string GetUrl<TApi>()
     {
         // The two base addresses differ in the trailing slash, which changes how Refit joins
         // relative paths.
         if (IsAssignableFrom<TApi, ISubContextRootServerApi>())
         {
-            return "https://sp.contracts.example/agree-api/v1/api";
+            return ApiRoot + "/v1/api";
         }
 
         else
         {
-            return "https://sp.contracts.example/agree-api/v0/api/";
+            return ApiRoot + "/v0/api/";
         }
     }
 

@@ -1,5 +1,6 @@
 using AgreeApp.Logics.ApiDefinitions.Authentication;
 using AgreeApp.Logics.Service.Interfaces.Authentication;
+using AgreeApp.Logics.Infrastructure.Network.Base;
 using AgreeApp.Logics.Infrastructure.Network.Refit;
 using AgreeApp.Logics.Util;
 
@@ -54,6 +55,9 @@ public class AuthenticateService : IAuthenticateService
 		// Login passes skipNetworkError false so network failures reach the caller, unlike
 		// device-token calls.
 		var obj = await _authenticateApi.CallWithRetry(f => f.Login(request, token), token, RetryMode.Confirm, skipNetworkError: false);
+		// The login id of the session, read by LogService and the app.
+		if (obj.IsStatusOk)
+			RequestBase.CurrentLoginId = request.Email;
 		return new LoginDto(obj);
 	}
 

@@ -38,7 +38,7 @@ namespace AgreeApp.Logics.Service.Implements.Common
                 // Back mode is added only when the caller has not set a mode, so a caller's own
                 // value is kept.
                 if (!parametersInternal.ContainsKey(KnownNavigationParameters.NavigationMode))
-                    parametersInternal.Add(KnownNavigationParameters.NavigationMode, NavigationMode.Back);
+                    parametersInternal.Add(KnownNavigationParameters.NavigationMode, Prism.Navigation.NavigationMode.Back);
 
                 var current = MvvmHelpers.GetCurrentPage(Application.Current.MainPage);
                 // A page that refuses navigation through IConfirmNavigation stops the whole pop,

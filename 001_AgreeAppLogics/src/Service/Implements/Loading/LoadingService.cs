@@ -1,9 +1,6 @@
-using AgreeApp.Logics.AppModel;
-using AgreeApp.Logics.ApplicationDbContext.SQLite.DbAccesses;
 using AgreeApp.Logics.Service.Interfaces.Common;
 using AgreeApp.Logics.Service.Interfaces.Loading;
 using AgreeApp.Logics.Util;
-using AgreeApp.Logics.Util.ExceptionHandling;
 using Microsoft.Maui.Controls;
 using Mopups.Interfaces;
 using Mopups.Pages;

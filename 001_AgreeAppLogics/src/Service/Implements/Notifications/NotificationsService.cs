@@ -13,8 +13,9 @@ namespace AgreeApp.Logics.Service.Implements.Notifications;
 /// </summary>
 public class NotificationsService : INotificationsService
 {
-    const string NotificationsUrl = "https://news.example/files/json/information_app.json";
-    const string NotificationsUrlEn = "https://news.example/files/json/information_app_en.json";
+    static readonly string NotificationsRoot = Environment.GetEnvironmentVariable("AGREE_API_ROOT") ?? "https://news.example";
+    static readonly string NotificationsUrl = NotificationsRoot + "/files/json/information_app.json";
+    static readonly string NotificationsUrlEn = NotificationsRoot + "/files/json/information_app_en.json";
     const int TimeOutInSeconds = 10;
 
     private readonly HttpClient _httpClient = new HttpClient()

@@ -1,5 +1,4 @@
 using AgreeApp.Logics.ApiDefinitions.Authentication;
-using AgreeApp.Logics.ApiDefinitions.Common;
 using AgreeApp.Logics.Infrastructure.Network.Refit;
 using System.Threading;
 using System.Threading.Tasks;

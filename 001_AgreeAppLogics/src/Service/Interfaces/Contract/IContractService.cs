@@ -1,7 +1,5 @@
-using AgreeApp.Logics.ApiDefinitions.Common;
 using AgreeApp.Logics.ApiDefinitions.Contract;
 using AgreeApp.Logics.ApiDefinitions.Share;
-using AgreeApp.Logics.ApiDefinitions.Workflows;
 using AgreeApp.Logics.Infrastructure.Network.Refit;
 using System.Threading;
 using System.Threading.Tasks;

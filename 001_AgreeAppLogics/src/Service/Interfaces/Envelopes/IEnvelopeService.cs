@@ -1,4 +1,3 @@
-using AgreeApp.Logics.ApiDefinitions.Common;
 using AgreeApp.Logics.ApiDefinitions.Envelopes;
 using AgreeApp.Logics.ApiDefinitions.Share;
 using AgreeApp.Logics.Infrastructure.Network.Refit;

@@ -1,4 +1,3 @@
-using AgreeApp.Logics.ApiDefinitions.Common;
 using AgreeApp.Logics.ApiDefinitions.MyNumber;
 using System.Threading;
 using System.Threading.Tasks;

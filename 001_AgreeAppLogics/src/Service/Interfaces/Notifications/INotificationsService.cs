@@ -1,5 +1,3 @@
-using AgreeApp.Logics.ApiDefinitions.Common;
-using AgreeApp.Logics.ApiDefinitions.Notifications;
 using System.Threading;
 using System.Threading.Tasks;
 

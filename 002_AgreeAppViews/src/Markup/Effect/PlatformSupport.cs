@@ -1,0 +1,9 @@
+namespace AgreeApp.Views.Markup.Effect;
+
+/// <summary>
+/// エフェクトを有効にするプラットフォーム
+/// </summary>
+public enum PlatformSupport
+{
+    All,
+}

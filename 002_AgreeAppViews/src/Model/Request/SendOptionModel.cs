@@ -1,0 +1,8 @@
+namespace AgreeApp.Views.Model.Request;
+
+/// <summary>
+/// One send choice of a template document (TemplateDocumentSendingOptionModel.SendSettings).
+/// </summary>
+public class SendOptionModel
+{
+}

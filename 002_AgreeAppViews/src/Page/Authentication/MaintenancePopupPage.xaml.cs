@@ -1,0 +1,7 @@
+namespace AgreeApp.Views.Page.Authentication;
+
+public partial class MaintenancePopupPage
+    : Bases.PopupBase
+{
+    public MaintenancePopupPage() => InitializeComponent();
+}

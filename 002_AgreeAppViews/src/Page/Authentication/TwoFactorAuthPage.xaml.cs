@@ -1,0 +1,8 @@
+using AgreeApp.Views.Page.Bases;
+
+namespace AgreeApp.Views.Page.Authentication;
+
+public partial class TwoFactorAuthPage : PageBase
+{
+    public TwoFactorAuthPage() => InitializeComponent();
+}

@@ -1,0 +1,11 @@
+using AgreeApp.Views.Page.Bases;
+
+namespace AgreeApp.Views.Page.Menus;
+
+public partial class MenuPage : PageBase
+{
+    public MenuPage()
+    {
+        InitializeComponent();
+    }
+}

@@ -1,0 +1,383 @@
+// Stand-in for Android's MainApplication and MainActivity: boots the app as they do (platform
+// services, MauiProgram.CreateMauiApp, the window) and turns console commands into what a user's
+// touches, the back button, links and notification taps do on a phone.
+using System.Diagnostics;
+using System.Globalization;
+using AgreeApp.Logics.Enums;
+using AgreeApp.Logics.Infrastructure.Ioc;
+using AgreeApp.Logics.Service;
+using AgreeApp.Logics.Service.Interfaces.Common;
+using AgreeApp.Logics.Service.Interfaces.FireBaseAnalytics;
+using AgreeApp.Logics.Service.Interfaces.FirebaseCrashlytics;
+using AgreeApp.Logics.Service.Interfaces.FirebaseRemoteConfig;
+using AgreeApp.Logics.Service.Interfaces.LoginBiometric;
+using AgreeApp.Logics.Service.Interfaces.OpenExternalAppService;
+using AgreeApp.Logics.Service.Interfaces.Permission;
+using AgreeApp.Logics.Service.Interfaces.SignaturePad;
+using AgreeApp.Logics.Service.Interfaces.YourSign;
+using AgreeApp.Logics.Util;
+using AgreeApp.Views.Markup.Effect;
+using AgreeApp.Views.ViewModel.Bases;
+using AgreeAppMaui;
+using Microsoft.Extensions.DependencyInjection;
+using Mopups.Interfaces;
+using Newtonsoft.Json.Linq;
+using Prism.Common;
+using Prism.Ioc;
+using System.Reflection;
+
+namespace AgreeApp.Host;
+
+public sealed class HostApp
+{
+    public static HostApp Current { get; private set; }
+
+    readonly IDictionary<string, string> _settings;
+    readonly HostSyncContext _sync = new();
+    readonly List<string> _notices = new();
+    HostScreen _screen;
+
+    public string DataDir { get; }
+    public HostDialogs Dialogs { get; } = new();
+    public MauiApp MauiApp { get; private set; }
+    public Application App { get; private set; }
+    public Window Window { get; private set; }
+    public IServiceProvider Services => MauiApp.Services;
+    public Color StatusBarColor { get; set; }
+    public bool Exited { get; private set; }
+    /// <summary>Exceptions the app let escape (a phone would have crashed); also written to stderr.</summary>
+    public List<Exception> Faults { get; } = new();
+
+    /// <summary>The page a user sees (top modal or popup, else the current page of the main stack).</summary>
+    public Page CurrentPage => Window?.Page is { } page ? HostScreen.Shown(page) : null;
+
+    /// <summary>The screen as last printed, and what its numbers stand for.</summary>
+    public string Screen { get; private set; }
+    public IReadOnlyList<HostTarget> Targets => _screen?.Targets ?? [];
+
+    HostApp(string dataDir, IDictionary<string, string> settings)
+    {
+        _settings = settings ?? new Dictionary<string, string>();
+        DataDir = Directory.CreateDirectory(dataDir).FullName;
+    }
+
+    /// <summary>A setting: from the settings given to Boot, else the environment variable, else the fallback.</summary>
+    public string Setting(string name, string fallback = null) =>
+        _settings.TryGetValue(name, out var value) ? value : Environment.GetEnvironmentVariable(name) ?? fallback;
+
+    /// <summary>
+    /// Starts the app as Android does (one app per process at a time): MAUI's dispatcher and
+    /// Essentials, MauiProgram.CreateMauiApp with the host's platform services, the window (App.OnInitialized,
+    /// then the first page), then waits until the first screen is shown.
+    /// </summary>
+    public static HostApp Boot(string dataDir, IDictionary<string, string> settings = null)
+    {
+        var host = Current = new HostApp(dataDir, settings);
+        host.OnUi(() =>
+        {
+            HostPlatform.Install(host);
+            host.MauiApp = MauiProgram.CreateMauiApp(host.RegisterTypes);
+            host.App = (Application)host.Services.GetRequiredService<IApplication>();
+            host.Window = (Window)((IApplication)host.App).CreateWindow(new ActivationState(new MauiContext(host.Services)));
+            ((IWindow)host.Window).Created();
+            ((IWindow)host.Window).Activated();
+            // MainActivity.OnResume
+            Ioc.Current.Resolve<INfcScannerService>().StartListening();
+        });
+        host.Refresh();
+        return host;
+    }
+
+    /// <summary>MainApplication.RegisterTypes with the host's stand-ins: same interfaces, same lifetimes.</summary>
+    void RegisterTypes(IContainerRegistry containerRegistry)
+    {
+        containerRegistry.Register<IPlatformInfoService, PlatformInfoService>();
+        containerRegistry.RegisterSingleton<ISignaturePadService, SignaturePadService>();
+        containerRegistry.Register<IBiometricAuthenticationService, BiometricAuthenticationService>();
+        containerRegistry.Register<IExtendedPageDialogService, ExtendedPageDialogService>();
+        containerRegistry.Register<IAndroidSystemColorService, AndroidSystemColorService>();
+        containerRegistry.Register<IRegisterNotification, RegisterNotification>();
+        containerRegistry.Register<ICloseApplication, CloseApplication>();
+        containerRegistry.Register<IKeyboardNotifications, KeyboardNotifications>();
+        containerRegistry.Register<IEntryKeyboardNotifications, EntryKeyboardNotifications>();
+        containerRegistry.Register<IEditorKeyboardNotifications, EditorKeyboardNotifications>();
+        containerRegistry.Register<IAnalyticsService, AnalyticsService>();
+        containerRegistry.RegisterSingleton<IFirebaseRemoteConfigService, FirebaseRemoteConfigService>();
+        containerRegistry.RegisterSingleton<ICrashlyticsService, CrashlyticsService>();
+        containerRegistry.RegisterSingleton<IYourSignPlatformService, YourSignPlatformService>();
+        containerRegistry.Register<IPlaySoundService, PlaySoundService>();
+        containerRegistry.RegisterSingleton<INfcScannerService, NfcScannerService>();
+        containerRegistry.Register<IAndroidExternalFilesService, AndroidExternalFilesService>();
+        containerRegistry.Register<IReadMediaImagesPermission, ReadMediaImagesPermission>();
+        containerRegistry.RegisterSingleton<IOpenExternalAppService, OpenExternalAppService>();
+        containerRegistry.RegisterSingleton<ILegacySecureService, LegacySecureService>();
+        containerRegistry.Register<IBrowserService, BrowserService>();
+    }
+
+    /// <summary>Runs one command line, waits until the app is idle and gives the screen (after any notices and errors).</summary>
+    public string Execute(string line)
+    {
+        var parts = line.Trim().Split(' ', 2);
+        var arg = parts.Length > 1 ? parts[1] : "";
+        string error = null;
+        OnUi(() => error = parts[0] switch
+        {
+            "type" => WithTarget(arg, out var t, out var text) ?? Type(t, text),
+            "tap" => WithTarget(arg, out var t, out _) ?? Tap(t),
+            "select" => WithTarget(arg, out var t, out var index) ?? Select(t, index),
+            "toggle" => WithTarget(arg, out var t, out _) ?? Toggle(t),
+            "back" => Back(),
+            "answer" => Dialogs.Answer(arg),
+            "draw" => Draw(arg),
+            "link" => Link(arg),
+            "push" => Push(arg),
+            "quit" => Exit(),
+            _ => $"unknown command \"{parts[0]}\": type N text, tap N, select N i, toggle N, back, answer TEXT, draw x,y ..., link URL, push JSON, quit",
+        });
+        if (error != null) Notice($"! {error}");
+        if (!Exited) WaitUntilIdle();
+        return Refresh();
+    }
+
+    /// <summary>Prints a line before the next screen: what a phone would do outside the app (browser, sound...).</summary>
+    public void Notice(string text) { lock (_notices) _notices.Add(text); }
+
+    public string Exit() { Exited = true; return null; }
+
+    internal void AppendLog(string file, string name, object[] values) =>
+        File.AppendAllText(Path.Combine(DataDir, file), $"{DateTime.Now:O}\t{name}\t{string.Join("\t", values)}\n");
+
+    internal static void Fault(Exception e)
+    {
+        Current?.Faults.Add(e);
+        Console.Error.WriteLine($"EXCEPTION {e}");
+    }
+
+    string Refresh()
+    {
+        _screen = Render();
+        string notices;
+        lock (_notices) { notices = string.Concat(_notices.Select(n => n + "\n")); _notices.Clear(); }
+        return Screen = notices + _screen;
+    }
+
+    HostScreen Render()
+    {
+        for (var attempt = 0; ; attempt++)
+        {
+            try { return HostScreen.Render(Window?.Page, Dialogs.Open); }
+            catch (InvalidOperationException) when (attempt < 5) { Thread.Sleep(20); }
+        }
+    }
+
+    /// <summary>
+    /// Waits until no posted work or command is running (an open dialog waits for its answer) and
+    /// the screen has not changed for 200 ms; gives up after AGREE_IDLE_MS (10 s).
+    /// </summary>
+    public void WaitUntilIdle()
+    {
+        var cap = int.Parse(Setting("AGREE_IDLE_MS", "10000"), CultureInfo.InvariantCulture);
+        var clock = Stopwatch.StartNew();
+        var stableSince = 0L;
+        string last = null;
+        while (clock.ElapsedMilliseconds < cap)
+        {
+            Thread.Sleep(25);
+            var busy = _sync.Posted > 0 || HostDispatcher.Pending > 0 || (_sync.AsyncVoid > 0 && Dialogs.Open.Count == 0);
+            var now = Render().ToString();
+            if (busy || now != last) { last = now; stableSince = clock.ElapsedMilliseconds; }
+            else if (clock.ElapsedMilliseconds - stableSince >= 200) return;
+        }
+    }
+
+    /// <summary>Runs app code as the UI thread would: under the host's synchronization context, exceptions reported.</summary>
+    void OnUi(Action action)
+    {
+        var old = SynchronizationContext.Current;
+        SynchronizationContext.SetSynchronizationContext(_sync);
+        try { action(); }
+        catch (Exception e) { Fault(e); }
+        finally { SynchronizationContext.SetSynchronizationContext(old); }
+    }
+
+    string WithTarget(string arg, out HostTarget target, out string rest)
+    {
+        var parts = arg.Split(' ', 2);
+        rest = parts.Length > 1 ? parts[1] : "";
+        target = int.TryParse(parts[0], out var n) && n >= 1 && n <= Targets.Count ? Targets[n - 1] : null;
+        return target == null ? $"no element {parts[0]} on the screen" : null;
+    }
+
+    static string Type(HostTarget target, string text)
+    {
+        switch (target.Element)
+        {
+            case InputView { IsEnabled: false } or InputView { IsReadOnly: true }: return "not editable";
+            case InputView input: input.Text = input.MaxLength >= 0 && text.Length > input.MaxLength ? text[..input.MaxLength] : text; return null;
+            case DatePicker date when DateTime.TryParse(text, CultureInfo.InvariantCulture, out var day): date.Date = day; return null;
+            default: return "not a text field";
+        }
+    }
+
+    string Tap(HostTarget target)
+    {
+        if (target.Element is VisualElement { IsEnabled: false }) return "disabled";
+        switch (target.Element)
+        {
+            case Page tab when target.List is TabbedPage tabs: tabs.CurrentPage = tab; return null;
+            case ToolbarItem item: ((IMenuItemController)item).Activate(); return null;
+            case Button button: button.SendClicked(); return null;
+            case ImageButton button: button.SendClicked(); return null;
+            case Switch or CheckBox or RadioButton: return Toggle(target);
+            case Span span: return Tapped(span.GestureRecognizers, span.Parent?.Parent as View);
+        }
+        if (target.List != null) return TapRow(target);
+        return target.Element is View view ? Tapped(view.GestureRecognizers, view) : "nothing to tap";
+    }
+
+    /// <summary>Runs the tap recognizers and the touch effect's command of a view.</summary>
+    static string Tapped(IEnumerable<IGestureRecognizer> recognizers, View view)
+    {
+        var taps = recognizers.OfType<TapGestureRecognizer>().ToList();
+        foreach (var tap in taps)
+            typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(tap, [view, null]);
+        var command = view == null ? null : TouchEffect.GetCommand(view);
+        var parameter = command == null ? null : TouchEffect.GetCommandParameter(view);
+        if (command?.CanExecute(parameter) == true) command.Execute(parameter);
+        return taps.Count == 0 && command == null ? "nothing to tap" : null;
+    }
+
+    /// <summary>A row tap: ListView's ItemTapped and selection, CollectionView's selection, else the row's own tap.</summary>
+    static string TapRow(HostTarget row)
+    {
+        switch (row.List)
+        {
+            case ListView list:
+                list.NotifyRowTapped(row.Group, row.Index, row.Element as Cell);
+                return null;
+            case SelectableItemsView { SelectionMode: SelectionMode.Single } list:
+                list.SelectedItem = row.Item;
+                return null;
+            case SelectableItemsView { SelectionMode: SelectionMode.Multiple } list:
+                if (!list.SelectedItems.Remove(row.Item)) list.SelectedItems.Add(row.Item);
+                return null;
+            default:
+                return row.Element is View view ? Tapped(view.GestureRecognizers, view) : "nothing to tap";
+        }
+    }
+
+    static string Select(HostTarget target, string choice)
+    {
+        if (target.Element is not Picker picker) return "not a picker";
+        var index = int.TryParse(choice, out var i) ? i : picker.Items.IndexOf(choice);
+        if (index < 0 || index >= picker.Items.Count) return $"no choice \"{choice}\": 0..{picker.Items.Count - 1} or {string.Join(", ", picker.Items)}";
+        picker.SelectedIndex = index;
+        return null;
+    }
+
+    static string Toggle(HostTarget target)
+    {
+        switch (target.Element)
+        {
+            case VisualElement { IsEnabled: false }: return "disabled";
+            case Switch x: x.IsToggled = !x.IsToggled; return null;
+            case CheckBox x: x.IsChecked = !x.IsChecked; return null;
+            case RadioButton x: x.IsChecked = true; return null;
+            default: return "not a switch";
+        }
+    }
+
+    /// <summary>
+    /// MainActivity.OnBackPressed: an open popup takes the press (only a back-press handler hears
+    /// it); otherwise the page (or its tab or flyout container) gets it. A press no page takes does
+    /// what the platform does by default: pops the modal page, else goes back in the navigation stack.
+    /// </summary>
+    string Back()
+    {
+        var popups = Ioc.Current.Resolve<IPopupNavigation>();
+        if (popups.PopupStack.Count > 0)
+        {
+            var top = popups.PopupStack.LastOrDefault();
+            if (top != null && top.GetType().GetInterfaces().Any(i => i.Name == "IPopupBackPressHandler"))
+                top.SendBackButtonPressed();
+            return null;
+        }
+        var activePage = MvvmHelpers.GetCurrentPage(App.MainPage);
+        var navigationPage = activePage.Parent as NavigationPage;
+        var isRoot = navigationPage == null || navigationPage.RootPage == activePage;
+        bool handled;
+        if (isRoot)
+        {
+            var activeRoot = activePage.Parent;
+            if (activeRoot?.Parent is TabbedPage tabbedPage) handled = tabbedPage.SendBackButtonPressed();
+            else if (activeRoot is NavigationPage) handled = activePage.SendBackButtonPressed();
+            else if (activeRoot is TabbedPage tabbedPageActive) handled = tabbedPageActive.SendBackButtonPressed();
+            else handled = false;
+        }
+        else handled = activePage.SendBackButtonPressed();
+        if (handled) return null;
+        var shown = CurrentPage;
+        if (Window.Page.Navigation.ModalStack.Count > 0 || !isRoot)
+            _ = shown.CreateNavigationService().GoBackAsync();
+        return null;
+    }
+
+    string Draw(string arg)
+    {
+        var pad = Targets.Select(t => t.Element).OfType<Signature.Pad.SignaturePadView>().FirstOrDefault();
+        if (pad == null) return "no signature pad on the screen";
+        var points = new List<Point>();
+        foreach (var pair in arg.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+        {
+            var xy = pair.Split(',');
+            if (xy.Length != 2 || !double.TryParse(xy[0], CultureInfo.InvariantCulture, out var x) || !double.TryParse(xy[1], CultureInfo.InvariantCulture, out var y))
+                return $"not a point: {pair} (write x,y)";
+            points.Add(new Point(x, y));
+        }
+        pad.Draw(points);
+        return null;
+    }
+
+    string Link(string url)
+    {
+        if (!Uri.TryCreate(url.Trim(), UriKind.RelativeOrAbsolute, out var uri)) return "not an address";
+        App.SendOnAppLinkRequestReceived(uri);
+        return null;
+    }
+
+    /// <summary>
+    /// MainActivity.HandlePushNotificationTapped with the notification's extras as JSON, e.g.
+    /// {"category":"Documents","version":"Version2"} or {"category":"Promotions","targetUrl":"https://..."}.
+    /// </summary>
+    string Push(string json)
+    {
+        JObject extras;
+        try { extras = JObject.Parse(json); }
+        catch (Exception e) { return $"not JSON: {e.Message}"; }
+        if (!Enum.TryParse((string)extras["category"], out PushNotificationsCategory category)) return null;
+        switch (category)
+        {
+            case PushNotificationsCategory.Documents:
+                var version = Enum.TryParse((string)extras["version"], out NotificationVersion parsed) ? parsed : NotificationVersion.Version1;
+                _ = GetViewModelBase()?.GoToAllDocumentPageIfTokenAliveAsync(new DocumentNotificationPayload { Version = version, Status = null });
+                break;
+            case PushNotificationsCategory.Promotions:
+                var url = (string)extras["targetUrl"];
+                if (!string.IsNullOrWhiteSpace(url) && CommonUtilities.IsUrlInTrustedDomains(url))
+                    _ = GetViewModelBase()?.GoToPromotionPage(url);
+                break;
+        }
+        return null;
+    }
+
+    /// <summary>MainActivity.GetViewModelBase: the signature pad's, else the top popup's, else the current page's view model.</summary>
+    ViewModelBase GetViewModelBase()
+    {
+        var padPage = Ioc.Current.Resolve<ISignaturePadService>().GetShowingPage();
+        if (padPage != null) return padPage.BindingContext as ViewModelBase;
+        if (MvvmHelpers.GetCurrentPage(App.MainPage)?.BindingContext is not ViewModelBase viewModelBase) return null;
+        var popupStack = Ioc.Current.Resolve<IPopupNavigation>().PopupStack;
+        if (popupStack == null || !popupStack.Any()) return viewModelBase;
+        return popupStack.LastOrDefault()?.BindingContext as PopupViewModelBase;
+    }
+}

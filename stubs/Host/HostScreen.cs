@@ -1,0 +1,202 @@
+// Stand-in for Android's renderer: the shown page written as numbered text lines, from the
+// element tree as MAUI holds it (list rows are made from their item templates).
+using System.Runtime.CompilerServices;
+using System.Text;
+using AgreeApp.Views.Markup.Effect;
+using Mopups.Pages;
+
+namespace AgreeApp.Host;
+
+/// <summary>What a number on the screen stands for.</summary>
+public sealed class HostTarget
+{
+    public Element Element { get; init; }
+    /// <summary>For a list row: the list, the item, its index (in its group) and its group index.</summary>
+    public Element List { get; init; }
+    public object Item { get; init; }
+    public int Index { get; init; }
+    public int Group { get; init; }
+}
+
+sealed class HostScreen
+{
+    static readonly ConditionalWeakTable<Element, Dictionary<object, Element>> Rows = new();
+    readonly StringBuilder _text = new();
+    public readonly List<HostTarget> Targets = new();
+    int _depth;
+    bool _inRow;
+
+    public static HostScreen Render(Page root, IEnumerable<HostDialog> dialogs)
+    {
+        var screen = new HostScreen();
+        if (root != null) screen.Page(root);
+        foreach (var dialog in dialogs) screen.Line(dialog.ToString());
+        return screen;
+    }
+
+    public override string ToString() => _text.ToString();
+
+    /// <summary>The page a user sees: the top modal page, else the current page of the window's page.</summary>
+    public static Page Shown(Page page) => page.Navigation.ModalStack.LastOrDefault() is { } modal ? Inner(modal) : Inner(page);
+
+    public static Page Inner(Page page) => page switch
+    {
+        NavigationPage n => n.CurrentPage == null ? n : Inner(n.CurrentPage),
+        TabbedPage t => t.CurrentPage == null ? t : Inner(t.CurrentPage),
+        FlyoutPage f => f.IsPresented ? Inner(f.Flyout) : Inner(f.Detail),
+        _ => page,
+    };
+
+    void Page(Page root)
+    {
+        var modals = root.Navigation.ModalStack;
+        var top = Shown(root);
+        if (modals.Count > 0 && modals[^1] is PopupPage)
+            Line($"(under {Header(modals.Count > 1 ? Inner(modals[^2]) : Inner(root))})");
+        Line($"== {Header(top)}");
+        foreach (var item in top.ToolbarItems) Add(new HostTarget { Element = item }, $"toolbar {Q(item.Text)}");
+        Walk(top);
+        for (Element e = top; e != null; e = e.Parent)
+            if (e is TabbedPage tabs)
+                foreach (var tab in tabs.Children)
+                    Add(new HostTarget { Element = tab, List = tabs }, $"tab {Q(tab.Title)}{(tab == tabs.CurrentPage ? " *" : "")}");
+    }
+
+    static string Header(Page page) => $"{page.GetType().Name} {Q(page.Title)}";
+
+    void Walk(Element e)
+    {
+        if (e is VisualElement { IsVisible: false }) return;
+        switch (e)
+        {
+            case Label x:
+                if (!_inRow && !string.IsNullOrEmpty(LabelText(x)) || Tappable(x)) Add(new HostTarget { Element = x }, $"{(Tappable(x) ? "tap label" : "label")} {Q(LabelText(x))}");
+                foreach (var span in x.FormattedText?.Spans.Where(s => s.GestureRecognizers.Count > 0) ?? [])
+                    Add(new HostTarget { Element = span }, $"link {Q(span.Text)}");
+                return;
+            case Entry x: Add(x, $"entry {Q(x.IsPassword && !string.IsNullOrEmpty(x.Text) ? "***" : x.Text)}{Hint(x.Placeholder)}{Off(x)}"); return;
+            case Editor x: Add(x, $"editor {Q(x.Text)}{Hint(x.Placeholder)}{Off(x)}"); return;
+            case SearchBar x: Add(x, $"search {Q(x.Text)}{Hint(x.Placeholder)}{Off(x)}"); return;
+            case Button x: Add(x, $"button {Q(x.Text)}{Off(x)}"); return;
+            case ImageButton x: Add(x, $"imagebutton {Source(x.Source)}{Off(x)}"); return;
+            case Switch x: Add(x, $"switch {(x.IsToggled ? "on" : "off")}{Off(x)}"); return;
+            case CheckBox x: Add(x, $"checkbox {(x.IsChecked ? "on" : "off")}{Off(x)}"); return;
+            case RadioButton x: Add(x, $"radio {Q(x.Content?.ToString())} {(x.IsChecked ? "on" : "off")}{Off(x)}"); return;
+            case Picker x: Add(x, $"picker {Q(x.SelectedIndex >= 0 && x.SelectedIndex < x.Items.Count ? x.Items[x.SelectedIndex] : "")} [{string.Join(" | ", x.Items)}]{Off(x)}"); return;
+            case DatePicker x: Add(x, $"date {x.Date:yyyy-MM-dd}{Off(x)}"); return;
+            case ActivityIndicator x: if (x.IsRunning) Line("(loading)"); return;
+            case Signature.Pad.SignaturePadView x: Add(x, $"signature pad ({x.Strokes?.Count() ?? 0} strokes)"); return;
+            case WebView x: Add(x, $"web {(x.Source as UrlWebViewSource)?.Url ?? "(html)"}"); return;
+            case ListView x: List(x); return;
+            case ItemsView x: Items(x); return;
+            case Image x: if (Tappable(x)) Add(x, $"tap image {Source(x.Source)}"); return;
+        }
+        if (e is View v && Tappable(v)) Add(v, $"tap {Q(Texts(v))}");
+        foreach (var child in ((IVisualTreeElement)e).GetVisualChildren().OfType<Element>().ToList()) Walk(child);
+    }
+
+    void List(ListView list)
+    {
+        if (list.Header is View header) Walk(header);
+        var groups = list.IsGroupingEnabled ? Source(list.ItemsSource) : new() { list.ItemsSource };
+        for (var g = 0; g < groups.Count; g++)
+        {
+            if (list.IsGroupingEnabled && list.GroupHeaderTemplate != null) Line(Texts(Cell(Realize(list, groups[g], list.GroupHeaderTemplate))));
+            var items = Source(groups[g] as System.Collections.IEnumerable);
+            for (var i = 0; i < items.Count; i++)
+                Row(list, items[i], list.ItemTemplate, g, i);
+        }
+        if (list.Footer is View footer) Walk(footer);
+    }
+
+    void Items(ItemsView list)
+    {
+        if (list is StructuredItemsView { Header: View header }) Walk(header);
+        var grouped = list is GroupableItemsView { IsGrouped: true };
+        var groups = grouped ? Source(list.ItemsSource) : new() { list.ItemsSource };
+        var count = 0;
+        for (var g = 0; g < groups.Count; g++)
+        {
+            if (grouped && list is GroupableItemsView { GroupHeaderTemplate: { } groupHeader }) Line(Texts(Realize(list, groups[g], groupHeader)));
+            var items = Source(groups[g] as System.Collections.IEnumerable);
+            for (var i = 0; i < items.Count; i++, count++)
+                Row(list, items[i], list.ItemTemplate, g, i);
+        }
+        if (count == 0 && list.EmptyView is View empty) Walk(empty);
+        else if (count == 0 && list.EmptyView is string text) Line($"label {Q(text)}");
+        if (list is StructuredItemsView { Footer: View footer }) Walk(footer);
+    }
+
+    void Row(Element list, object item, DataTemplate template, int group, int index)
+    {
+        if (item == null) return;
+        var row = Realize(list, item, template);
+        Add(new HostTarget { Element = row, List = list, Item = item, Group = group, Index = index }, $"row {Q(Texts(Cell(row)))}");
+        var inRow = _inRow;
+        _inRow = true;
+        _depth++;
+        Walk(Cell(row));
+        _depth--;
+        _inRow = inRow;
+    }
+
+    /// <summary>Makes the row from its template once per item, bound to the item.</summary>
+    static Element Realize(Element list, object item, DataTemplate template)
+    {
+        var rows = Rows.GetOrCreateValue(list);
+        lock (rows)
+        {
+            if (rows.TryGetValue(item, out var made)) return made;
+            if (template is DataTemplateSelector selector) template = selector.SelectTemplate(item, list);
+            var row = template?.CreateContent() as Element ?? new Label { Text = item.ToString() };
+            row.BindingContext = item;
+            row.Parent = list;
+            return rows[item] = row;
+        }
+    }
+
+    static Element Cell(Element row) => row switch
+    {
+        ViewCell c => c.View,
+        TextCell c => new Label { Text = $"{c.Text} {c.Detail}".Trim() },
+        _ => row,
+    };
+
+    static List<object> Source(System.Collections.IEnumerable items) => items?.Cast<object>().ToList() ?? new();
+
+    static bool Tappable(Element e) =>
+        e is View v && (v.GestureRecognizers.OfType<TapGestureRecognizer>().Any() || TouchEffect.GetCommand(v) != null);
+
+    static string LabelText(Label label) => label.FormattedText is { } f ? string.Concat(f.Spans.Select(s => s.Text)) : label.Text;
+
+    /// <summary>The texts inside an element, to name a row or a tappable area.</summary>
+    static string Texts(Element e)
+    {
+        var texts = new List<string>();
+        void Collect(Element x)
+        {
+            if (x is VisualElement { IsVisible: false }) return;
+            var text = x switch { Label l => LabelText(l), Button b => b.Text, _ => null };
+            if (!string.IsNullOrWhiteSpace(text)) texts.Add(text.Trim());
+            if (x is not ItemsView and not ListView)
+                foreach (var child in ((IVisualTreeElement)x).GetVisualChildren().OfType<Element>()) Collect(child);
+        }
+        if (e != null) Collect(e);
+        return string.Join(" | ", texts);
+    }
+
+    static string Source(ImageSource source) => source switch { FileImageSource f => f.File, UriImageSource u => u.Uri?.ToString(), null => "", _ => source.GetType().Name };
+    static string Hint(string placeholder) => string.IsNullOrEmpty(placeholder) ? "" : $" ({placeholder})";
+    static string Off(VisualElement e) => e.IsEnabled ? "" : " (disabled)";
+    static string Q(string s) => $"\"{s?.Replace("\n", "\\n")}\"";
+
+    void Add(VisualElement element, string text) => Add(new HostTarget { Element = element }, text);
+
+    void Add(HostTarget target, string text)
+    {
+        Targets.Add(target);
+        Line($"[{Targets.Count}] {text}");
+    }
+
+    void Line(string text) => _text.Append(' ', 2 * _depth).AppendLine(text);
+}
