@@ -3,7 +3,6 @@
 // under /v0/api (/v1/api for ISubContextRootServerApi) from an in-memory state loaded from the seed file, plus
 // /files/json/information_app[_en].json, /files/documents/{id}.pdf (download URLs) and GET /_state (the state, for tests).
 // Start: dotnet run --project stubs/ApiServer -- --urls http://127.0.0.1:5080 --seed stubs/ApiServer/sample-seed.json
-using System.Text.RegularExpressions;
 using AgreeApp.Logics.ApiDefinitions.Authentication;
 using AgreeApp.Logics.ApiDefinitions.ChangePassword;
 using AgreeApp.Logics.ApiDefinitions.Contract;
@@ -30,9 +29,6 @@ var builder = WebApplication.CreateBuilder(args);
 builder.Logging.SetMinimumLevel(LogLevel.Warning);
 var S = State.Load(builder.Configuration["seed"] ?? throw new ArgumentException("--seed <file> is required"));
 var app = builder.Build();
-// Refit joins the base address ".../v0/api/" and "/sp/..." with a double slash.
-app.Use((c, next) => { c.Request.Path = new PathString(Regex.Replace(c.Request.Path.Value ?? "", "/{2,}", "/")); return next(c); });
-app.UseRouting();
 var sp = app.MapGroup("/v0/api/sp");
 
 #region Authentication
@@ -348,7 +344,7 @@ Post(sp, "/document/additionalField", c =>
     var fields = e.Signers.Where(s => S.Owns(c.User, s)).SelectMany(s => s.Docs).Where(x => x.DocumentId == d.Id).SelectMany(x => x.Fields).ToList();
     return new DocumentAdditionalFieldResponse { Result = new DocumentAdditionalFieldResult {
         AdditionalFields = fields.Where(f => f.FieldType is EnvelopeSignInfoFieldType.FreeText or EnvelopeSignInfoFieldType.Date)
-            .Select(f => { var t = Conv<FreeTextField>(f); t.FreeText = f.Comment; return t; }).ToList(),
+            .Select(f => { var t = Conv<FreeTextField>(f); (t.FreeText, t.FontSizeScale) = (f.Comment, f.FontSizeScale ?? 1); return t; }).ToList(),
         CheckBoxFields = fields.Where(f => f.FieldType == EnvelopeSignInfoFieldType.Checkbox).Select(Conv<CheckBoxField>).ToList(),
         AdditionalSignFields = fields.Where(f => f.FieldType == EnvelopeSignInfoFieldType.AdditionalSignature).Select(Conv<AdditionalSignatureField>).ToList(),
         FillTextFields = d.FillFields.Where(f => f.LabelText == null && f.FieldType != EnvelopeSignInfoFieldType.Checkbox)

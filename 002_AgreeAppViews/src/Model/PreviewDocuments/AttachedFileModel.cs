@@ -68,7 +68,7 @@ namespace AgreeApp.Views.Model.PreviewDocuments
         /// </summary>
         public bool IsPdfFile
         {
-            get => IsAdd is false && Image is null && FileType == FileType.PDF;
+            get => IsAdd is false && Image is null && FileType == FileType.PdfFile;
         }
 
         /// <summary>

@@ -56,7 +56,7 @@ namespace AgreeApp.Views.Model.PreviewDocuments
         /// <summary>
         /// Defaults to the Japan format, and Copy carries it over.
         /// </summary>
-        public DateFormatType FormatDateType { get; set; } = DateFormatType.Japan;
+        public DateFormatType FormatDateType { get; set; } = DateFormatType.YearMonthDayJP;
 
         public bool? IsReadOnly { get; set; }
 

@@ -162,13 +162,13 @@ public class TemplateReceiverModel : BindableBase
             bool downloadInfoValid = true;
             switch (DownloadCodeType)
             {
-                case DownloadCodeType.FREE:
+                case DownloadCodeType.SenderOwnSetting:
                     downloadInfoValid = ValidationUtil.IsValidHalfWidthAlphaNum(DownloadCode);
                     break;
-                case DownloadCodeType.PHONE_NUMBER:
+                case DownloadCodeType.SMSAutoIssuance:
                     downloadInfoValid = ValidationUtil.IsValidPhoneRegex(DownloadCodePhoneNumber);
                     break;
-                case DownloadCodeType.NO_SET:
+                case DownloadCodeType.NotSet:
                     break;
             }
             return emailOrPhoneValid && nameInfoValid && downloadInfoValid;

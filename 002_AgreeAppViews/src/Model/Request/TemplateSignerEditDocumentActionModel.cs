@@ -96,8 +96,8 @@ public class TemplateSignerEditDocumentActionModel : BindableBase
         {
             if (IsSign == null || IsVerificationUse == null)
                 return false;
-            return IsSign.Value == TemplateDocumentActionIsSign.IS_SIGN
-                && IsVerificationUse.GetValueOrDefault() == VerificationUseType.SHOW;
+            return IsSign.Value == TemplateDocumentActionIsSign.Sign
+                && IsVerificationUse.GetValueOrDefault() == VerificationUseType.Requested;
         }
     }
     private TemplateIsAttachedFile? _selectedAttachedImage;
@@ -112,7 +112,7 @@ public class TemplateSignerEditDocumentActionModel : BindableBase
     /// <summary>
     /// Null is read as the enum's default value before the comparison.
     /// </summary>
-    public bool VisibleDriverLicenseCheck => IsDriversLicenseFormatCheckUse.GetValueOrDefault() == IsDriverLicenseCheckUse.SHOW;
+    public bool VisibleDriverLicenseCheck => IsDriversLicenseFormatCheckUse.GetValueOrDefault() == IsDriverLicenseCheckUse.Required;
     
     /// <summary>
     /// A null in either value gives "-". IS_SEND with IS_SEND gives the do-not-send text, and
@@ -129,24 +129,24 @@ public class TemplateSignerEditDocumentActionModel : BindableBase
             string action = string.Empty;
             switch (IsSign.Value)
             {
-                case TemplateDocumentActionIsSign.IS_SEND:
+                case TemplateDocumentActionIsSign.Unsign:
                     switch (IsShow.Value)
                     {
-                        case TemplateDocumentActionIsShow.IS_SEND:
+                        case TemplateDocumentActionIsShow.Display:
                             action = AppResources.SettingReceiver_DoNotSend;
                             break;
-                        case TemplateDocumentActionIsShow.IS_NOT_SEND:
+                        case TemplateDocumentActionIsShow.NoDisplay:
                             action = AppResources.SettingSigner_Confirm;
                             break;
                     }
                     break;
-                case TemplateDocumentActionIsSign.IS_SIGN:
+                case TemplateDocumentActionIsSign.Sign:
                     switch (IsShow.Value)
                     {
-                        case TemplateDocumentActionIsShow.IS_SEND:
+                        case TemplateDocumentActionIsShow.Display:
                             action = AppResources.SettingSigner_Signature;
                             break;
-                        case TemplateDocumentActionIsShow.IS_NOT_SEND:
+                        case TemplateDocumentActionIsShow.NoDisplay:
                             action = "-";
                             break;
                     }

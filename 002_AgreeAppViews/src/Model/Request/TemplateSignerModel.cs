@@ -87,7 +87,7 @@ public class TemplateSignerModel : BindableBase
     /// <summary>
     /// True only when both nullable enums hold these values; null in either gives false.
     /// </summary>
-    public bool IsInPerson => SignerType is SignerTypeTemplate.Signer && SignType is AgreeApp.Logics.Enums.SignType.InPerson;
+    public bool IsInPerson => SignerType is SignerTypeTemplate.CounterParty && SignType is AgreeApp.Logics.Enums.SignType.FaceToFace;
 
     private bool _isEditedInPersonName;
 
@@ -175,10 +175,10 @@ public class TemplateSignerModel : BindableBase
             // A null or unlisted value yields an empty string.
             switch (IsOrSign)
             {
-                case IsOrSignTemplate.AndSign:
+                case IsOrSignTemplate.And:
                     result = AppResources.SettingDestination_AndSign;
                     break;
-                case IsOrSignTemplate.OrSign:
+                case IsOrSignTemplate.Or:
                     result = AppResources.SettingDestination_OrSign;
                     break;
             }
@@ -264,13 +264,13 @@ public class TemplateSignerModel : BindableBase
             // attendant's division rather than the organisation.
             switch (SignerType)
             {
-                case AgreeApp.Logics.Enums.SignerTypeTemplate.Signer:
-                    if (SignType == AgreeApp.Logics.Enums.SignType.InPerson)
+                case AgreeApp.Logics.Enums.SignerTypeTemplate.CounterParty:
+                    if (SignType == AgreeApp.Logics.Enums.SignType.FaceToFace)
                     {
                         return AttendantDivisionName;
                     }
                     return OrganizeName;
-                case AgreeApp.Logics.Enums.SignerTypeTemplate.Viewer:
+                case AgreeApp.Logics.Enums.SignerTypeTemplate.InHouse:
                     return DepartmentDisplay;
             }
             return string.Empty;
@@ -291,10 +291,10 @@ public class TemplateSignerModel : BindableBase
             var isValidAccessCode = true;
             switch (AccessCodeType)
             {
-                case AccessCodeType.HalfWidthAlphanumeric:
+                case AccessCodeType.SenderOwnSetting:
                     isValidAccessCode = ValidationUtil.IsValidHalfWidthAlphaNum(AccessCode);
                     break;
-                case AccessCodeType.PhoneNumber:
+                case AccessCodeType.SMSAutoIssuance:
                     isValidAccessCode = ValidationUtil.IsValidPhoneRegex(AccessCodePhoneNumber);
                     break;
             }

@@ -5,7 +5,6 @@ using Microsoft.Maui.Graphics;
 
 namespace AgreeApp.Views.Page.PlanInfo;
 
-[XamlFilePath("Page/PlanInfo/PlanInfoPage.xaml")]
 public partial class PlanInfoPage : PageBase
 {
 	private readonly IPlatformInfoService _platformInfoServices;
