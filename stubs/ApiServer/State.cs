@@ -7,7 +7,6 @@ using AgreeApp.Logics.ApiDefinitions.Documents;
 using AgreeApp.Logics.ApiDefinitions.Envelopes;
 using AgreeApp.Logics.ApiDefinitions.Template;
 using AgreeApp.Logics.Enums;
-using AgreeApp.Logics.Infrastructure.Network.JsonConverters;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -228,42 +227,10 @@ public class PushDevice { public string Id, UserId, Token; }
 public class PasswordReset { public string LoginId, Token; public bool SendMail, Used; public DateTime CreatedAt = DateTime.Now; }
 public class MyNumberOrder { public string Id, UserId, DocumentInfosId, SignerId, Pk, Ac; public MyNumberData Registered; }
 
-// Local copy of the JsonSerializerSettings that RestFactory.BuildInternal hands to Refit (not reachable from outside 001).
+// The app's own wire settings (RestFactory.CreateJsonSettings), so requests and answers read as the app writes them.
 public static class Json
 {
-    public static readonly JsonSerializerSettings Settings = new()
-    {
-        DateParseHandling = DateParseHandling.None,
-        NullValueHandling = NullValueHandling.Ignore,
-        DateFormatString = "yyyy/MM/dd",
-        Culture = CultureInfo.InvariantCulture,
-        Converters =
-        {
-            new BooleanNullableConverter(), new IncludingTotalcountNullableConverter(), new DocumentTypeNullableConverter(), new DocumentStateNullableConverter(),
-            new OperationTypeNullableConverter(), new SignedStatusNullableConverter(), new ChangeSignerPermissionNullableConverter(), new DownloadTypeNullableConverter(),
-            new OperationDocumentAllTypeNullableConverter(), new IsSendMailSignerChangeNullableConverter(), new SignImageTypeNullableConverter(), new CreatedAtFromNullableConverter(),
-            new CreatedAtFromUnitNullableConverter(), new SignedFieldRequriedNullableConverter(), new VerificationUseTypeNullableConverter(), new IsCertificationNullableConverter(),
-            new UserRoleNullableConverter(), new SignatureIncludingDataConverter(), new IsAuthEmailNullableConverter(), new IsAutoLinkDocumentNullableConverter(),
-            new IsExpirationNullableConverter(), new IsPaymentNullableConverter(), new IsInvisibledSignatureNullableConverter(), new IsConfirmDocumentNullableConverter(),
-            new IsMultiSignPositionDocumentNullableConverter(), new IsNewVersionRequiredNullableConverter(), new IsSyncedDocumentNullableConverter(),
-            new WorkflowApplyStatusNullableConverter(), new EnvelopeSignImageTypeNullableConverter(), new EnvelopeSignerStatusNullableConverter(), new SearchTypeNullableConverter(),
-            new SignTypeNullableConverter(), new IsSpEnvelopeSignNullableConverter(), new IsCompilationNullableConverter(), new RequestTemplateIsChangeableNullableConverter(),
-            new SmartPhoneAvailabilityNullableConverter(), new TemplateFillTypeConverter(), new TemplateSignTypeConverter(), new SignerTypeTemplateNullableConverter(),
-            new IsOrSignTemplateNullableConverter(), new IsSignerChangeTemplateNullableConverter(), new EnvelopeSignInfoFieldTypeNullableConverter(),
-            new TemplateIsAttachedFileNullableConverter(), new TemplateIsSendMailNullableConverter(), new ReceiverDocumentSendingSettingNullableConverter(),
-            new TemplateDocumentActionIsSignNullableConverter(), new TemplateDocumentActionIsShowNullableConverter(), new UseTemplateNullableConverter(),
-            new AuthPinCodeResultNullableConverter(), new DocumentFlowStatusNullableConverter(), new EnvelopeFlowStatusNullableConverter(), new SignerReportIsSignNullableConverter(),
-            new EnvelopeCommentSearchTypeNullableConverter(), new EnvelopeSearchStatusNullableConverter(), new IsTsPdfDownloadNullableConverter(), new IsAutoLoginNullableConverter(),
-            new IsDriverLicenseCheckUseNullableConverter(), new PlatformTypeNullableConverter(), new IsSignReasonCheckUseNullableConverter(),
-            new IsDriverLicenseCheckLimitOverNullableConverter(), new IsDriverLicenseCheckedNullableConverter(), new PasswordExpiredNullableConverter(),
-            new IsInpersonSignatureNullableConverter(), new IsDocumentStorageCheckUseNullableConverter(), new IsAllowNotStoreDocumentCheckUseNullableConverter(),
-            new FolderStateNullableConverter(), new InPersonSkipSignerAddressNullableConverter(), new InPersonRestrictHandwriteNullableConverter(),
-            new UseUploadAttachmentNullableConverter(), new IsSendMailNullableConverter(), new UploadAttachmentRequiredConverter(), new IsSmsAccessCodeUseNullableConverter(),
-            new IsDeletableAccountNullableConverter(), new IsTwoFactorAuthNullableConverter(), new IsSetUpSignDateNullableConverter(), new DateFormatTypeNullableConverter(),
-            new IsManagedNullableConverter(), new InPersonKeepLoginNullableConverter(), new DownloadCodeTypeNullableConverter(), new AccessCodeTypeNullableConverter(),
-            new ContractStateNullableConverter(), new IsWorkflowSettingNullableConverter(), new IsSignerNullableConverter(),
-        },
-    };
+    public static readonly JsonSerializerSettings Settings = AgreeApp.Logics.Infrastructure.Network.Refit.RestFactory.CreateJsonSettings();
 
     public static readonly JsonSerializer Serializer = JsonSerializer.Create(Settings);
 }

@@ -121,6 +121,17 @@ public static class NavigationShortcuts
             return new LoginState { IsSucceeded = false, ErrorCode = loginDto.Status };
         }
 
+        await SetLoginSessionAsync(loginId, password, samlToken, result, storageService);
+        await GoToHomePageAsync(loginId, storageService, pageDialogService, platformInfoService, biometricAuthenticationService, authenticateService, signatureService);
+        return new LoginState { IsSucceeded = true };
+    }
+
+    /// <summary>
+    /// Keeps the session of a login the server accepted: tokens, the user's data in MemoryStorage,
+    /// and the password (saved under the login id for the next start).
+    /// </summary>
+    public static async Task SetLoginSessionAsync(string loginId, string password, string samlToken, Result result, IStorageService storageService)
+    {
         RequestBase.CurrentLoginId = loginId;
         RequestBase.SetAccessToken(result.AccessToken);
         RequestBase.SetRefreshToken(result.RefreshToken);
@@ -137,9 +148,6 @@ public static class NavigationShortcuts
         {
             await storageService.SetSecureAsync(loginId, password);
         }
-
-        await GoToHomePageAsync(loginId, storageService, pageDialogService, platformInfoService, biometricAuthenticationService, authenticateService, signatureService);
-        return new LoginState { IsSucceeded = true };
     }
 
     /// <summary>

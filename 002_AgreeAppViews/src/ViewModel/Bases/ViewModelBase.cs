@@ -245,7 +245,7 @@ public abstract class ViewModelBase : BindableBase, INavigatedAware, IPageLifecy
     /// Zero when the service or inset is unavailable.
     /// </summary>
     public double SafeAreaBottom =>
-        _platformInfoService?.GetSafeAreaInset()?.Bottom ?? default;
+        _platformInfoService?.GetSafeAreaInset().Bottom ?? default;
 
     public void HandleAppForegroundOnMediaServiceRunning()
     {

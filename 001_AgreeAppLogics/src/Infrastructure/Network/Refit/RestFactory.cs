@@ -189,11 +189,14 @@ public class RestFactory : IRestFactory
         return Connectivity.NetworkAccess;
     }
 
-    TApi BuildInternal<TApi>(HttpClient client)
+    /// <summary>
+    /// The wire settings of every API; the stand-in server reads and writes with the same ones.
+    /// </summary>
+    public static JsonSerializerSettings CreateJsonSettings()
     {
         // Dates stay as strings rather than DateTime, nulls are left out of requests, and the
         // culture is invariant so formatting does not depend on the device locale.
-        var settings = new JsonSerializerSettings
+        return new JsonSerializerSettings
         {
             DateParseHandling = DateParseHandling.None,
             NullValueHandling = NullValueHandling.Ignore,
@@ -286,6 +289,11 @@ public class RestFactory : IRestFactory
                 new IsSignerNullableConverter(),
             }
         };
+    }
+
+    TApi BuildInternal<TApi>(HttpClient client)
+    {
+        var settings = CreateJsonSettings();
 
         // Uses the tolerant serializer so a body that cannot be parsed becomes a default response
         // rather than an exception.

@@ -5,10 +5,10 @@ namespace AgreeApp.Logics.Service.Interfaces.Authentication;
 
 public class LoginDto : DtoBase
 {
-    /// <summary>
-    /// The login reply carries no extra data beyond what DtoBase reads from the response.
-    /// </summary>
     public LoginDto(LoginReponse response) : base(response)
     {
+        Result = response?.Result;
     }
+
+    public Result Result { get; set; }
 }

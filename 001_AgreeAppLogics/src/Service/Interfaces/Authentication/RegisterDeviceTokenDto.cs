@@ -5,10 +5,10 @@ namespace AgreeApp.Logics.Service.Interfaces.Authentication;
 
 public class RegisterDeviceTokenDto : DtoBase
 {
-    /// <summary>
-    /// The device token registration reply carries no extra data beyond what DtoBase reads from the response.
-    /// </summary>
     public RegisterDeviceTokenDto(RegisterDeviceTokenReponse response) : base(response)
     {
+        Result = response?.Result;
     }
+
+    public ResultDeviceTokenReponse Result { get; set; }
 }

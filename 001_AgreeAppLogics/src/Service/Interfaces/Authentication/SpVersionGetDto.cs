@@ -5,10 +5,10 @@ namespace AgreeApp.Logics.Service.Interfaces.Authentication;
 
 public class SpVersionGetDto : DtoBase
 {
-    /// <summary>
-    /// The version check reply carries no extra data beyond what DtoBase reads from the response.
-    /// </summary>
     public SpVersionGetDto(SpVersionGetResponse response) : base(response)
     {
+        Result = response?.Result;
     }
+
+    public SpVersionGetResult Result { get; set; }
 }
