@@ -398,7 +398,7 @@ public partial class App : Application
         }
         switch (verifictionResult.ConnectionResult)
         {
-            case ConnectionResult.Success:
+            case ConnectionResult.Succeeded:
             {
                 if (verifictionResult.IsStatusOk)
                 {
@@ -419,10 +419,7 @@ public partial class App : Application
 
                 break;
             }
-            case ConnectionResult.NetworkError:
-                await ShowMessageVerifyEmailFailed();
-                break;
-            case ConnectionResult.ApiError:
+            case ConnectionResult.Failed:
                 await ShowMessageVerifyEmailFailed();
                 break;
         }
@@ -570,7 +567,7 @@ public partial class App : Application
         var refreshTokenDto = await authenticateService.RefreshToken(request, _refreshTokenCts.Token);
         switch (refreshTokenDto.ConnectionResult)
         {
-            case ConnectionResult.Success:
+            case ConnectionResult.Succeeded:
                 if(refreshTokenDto.IsStatusOk)
                 {
                     RequestBase.SetAccessToken(refreshTokenDto.Result?.AccessToken);
@@ -580,9 +577,7 @@ public partial class App : Application
                     rs = true;
                 }
                 break;
-            case ConnectionResult.NetworkError:
-                break;
-            case ConnectionResult.ApiError:
+            case ConnectionResult.Failed:
                 break;
         }
         return rs;

@@ -1,7 +1,7 @@
 // Stand-in for Android's MainApplication and MainActivity: boots the app as they do (platform
 // services, MauiProgram.CreateMauiApp, the window) and turns console commands into what a user's
 // touches, the back button, links and notification taps do on a phone.
-using System.Diagnostics;
+using Stopwatch = System.Diagnostics.Stopwatch;
 using System.Globalization;
 using AgreeApp.Logics.Enums;
 using AgreeApp.Logics.Infrastructure.Ioc;
@@ -24,6 +24,7 @@ using Mopups.Interfaces;
 using Newtonsoft.Json.Linq;
 using Prism.Common;
 using Prism.Ioc;
+using Prism.Services;
 using System.Reflection;
 
 namespace AgreeApp.Host;
@@ -76,6 +77,8 @@ public sealed class HostApp
         host.OnUi(() =>
         {
             HostPlatform.Install(host);
+            PageDialogHost.Show = request => host.Dialogs.Show(request.Kind == DialogKind.Alert ? "ALERT" : "SHEET", request.Title, request.Message,
+                request.Cancel, request.Buttons.Take(request.Buttons.Count - (request.Cancel == null ? 0 : 1)).ToArray());
             host.MauiApp = MauiProgram.CreateMauiApp(host.RegisterTypes);
             host.App = (Application)host.Services.GetRequiredService<IApplication>();
             host.Window = (Window)((IApplication)host.App).CreateWindow(new ActivationState(new MauiContext(host.Services)));
@@ -235,16 +238,16 @@ public sealed class HostApp
         return target.Element is View view ? Tapped(view.GestureRecognizers, view) : "nothing to tap";
     }
 
-    /// <summary>Runs the tap recognizers and the touch effect's command of a view.</summary>
+    /// <summary>A finger down and up on a view: its tap recognizers, and its touch effects as the platform effect calls them.</summary>
     static string Tapped(IEnumerable<IGestureRecognizer> recognizers, View view)
     {
         var taps = recognizers.OfType<TapGestureRecognizer>().ToList();
+        var touches = view?.Effects.OfType<TouchEffect>().ToList() ?? [];
+        foreach (var touch in touches) touch.InvokeTouchDown(view, EventArgs.Empty);
         foreach (var tap in taps)
             typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(tap, [view, null]);
-        var command = view == null ? null : TouchEffect.GetCommand(view);
-        var parameter = command == null ? null : TouchEffect.GetCommandParameter(view);
-        if (command?.CanExecute(parameter) == true) command.Execute(parameter);
-        return taps.Count == 0 && command == null ? "nothing to tap" : null;
+        foreach (var touch in touches) { touch.InvokeTouchUpInside(view, EventArgs.Empty); touch.InvokeTouchEnded(view, EventArgs.Empty); }
+        return taps.Count == 0 && touches.Count == 0 ? "nothing to tap" : null;
     }
 
     /// <summary>A row tap: ListView's ItemTapped and selection, CollectionView's selection, else the row's own tap.</summary>
@@ -316,9 +319,8 @@ public sealed class HostApp
         }
         else handled = activePage.SendBackButtonPressed();
         if (handled) return null;
-        var shown = CurrentPage;
         if (Window.Page.Navigation.ModalStack.Count > 0 || !isRoot)
-            _ = shown.CreateNavigationService().GoBackAsync();
+            _ = Prism.Navigation.Xaml.Navigation.GetNavigationService(CurrentPage).GoBackAsync();
         return null;
     }
 

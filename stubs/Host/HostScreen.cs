@@ -85,7 +85,7 @@ sealed class HostScreen
             case Picker x: Add(x, $"picker {Q(x.SelectedIndex >= 0 && x.SelectedIndex < x.Items.Count ? x.Items[x.SelectedIndex] : "")} [{string.Join(" | ", x.Items)}]{Off(x)}"); return;
             case DatePicker x: Add(x, $"date {x.Date:yyyy-MM-dd}{Off(x)}"); return;
             case ActivityIndicator x: if (x.IsRunning) Line("(loading)"); return;
-            case Signature.Pad.SignaturePadView x: Add(x, $"signature pad ({x.Strokes?.Count() ?? 0} strokes)"); return;
+            case Signature.Pad.SignaturePadView x: Add(x, $"signature pad ({x.Strokes.Count()} strokes)"); return;
             case WebView x: Add(x, $"web {(x.Source as UrlWebViewSource)?.Url ?? "(html)"}"); return;
             case ListView x: List(x); return;
             case ItemsView x: Items(x); return;
@@ -165,7 +165,7 @@ sealed class HostScreen
     static List<object> Source(System.Collections.IEnumerable items) => items?.Cast<object>().ToList() ?? new();
 
     static bool Tappable(Element e) =>
-        e is View v && (v.GestureRecognizers.OfType<TapGestureRecognizer>().Any() || TouchEffect.GetCommand(v) != null);
+        e is View v && (v.GestureRecognizers.OfType<TapGestureRecognizer>().Any() || v.Effects.OfType<TouchEffect>().Any());
 
     static string LabelText(Label label) => label.FormattedText is { } f ? string.Concat(f.Spans.Select(s => s.Text)) : label.Text;
 

@@ -9,8 +9,13 @@ using AgreeApp.Logics.Service.Interfaces.FirebaseRemoteConfig;
 using AgreeApp.Logics.Service.Interfaces.LoginBiometric;
 using AgreeApp.Logics.Service.Interfaces.OpenExternalAppService;
 using AgreeApp.Logics.Service.Interfaces.Permission;
+using AgreeApp.Logics.Service.Interfaces.SignaturePad;
+using AgreeApp.Views.Markup.Extension;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Prism.Common;
+using Prism.Navigation;
+using Navigation = Prism.Navigation.Xaml.Navigation;
 
 namespace AgreeApp.Host;
 
@@ -217,5 +222,42 @@ public class BrowserService : IBrowserService
     {
         HostApp.Current.Notice($"BROWSER {uri}");
         return Task.FromResult(true);
+    }
+}
+
+/// <summary>
+/// Android shows the pad in its own activity over the app; here it is a modal NavigationPage with
+/// the pad's page. Closing leaves the pad and as many pages under it as asked, handing back the parameters.
+/// </summary>
+public class SignaturePadService : ISignaturePadService, ISignaturePadCloseableService
+{
+    Page _page;
+
+    public async Task Open(NavigationParameters parameters)
+    {
+        var result = await Navigation.GetNavigationService(HostApp.Current.CurrentPage).NavigateAsync("NavigationPage/SignaturePadPageViewModel", parameters);
+        if (result.Exception != null) throw result.Exception;
+        _page = HostApp.Current.CurrentPage;
+        // The pad's view model closes through this service, as the Android activity's does.
+        foreach (var field in _page.BindingContext?.GetType().GetFields().Where(f => f.FieldType == typeof(ISignaturePadCloseableService)) ?? [])
+            field.SetValue(_page.BindingContext, this);
+    }
+
+    public Page GetShowingPage() => _page;
+    public bool IsSignaturePadAlive() => _page != null;
+
+    public async Task Close(NavigationParameters parameters, int countBackPage = 1)
+    {
+        var page = _page;
+        if (page == null) return;
+        _page = null;
+        for (var i = 1; i < countBackPage; i++)
+        {
+            var under = NavigationShortcuts.GetCurrentPageOfMainStack();
+            if (under?.Parent is not NavigationPage navigationPage || navigationPage.RootPage == under) break;
+            navigationPage.Navigation.RemovePage(under);
+            MvvmHelpers.DestroyPage(under);
+        }
+        await Navigation.GetNavigationService(page).GoBackAsync(parameters);
     }
 }

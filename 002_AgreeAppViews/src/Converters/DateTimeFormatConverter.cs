@@ -52,13 +52,14 @@ public class DateTimeFormatConverter : IMultiValueConverter, INotifyPropertyChan
         => throw new NotSupportedException();
 
     /// <summary>
-    /// 日時（文字列の日時を含む）を書式で文字列にする。日時でなければ null。
+    /// 日時（日時の文字列を含む）を書式で文字列にする。日時と読めない文字列はそのまま。
     /// </summary>
-    internal string ToText(object value, string format) => value switch
+    private string ToText(object value, string format) => value switch
     {
         DateTime date => date.ToString(format, _culture),
         DateTimeOffset date => date.ToString(format, _culture),
         string text when DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) => date.ToString(format, _culture),
+        string text => text,
         _ => null,
     };
 }
