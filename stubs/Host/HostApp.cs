@@ -37,6 +37,7 @@ public sealed class HostApp
     readonly HostSyncContext _sync = new();
     readonly List<string> _notices = new();
     HostScreen _screen;
+    Task _pending = Task.CompletedTask;
 
     public string DataDir { get; }
     public HostDialogs Dialogs { get; } = new();
@@ -87,6 +88,7 @@ public sealed class HostApp
             // MainActivity.OnResume
             Ioc.Current.Resolve<INfcScannerService>().StartListening();
         });
+        host.WaitUntilIdle();
         host.Refresh();
         return host;
     }
@@ -123,7 +125,7 @@ public sealed class HostApp
         var parts = line.Trim().Split(' ', 2);
         var arg = parts.Length > 1 ? parts[1] : "";
         string error = null;
-        OnUi(() => error = parts[0] switch
+        OnUi(() => error = Dialogs.Open.Count > 0 && parts[0] is not ("answer" or "link" or "push" or "quit") ? "a dialog is open: answer it first" : parts[0] switch
         {
             "type" => WithTarget(arg, out var t, out var text) ?? Type(t, text),
             "tap" => WithTarget(arg, out var t, out _) ?? Tap(t),
@@ -139,6 +141,8 @@ public sealed class HostApp
         });
         if (error != null) Notice($"! {error}");
         if (!Exited) WaitUntilIdle();
+        if (_pending.IsFaulted) Fault(_pending.Exception.GetBaseException());
+        if (_pending.IsCompleted) _pending = Task.CompletedTask;
         return Refresh();
     }
 
@@ -164,8 +168,19 @@ public sealed class HostApp
         return Screen = notices + _screen;
     }
 
+    /// <summary>Gives the shown page and the pages holding it the phone's size (pages read their Width and Height).</summary>
+    void LayOut()
+    {
+        for (Element e = CurrentPage; e is Page page; e = e.Parent)
+            if (page.Width != Size.Width || page.Height != Size.Height)
+                page.Layout(new Rect(Point.Zero, Size));
+    }
+
+    static readonly Size Size = new(390, 844);
+
     HostScreen Render()
     {
+        OnUi(LayOut);
         for (var attempt = 0; ; attempt++)
         {
             try { return HostScreen.Render(Window?.Page, Dialogs.Open); }
@@ -186,7 +201,7 @@ public sealed class HostApp
         while (clock.ElapsedMilliseconds < cap)
         {
             Thread.Sleep(25);
-            var busy = _sync.Posted > 0 || HostDispatcher.Pending > 0 || (_sync.AsyncVoid > 0 && Dialogs.Open.Count == 0);
+            var busy = _sync.Posted > 0 || HostDispatcher.Pending > 0 || ((_sync.AsyncVoid > 0 || !_pending.IsCompleted) && Dialogs.Open.Count == 0);
             var now = Render().ToString();
             if (busy || now != last) { last = now; stableSince = clock.ElapsedMilliseconds; }
             else if (clock.ElapsedMilliseconds - stableSince >= 200) return;
@@ -216,7 +231,12 @@ public sealed class HostApp
         switch (target.Element)
         {
             case InputView { IsEnabled: false } or InputView { IsReadOnly: true }: return "not editable";
-            case InputView input: input.Text = input.MaxLength >= 0 && text.Length > input.MaxLength ? text[..input.MaxLength] : text; return null;
+            case InputView input:
+                // The user taps into the field, types and moves on.
+                ((IView)input).IsFocused = true;
+                input.Text = input.MaxLength >= 0 && text.Length > input.MaxLength ? text[..input.MaxLength] : text;
+                ((IView)input).IsFocused = false;
+                return null;
             case DatePicker date when DateTime.TryParse(text, CultureInfo.InvariantCulture, out var day): date.Date = day; return null;
             default: return "not a text field";
         }
@@ -232,6 +252,7 @@ public sealed class HostApp
             case Button button: button.SendClicked(); return null;
             case ImageButton button: button.SendClicked(); return null;
             case Switch or CheckBox or RadioButton: return Toggle(target);
+            case InputView or Picker or DatePicker: return null;
             case Span span: return Tapped(span.GestureRecognizers, span.Parent?.Parent as View);
         }
         if (target.List != null) return TapRow(target);
@@ -256,7 +277,8 @@ public sealed class HostApp
         switch (row.List)
         {
             case ListView list:
-                list.NotifyRowTapped(row.Group, row.Index, row.Element as Cell);
+                if (list.IsGroupingEnabled) list.NotifyRowTapped(row.Group, row.Index, row.Element as Cell);
+                else list.NotifyRowTapped(row.Index, row.Element as Cell);
                 return null;
             case SelectableItemsView { SelectionMode: SelectionMode.Single } list:
                 list.SelectedItem = row.Item;
@@ -320,7 +342,7 @@ public sealed class HostApp
         else handled = activePage.SendBackButtonPressed();
         if (handled) return null;
         if (Window.Page.Navigation.ModalStack.Count > 0 || !isRoot)
-            _ = Prism.Navigation.Xaml.Navigation.GetNavigationService(CurrentPage).GoBackAsync();
+            _pending = Prism.Navigation.Xaml.Navigation.GetNavigationService(CurrentPage).GoBackAsync();
         return null;
     }
 
@@ -361,12 +383,12 @@ public sealed class HostApp
         {
             case PushNotificationsCategory.Documents:
                 var version = Enum.TryParse((string)extras["version"], out NotificationVersion parsed) ? parsed : NotificationVersion.Version1;
-                _ = GetViewModelBase()?.GoToAllDocumentPageIfTokenAliveAsync(new DocumentNotificationPayload { Version = version, Status = null });
+                _pending = GetViewModelBase()?.GoToAllDocumentPageIfTokenAliveAsync(new DocumentNotificationPayload { Version = version, Status = null }) ?? _pending;
                 break;
             case PushNotificationsCategory.Promotions:
                 var url = (string)extras["targetUrl"];
                 if (!string.IsNullOrWhiteSpace(url) && CommonUtilities.IsUrlInTrustedDomains(url))
-                    _ = GetViewModelBase()?.GoToPromotionPage(url);
+                    _pending = GetViewModelBase()?.GoToPromotionPage(url) ?? _pending;
                 break;
         }
         return null;

@@ -33,8 +33,9 @@ public class PlatformInfoService : IPlatformInfoService
     public string GetLanguageOSCurrent() => System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
     public bool CheckSystemVersioniOS(int major, int minor) => false;
     public bool CheckAndroidBuildVersion(int SdkApiLevel) => SdkInt >= SdkApiLevel;
-    public Task<FileResult> PickPhotoAsync() => throw new NotImplementedException("only support iOS");
-    public Task<Stream> OpenReadCustomAsync(FileResult fileResult) => throw new NotImplementedException("only support iOS");
+    /// <summary>The photo library is the host's picker dialog (`answer PATH`).</summary>
+    public Task<FileResult> PickPhotoAsync() => MediaPicker.Default.PickPhotoAsync();
+    public Task<Stream> OpenReadCustomAsync(FileResult fileResult) => Task.FromResult<Stream>(File.OpenRead(fileResult.FullPath));
     public double GetBottomNavigationBarHeight() => 48;
 
     /// <summary>No image decoder on the host: the picture goes on as it is.</summary>
@@ -129,7 +130,7 @@ public class CrashlyticsService : ICrashlyticsService
     public void Log(string message) => Log("log", message);
     public void RecordException(Exception exception) => RecordExceptionWithCustomKeys(exception, new Dictionary<string, string>());
     public void RecordExceptionWithCustomKeys(Exception exception, IDictionary<string, string> customKeysAndValues) =>
-        Log("exception", exception.GetType().Name, exception.Message, JsonConvert.SerializeObject(_keys.Concat(customKeysAndValues)));
+        Log("exception", exception.ToString().ReplaceLineEndings(" | "), JsonConvert.SerializeObject(_keys.Concat(customKeysAndValues)));
     public void SendReport() => Log("send_report");
 }
 
@@ -243,12 +244,12 @@ public class SignaturePadService : ISignaturePadService, ISignaturePadCloseableS
             field.SetValue(_page.BindingContext, this);
     }
 
-    public Page GetShowingPage() => _page;
-    public bool IsSignaturePadAlive() => _page != null;
+    public Page GetShowingPage() => IsSignaturePadAlive() ? _page : null;
+    public bool IsSignaturePadAlive() => _page?.Parent is Page pad && Application.Current?.Windows[0].Page?.Navigation.ModalStack.Contains(pad) == true;
 
     public async Task Close(NavigationParameters parameters, int countBackPage = 1)
     {
-        var page = _page;
+        var page = GetShowingPage();
         if (page == null) return;
         _page = null;
         for (var i = 1; i < countBackPage; i++)

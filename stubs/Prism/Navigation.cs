@@ -122,6 +122,14 @@ namespace Prism.Navigation
 			var page = (Page)container.CreateView(reg.View, reg.ViewModel, nav);
 			nav.Page = page;
 			Xaml.Navigation.SetNavigationService(page, nav);
+			// "TabbedPage?createTab=A&createTab=NavigationPage|B" builds the tabs, as Prism does.
+			if (page is TabbedPage tabs && segment.Contains('?'))
+				foreach (var q in segment.Split('?', 2)[1].Split('&').Where(q => q.StartsWith("createTab=")))
+				{
+					var tab = Uri.UnescapeDataString(q["createTab=".Length..]).Split('|');
+					var child = Create(tab[^1]);
+					tabs.Children.Add(tab.Length > 1 ? new NavigationPage(child) { Title = child.Title, IconImageSource = child.IconImageSource } : child);
+				}
 			Watch(page);
 			return page;
 		}
@@ -211,6 +219,9 @@ namespace Prism.Navigation
 			var page = Create(segment);
 			created.Add((page, p));
 			await MvvmHelpers.OnInitializedAsync(page, p);
+			if (page is TabbedPage tabs)
+				foreach (var tab in tabs.Children)
+					await MvvmHelpers.OnInitializedAsync(MvvmHelpers.GetChild(tab), p);
 			if (page is NavigationPage { CurrentPage: null } nav && segments.Count > 0)
 				await nav.PushAsync(await Build(segments, parameters, created), false);
 			return page;

@@ -2,30 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using AgreeApp.Logics.ApiConsumers;
 using AgreeApp.Logics.ApiDefinitions;
 using AgreeApp.Logics.ApiDefinitions.Documents;
 using AgreeApp.Logics.ApiDefinitions.Envelopes;
-using AgreeApp.Logics.ApiDefinitions.Signer;
 using AgreeApp.Logics.Enums;
-using AgreeApp.Logics.Extensions;
-using AgreeApp.Logics.InternalDbProc;
-using AgreeApp.Logics.Movement;
-using AgreeApp.Logics.Movement.MovementData.DocumentDetail;
-using AgreeApp.Logics.Movement.MovementData.PreviewDocument;
-using AgreeApp.Logics.StaticValues;
 using AgreeApp.Logics.Util;
-using AgreeApp.Views.Effects;
-using AgreeApp.Views.EventAggris.EventSetting;
-using AgreeApp.Views.EventAggris.SubmenuEvents;
-using AgreeApp.Views.EventAggris.ToolbarMenuEvents;
 using AgreeApp.Views.Model;
 using AgreeApp.Views.Model.PreviewDocuments;
-using AgreeApp.Views.PageModels;
 using AgreeApp.Views.Util;
 using AgreeApp.Views.ViewModel.Bases;
 using AgreeApp.Views.ViewModel.DocumentDetail;
-using AgreeApp.Views.ViewModel.Signatures;
 using AgreeApp.Views.ViewModel.UserRates;
 using Microsoft.Maui.Graphics.Text;
 using Prism.Events;
@@ -105,7 +91,7 @@ public partial class PreviewDocumentPageViewModel : ViewModelBase, ISubmenu
                 _submenuState = submenuState;
                 // The flag is set only for in-person signing, so the submenu knows it was opened
                 // from this preview.
-                if (_submenuState?.IsInPerson == IsInpersonSignature.True)
+                if (_submenuState?.IsInPerson == IsInpersonSignature.Yes)
                 {
                     _submenuState.IsInScreenPreviewDocument = true;
                 }
@@ -143,7 +129,7 @@ public partial class PreviewDocumentPageViewModel : ViewModelBase, ISubmenu
             var controlNumber = string.Empty;
             switch (DocumentModel.GroupingType)
             {
-                case DocumentGroupingType.Individual:
+                case DocumentGroupingType.Document:
                     controlNumber = DocumentModel.ControlNumber;
                     break;
                 case DocumentGroupingType.Envelope:
@@ -160,7 +146,7 @@ public partial class PreviewDocumentPageViewModel : ViewModelBase, ISubmenu
         if (parameters.ContainsKey("KeyEnvelopeSignInfo"))
         {
             if (_envelopeSignInfoDto != null &&
-                DocumentModel?.Status == DocumentState.Approved)
+                DocumentModel?.Status == DocumentState.CorrespondenceRequired)
             {
                 if (_signInfo != null &&
                     !string.IsNullOrEmpty(_signInfo.Name))
@@ -180,16 +166,16 @@ public partial class PreviewDocumentPageViewModel : ViewModelBase, ISubmenu
                 {
                     //Check document use invisible signature
                     if (_envelopeSignInfoDto.EnvelopeSignInfoDtos.Any(x =>
-                            x.IsInvisibledSignature == IsInvisibledSignature.True))
+                            x.IsInvisibledSignature == IsInvisibledSignature.InvisibleSignature))
                     {
-                        IsInvisibledSignature = IsInvisibledSignature.True;
+                        IsInvisibledSignature = IsInvisibledSignature.InvisibleSignature;
                     }
                 }
 
                 //If the document is true and inperson SMS, display the item to send a copy
                 if (IsSigningInpersonSignature &&
                     _envelopeSignInfoDto.InPersonSkipSignerAddress !=
-                    InPersonSkipSignerAddress.True)
+                    InPersonSkipSignerAddress.SkipSignerAddress)
                 {
                     IsVisibleInPersonSendCopy = true;
                     IsShowInPersonSendCopy = true;
@@ -197,10 +183,10 @@ public partial class PreviewDocumentPageViewModel : ViewModelBase, ISubmenu
                 }
 
                 //Show upload attachment
-                if (_envelopeSignInfoDto.UseUploadAttachment == UseUploadAttachment.True)
+                if (_envelopeSignInfoDto.UseUploadAttachment == UseUploadAttachment.UseUploadAttachment)
                 {
-                    VisibleAttachFile = _envelopeSignInfoDto.UseUploadAttachment == UseUploadAttachment.True;
-                    AttachFileRequired = _envelopeSignInfoDto.UploadAttachmentRequired == UploadAttachmentRequired.True;
+                    VisibleAttachFile = _envelopeSignInfoDto.UseUploadAttachment == UseUploadAttachment.UseUploadAttachment;
+                    AttachFileRequired = _envelopeSignInfoDto.UploadAttachmentRequired == UploadAttachmentRequired.Required;
                 }
 
                 // The envelope's sign-info list and PreviewDocumentModels are matched by index.
@@ -252,7 +238,7 @@ public partial class PreviewDocumentPageViewModel : ViewModelBase, ISubmenu
                     // Image verification adds a required checklist item under
                     // AttactImageCheckListKey. Its state comes from the images attached so far,
                     // and the "KeyAttachImage" block later updates it through the same key.
-                    if (envelopeSignInfoDto.IsVerificationUse == VerificationUseType.True)
+                    if (envelopeSignInfoDto.IsVerificationUse == VerificationUseType.Requested)
                     {
                         var checkListModel = new CheckListModel
                         {
@@ -366,7 +352,7 @@ public partial class PreviewDocumentPageViewModel : ViewModelBase, ISubmenu
             {
                 // The signed document is put into the shared signed parameters before going back,
                 // so the previous page receives it.
-                DocumentModel.Status = DocumentState.Signed;
+                DocumentModel.Status = DocumentState.Completed;
                 _signedParameters.Add("SignatureCompleted", DocumentModel);
                 await _navigationService.GoBackAsync();
             }

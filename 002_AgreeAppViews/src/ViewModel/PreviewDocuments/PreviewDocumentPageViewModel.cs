@@ -1,47 +1,29 @@
-using AgreeApp.Logics.ApiDefinitions.ActiveDirectories;
-using AgreeApp.Logics.ApiDefinitions.Author;
-using AgreeApp.Logics.ApiDefinitions.Common;
-using AgreeApp.Logics.ApiDefinitions.DocumentFromTemplates;
 using AgreeApp.Logics.ApiDefinitions.Documents;
 using AgreeApp.Logics.ApiDefinitions.Template;
 using AgreeApp.Logics.Enums;
 using AgreeApp.Logics.Helper;
-using AgreeApp.Logics.Resources;
 using AgreeApp.Logics.Service.Interfaces.Documents;
-using AgreeApp.Logics.Service.Interfaces.Loginbiz;
 using AgreeApp.Views;
-using AgreeApp.Views.Extensions;
 using AgreeApp.Views.ViewModel.Bases;
 using AgreeApp.Views.ViewModel.DocumentDetail;
 using System.Threading;
-using AgreeApp.Logics.Service.Interfaces.Templates;
 using AgreeApp.Logics.Service;
 using AgreeApp.Logics.Service.Interfaces.Common;
 using AgreeApp.Logics.Service.Interfaces;
 using System.Resources;
 using System.Net.Mail;
 using AgreeApp.Logics.Infrastructure.Network.Base;
-using AgreeApp.Logics.ApiDefinitions.CallbackBase;
-using AgreeApp.Logics.ApiDefinitions.DetailDocument;
-using AgreeApp.Views.Components;
-using AgreeApp.Logics.ApiDefinitions.Login;
-using AgreeApp.Logics.Service.Interfaces.Errors;
 using AgreeApp.Logics.ApiDefinitions.Envelopes;
 using AgreeApp.Logics.Util;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Dispatching;
-using AgreeApp.Logics.Common;
 using AgreeApp.Logics.Service.Interfaces.Notifications;
 using AgreeApp.Views.Page.PreviewDocuments;
 using AgreeApp.Logics.Service.Interfaces.MyNumber;
-using AgreeApp.Logics.ApiDefinitions.Datasource;
-using AgreeApp.Views.Models;
-using AgreeApp.Logics.Service.Interfaces.ActiveDirectories;
 using AgreeApp.Views.Model;
 using AgreeApp.Views.Model.Envelopes;
 using Prism.Events;
 using Prism.Navigation;
-using AgreeApp.Logics.ApiDefinitions.Envelopes.Controls;
 using System.Collections.ObjectModel;
 
 namespace AgreeApp.Views.ViewModel.PreviewDocuments
@@ -75,8 +57,7 @@ namespace AgreeApp.Views.ViewModel.PreviewDocuments
                         checkItem.IsVaild = isChecked.Value;
                         break;
                     }
-                case SignatureType.Text:
-                case SignatureType.MoneyText:
+                case SignatureType.FreeText:
                 case SignatureType.Date:
                     {
                         // Text, money and date fields are replaced by an edited copy instead of
@@ -271,10 +252,10 @@ namespace AgreeApp.Views.ViewModel.PreviewDocuments
             {
                 if (!_envelopeSignInfoDto.IsMixedInvisibleAndNotInvisible)
                 {
-                    if (_envelopeSignInfoDto.EnvelopeSignInfoDtos.Any(arg => arg.IsInvisibledSignature == IsInvisibledSignature.IsInvisibledSignature))
+                    if (_envelopeSignInfoDto.EnvelopeSignInfoDtos.Any(arg => arg.IsInvisibledSignature == IsInvisibledSignature.InvisibleSignature))
                     {
                         // One invisible signature makes the whole envelope use the invisible signature.
-                        IsInvisibledSignature = IsInvisibledSignature.IsInvisibledSignature;
+                        IsInvisibledSignature = IsInvisibledSignature.InvisibleSignature;
                     }
                 }
                 else
@@ -284,7 +265,7 @@ namespace AgreeApp.Views.ViewModel.PreviewDocuments
                 }
             }
 
-            if (DocumentModel.Type == DocumentType.MyNumberDocument)
+            if (DocumentModel.Type == DocumentType.MyNumber)
             {
                 ButtonDoneText = AppResources.Next;
                 _myNumberRegistrationReadyDto = parameters.GetValue<MyNumberRegistrationReadyDto>("MyNumber");
@@ -292,7 +273,7 @@ namespace AgreeApp.Views.ViewModel.PreviewDocuments
 
             switch (IsInvisibledSignature)
             {
-                case IsInvisibledSignature.Normal:
+                case IsInvisibledSignature.NotInvisibleSignature:
                     {
                         ButtonDoneText = AppResources.Done;
 
@@ -313,7 +294,7 @@ namespace AgreeApp.Views.ViewModel.PreviewDocuments
                            ref checkLists,
                            baseSignatureField);
                         } else if(IsEnvelope 
-                            && currentSignInfo.DocumentType != DocumentType.WorkStepDocument)
+                            && currentSignInfo.DocumentType != DocumentType.Confirm)
                         {
                             InitSourceSignaturesAndCheckList(
                            ref sourceSignatures,
@@ -322,14 +303,14 @@ namespace AgreeApp.Views.ViewModel.PreviewDocuments
                         }
                         break;
                     }
-                case IsInvisibledSignature.IsInvisibledSignature:
+                case IsInvisibledSignature.InvisibleSignature:
 
                     {
                         ButtonDoneText = AppResources.Done;
 
                         // An invisible signature uses a fixed embedded image with type Nothing
                         // instead of a drawn one.
-                        _mainSignatureInfo.Type = SignImageType.Nothing;
+                        _mainSignatureInfo.Type = SignImageType.ThisTimeOnly;
                         _mainSignatureInfo.SignImage = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAAAXNSR0IArs4c6QAAAARnQU1BAACxjwv8YQUAAAANSURBVBhXY2BgYGAAAAAFAAGKM+MAAAAAAElFTkSuQmCC";
 
                         // Set Done button title for document invisible
@@ -390,7 +371,7 @@ namespace AgreeApp.Views.ViewModel.PreviewDocuments
                 VerificationUseType = parameters.GetValue<VerificationUseType>("KeyVerificationUse");
                 // Image attachment adds a required checklist item that is valid only while at
                 // least one image is attached.
-                if (VerificationUseType == VerificationUseType.ImageAttachment)
+                if (VerificationUseType == VerificationUseType.Requested)
                 {
                     var checkList = new Model.PreviewDocuments.CheckListModel()
                     {
@@ -435,7 +416,7 @@ namespace AgreeApp.Views.ViewModel.PreviewDocuments
             var request = new DocumentGetTsPdfRequest()
             {
                 DocumentInfoId = documentInfoId,
-                DownloadType = DownloadType.TsDocument,
+                DownloadType = DownloadType.DownloadUrl,
                 Operation = operation
             };
             var result = await _documentService.GetTsPdf(request, _getAllTsCts.Token);

@@ -6,10 +6,13 @@ namespace AgreeApp.Logics.Service.Interfaces.ChangePassword
     public class ForgotPassResetDto : DtoBase
     {
         /// <summary>
-        /// The password reset reply carries no extra data beyond what DtoBase reads from the response.
+        /// Passes on the reply's result, the token that /sp/password/change takes.
         /// </summary>
         public ForgotPassResetDto(ForgotPassResetResponse response) : base(response)
         {
+            Result = response?.Result;
         }
+
+        public ForgotPassResetResult Result { get; set; }
     }
 }

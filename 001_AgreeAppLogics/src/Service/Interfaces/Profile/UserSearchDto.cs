@@ -6,10 +6,13 @@ namespace AgreeApp.Logics.Service.Interfaces.Profile
     public class UserSearchDto : DtoBase
     {
         /// <summary>
-        /// The user search reply carries no extra data beyond what DtoBase reads from the response.
+        /// Passes on the reply's result, the users that matched.
         /// </summary>
         public UserSearchDto(UserSearchResponse response) : base(response)
         {
+            Result = response?.Result;
         }
+
+        public UserSearchResult Result { get; set; }
     }
 }
