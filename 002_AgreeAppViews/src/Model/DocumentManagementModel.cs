@@ -20,6 +20,8 @@ namespace AgreeApp.Views.Model
 
         public string DocumentId { get; set; }
 
+        public string DocumentInfoId { get; set; }
+
         public string ControlNumber { get; set; }
 
         public string DocumentName { get; set; }
@@ -27,6 +29,8 @@ namespace AgreeApp.Views.Model
         public string EnvelopeName { get; set; }
 
         public string Sender { get; set; }
+
+        public string SenderId { get; set; }
 
         public DateTime? UpdatedTimeDisplay { get; set; }
 
@@ -43,6 +47,10 @@ namespace AgreeApp.Views.Model
         public IsManaged IsManaged { get; set; }
 
         public string WorkflowId { get; set; }
+
+        public string WorkflowToken { get; set; }
+
+        public EnvelopeSearchStatus? EnvelopeStatus { get; set; }
 
         public DocumentState? Status
         {
@@ -63,7 +71,7 @@ namespace AgreeApp.Views.Model
         }
 
         /// <summary>
-        /// Sets the icon and the expiry text from Status and IsExpired.
+        /// Sets the icon and the status text (marked when expired) from Status and IsExpired.
         /// </summary>
         public void RefreshIconAndStatus()
         {
@@ -74,7 +82,14 @@ namespace AgreeApp.Views.Model
                 DocumentState.Completed => "status_completed",
                 _ => "status_suspended",
             };
-            ExpirationStatus = IsExpired == IsExpiration.Expired ? AppResources.ContractState_Expired : string.Empty;
+            var statusText = Status switch
+            {
+                DocumentState.CorrespondenceRequired => AppResources.DocState_CorrespondenceRequired,
+                DocumentState.Requesting => AppResources.DocState_Requesting,
+                DocumentState.Completed => AppResources.DocState_Completed,
+                _ => AppResources.DocState_Suspended,
+            };
+            ExpirationStatus = IsExpired == IsExpiration.Expired ? $"{statusText} ({AppResources.ContractState_Expired})" : statusText;
         }
 
         public DocumentManagementModel ShallowCopy() => (DocumentManagementModel)MemberwiseClone();
@@ -85,10 +100,12 @@ namespace AgreeApp.Views.Model
             {
                 EnvelopeId = envelope.EnvelopeId,
                 DocumentId = envelope.DocumentId,
+                DocumentInfoId = envelope.DocumentInfosId,
                 ControlNumber = envelope.ControlNumber,
                 DocumentName = envelope.EnvelopeName,
                 EnvelopeName = envelope.EnvelopeName,
                 Sender = envelope.CreateByName,
+                SenderId = envelope.CreatedBy,
                 UpdatedTimeDisplay = envelope.CreatedAt,
                 GroupingType = EnumHelper.GetGrouppingType(envelope),
                 Type = EnumHelper.ConvertEnumSignTypeToDocumentType(envelope.SignType, envelope.IsManaged),
@@ -96,6 +113,8 @@ namespace AgreeApp.Views.Model
                 IsInpersonSignature = envelope.SignType == SignType.FaceToFace ? IsInpersonSignature.Yes : IsInpersonSignature.No,
                 IsManaged = envelope.IsManaged,
                 WorkflowId = envelope.WorkflowId,
+                WorkflowToken = envelope.WorkflowToken,
+                EnvelopeStatus = envelope.EnvelopeStatus,
                 Status = envelope.Status,
             };
             document.RefreshIconAndStatus();

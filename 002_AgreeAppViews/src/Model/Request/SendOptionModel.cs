@@ -1,3 +1,5 @@
+using AgreeApp.Logics.Enums;
+
 namespace AgreeApp.Views.Model.Request;
 
 /// <summary>
@@ -5,4 +7,7 @@ namespace AgreeApp.Views.Model.Request;
 /// </summary>
 public class SendOptionModel
 {
+    public ReceiverDocumentSendingSetting Value { get; set; }
+
+    public string Name { get; set; }
 }

@@ -1,9 +1,7 @@
-using AgreeApp.Views.Common.Mvvm;
 using AgreeApp.Views.Markup.Control.ExtendedElements;
 using AgreeApp.Views.Markup.Control.GroupElements;
 using AgreeApp.Views.Markup.Effect;
 using AgreeApp.Views.Markup.Extension;
-using AgreeApp.Views.ViewModels.DocumentDetails;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;

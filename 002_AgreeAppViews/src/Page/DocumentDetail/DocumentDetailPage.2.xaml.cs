@@ -38,9 +38,9 @@ public partial class DocumentDetailPage : PageBase, INavigationAware, INavigated
                         "document_detail_screen");
 
             vm!.DocumentInfo = parameters["DocumentDetail"] as DocumentManagementModel;
-            if (vm.DocumentInfo!.GroupingType == DocumentGroupingType.DOCUMENT)
+            if (vm.DocumentInfo!.GroupingType == DocumentGroupingType.Document)
                 vm.NameOfDocumentOrEnvelope = vm.DocumentInfo!.DocumentName;
-            if (vm.DocumentInfo.GroupingType == DocumentGroupingType.ENVELOPE)
+            if (vm.DocumentInfo.GroupingType == DocumentGroupingType.Envelope)
             {
                 vm.NameOfDocumentOrEnvelope = vm.DocumentInfo!.EnvelopeName;
                 await HandleEnvelopeStatusAsync();
@@ -48,13 +48,12 @@ public partial class DocumentDetailPage : PageBase, INavigationAware, INavigated
 
             // The bottom button is enabled only for the two document types created by the current
             // user.
-            vm.IsEnabledBottomButton = vm.DocumentInfo.Type == DocumentType.CREATEDBYMYSELFANDSIGNEREQUIRED ||
-                                       vm.DocumentInfo.Type == DocumentType.CREATEDBYMYSELFFORADDITIONALSIGNATURE;
+            vm.IsEnabledBottomButton = vm.DocumentInfo.Type == DocumentType.Self;
             // Opening from the list starts with no pending status change; later branches set this
             // to true.
             vm.DocumentOrEnvelopeStatusHasBeenChanged = false;
 
-            if (vm.DocumentInfo.Type == DocumentType.CREATEDBYMYSELFANDSIGNEREQUIRED)
+            if (vm.DocumentInfo.Type == DocumentType.Self)
             {
                 vm.VisibleAccessCode = false;
             }
@@ -74,7 +73,7 @@ public partial class DocumentDetailPage : PageBase, INavigationAware, INavigated
                 InitAllSubLayouts();
                 SubscribeEvents();
                 // Once the request is completed, the stored document state is cleared.
-                if (vm.DocumentInfo.Status == DocumentState.SIGNATUREREQUESTCOMPLETED)
+                if (vm.DocumentInfo.Status == DocumentState.Completed)
                     DocumentStorage.Instance.Reset();
 
                 vm.HideLoading();
@@ -92,7 +91,7 @@ public partial class DocumentDetailPage : PageBase, INavigationAware, INavigated
             
             // Only single documents re-fetch their info here; envelopes refresh through
             // HandleEnvelopeStatusAsync below.
-            if (vm.DocumentInfo?.GroupingType == DocumentGroupingType.DOCUMENT)
+            if (vm.DocumentInfo?.GroupingType == DocumentGroupingType.Document)
             {
                 vm.NameOfDocumentOrEnvelope = vm.DocumentInfo!.DocumentName;
                 if (!await vm.EnsureLatestDocumentInfo())
@@ -105,7 +104,7 @@ public partial class DocumentDetailPage : PageBase, INavigationAware, INavigated
                 }
             }
 
-            if (vm.DocumentInfo!.GroupingType == DocumentGroupingType.ENVELOPE)
+            if (vm.DocumentInfo!.GroupingType == DocumentGroupingType.Envelope)
             {
                 vm.NameOfDocumentOrEnvelope = vm.DocumentInfo!.EnvelopeName;
                 await HandleEnvelopeStatusAsync();
@@ -113,7 +112,7 @@ public partial class DocumentDetailPage : PageBase, INavigationAware, INavigated
 
             // After a re-request the item is marked not expired before its icon and status text
             // are rebuilt, so the old expired look is dropped.
-            vm.DocumentInfo!.IsExpired = IsExpiration.NOT_EXPIRED;
+            vm.DocumentInfo!.IsExpired = IsExpiration.NotExpired;
             vm.DocumentInfo.RefreshIconAndStatus();
 
             if (!await vm.InitDocumentDetailAndStatus())
@@ -165,13 +164,13 @@ public partial class DocumentDetailPage : PageBase, INavigationAware, INavigated
                 // set before RefreshIconAndStatus so the icon matches it.
                 vm.DocumentInfo!.Status = documentInfoModel.Status;
 
-                if (vm.DocumentInfo!.GroupingType == DocumentGroupingType.ENVELOPE)
+                if (vm.DocumentInfo!.GroupingType == DocumentGroupingType.Envelope)
                 {
                     vm.NameOfDocumentOrEnvelope = vm.DocumentInfo!.EnvelopeName;
                     await HandleEnvelopeStatusAsync();
                 }
 
-                if (vm.DocumentInfo?.GroupingType == DocumentGroupingType.DOCUMENT)
+                if (vm.DocumentInfo?.GroupingType == DocumentGroupingType.Document)
                     vm.NameOfDocumentOrEnvelope = vm.DocumentInfo!.DocumentName;
 
                 vm.DocumentInfo!.RefreshIconAndStatus();
@@ -190,8 +189,8 @@ public partial class DocumentDetailPage : PageBase, INavigationAware, INavigated
                     // After signing, editing controls are hidden; documents show the signer list
                     // and envelopes show the document list.
                     vm.VisibleAccessCode = vm.VisibleSignerSelection = vm.VisibleReAssign = false;
-                    vm.VisibleListSigners = vm.DocumentInfo?.GroupingType == DocumentGroupingType.DOCUMENT;
-                    vm.VisibleDocumentList = vm.DocumentInfo?.GroupingType == DocumentGroupingType.ENVELOPE;
+                    vm.VisibleListSigners = vm.DocumentInfo?.GroupingType == DocumentGroupingType.Document;
+                    vm.VisibleDocumentList = vm.DocumentInfo?.GroupingType == DocumentGroupingType.Envelope;
                     if (_beginDestroying)
                     {
                         vm.HideLoading();
@@ -221,13 +220,13 @@ public partial class DocumentDetailPage : PageBase, INavigationAware, INavigated
             }
             else
             {
-                if (vm.DocumentInfo!.GroupingType == DocumentGroupingType.ENVELOPE)
+                if (vm.DocumentInfo!.GroupingType == DocumentGroupingType.Envelope)
                 {
                     vm.NameOfDocumentOrEnvelope = vm.DocumentInfo!.EnvelopeName;
                     await HandleEnvelopeStatusAsync();
                 }
 
-                if (vm.DocumentInfo?.GroupingType == DocumentGroupingType.DOCUMENT)
+                if (vm.DocumentInfo?.GroupingType == DocumentGroupingType.Document)
                     vm.NameOfDocumentOrEnvelope = vm.DocumentInfo!.DocumentName;
 
                 vm.DocumentOrEnvelopeStatusHasBeenChanged = true;
@@ -269,14 +268,14 @@ public partial class DocumentDetailPage : PageBase, INavigationAware, INavigated
                 }
                 
                 // A rejected envelope gets the same completed layout as a finished signature.
-                if (signer.SignedStatus == SignedStatus.ENVELOPE_REJECTED)
+                if (signer.SignedStatus == SignedStatus.EnvelopeSignRejected)
                 {
                     vm.DocumentInfo!.RefreshIconAndStatus();
 
                     vm.IsSignerChange = false;
                     vm.VisibleAccessCode = vm.VisibleSignerSelection = vm.VisibleReAssign = false;
-                    vm.VisibleListSigners = vm.DocumentInfo?.GroupingType == DocumentGroupingType.DOCUMENT;
-                    vm.VisibleDocumentList = vm.DocumentInfo?.GroupingType == DocumentGroupingType.ENVELOPE;
+                    vm.VisibleListSigners = vm.DocumentInfo?.GroupingType == DocumentGroupingType.Document;
+                    vm.VisibleDocumentList = vm.DocumentInfo?.GroupingType == DocumentGroupingType.Envelope;
 
                     if (_beginDestroying)
                     {

@@ -1,16 +1,11 @@
-using AgreeApp.Logics.DocumentDetail;
-using AgreeApp.Logics.DocumentDetail.Models;
 using AgreeApp.Views.Markup.Control.ExtendedElements;
 using AgreeApp.Views.Markup.Extension;
 using AgreeApp.Views.Page.Bases;
-using AgreeApp.Views.Page.Cancel;
-using AgreeApp.Views.Page.Edit;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
 using Microsoft.Maui.Graphics.Platform;
 using AppColors = AgreeApp.Views.Styles.Colors;
-using PageTransitionType = AgreeApp.Logics.Navigation.PageTransitionType;
 
 #if IOS
 using UIKit;
@@ -28,19 +23,6 @@ namespace AgreeApp.Views.Page.DocumentDetail;
 /// </summary>
 public partial class DocumentDetailPage : PageBase, Prism.Navigation.INavigationAware
 {
-    private readonly IDocumentDetailViewModel _documentDetailViewModel;
-
-    /// <summary>
-    ///     DocumentDetailPage コンストラクタ
-    /// </summary>
-    /// <param name="documentDetailViewModel"></param>
-    public DocumentDetailPage(IDocumentDetailViewModel documentDetailViewModel)
-        : base(documentDetailViewModel, pageTransitionType: PageTransitionType.SlideFromRight)
-    {
-        _documentDetailViewModel = documentDetailViewModel;
-        InitializeComponent();
-    }
-
     /// <summary>
     ///     詳細行テンプレート
     /// </summary>

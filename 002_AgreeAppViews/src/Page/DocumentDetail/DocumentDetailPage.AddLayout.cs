@@ -1,17 +1,10 @@
 using System.ComponentModel;
-using AgreeApp.Logics.Common;
 using AgreeApp.Logics.Enums;
-using AgreeApp.Logics.Enums.Widget;
-using AgreeApp.Logics.Service.Implementations.Common;
 using AgreeApp.Logics.Service.Interfaces.Common;
 using AgreeApp.Logics.Util;
-using AgreeApp.Views.Common;
-using AgreeApp.Views.Extensions;
 using AgreeApp.Views.Markup.Control.ExtendedElements;
-using AgreeApp.Views.Markup.Custom;
 using AgreeApp.Views.Markup.Effect;
 using AgreeApp.Views.Markup.Extension;
-using AgreeApp.Views.Markup.Layout.ExtendedLayouts;
 using AgreeApp.Views.ViewModel.DocumentDetail;
 using Microsoft.Maui.Controls.Shapes;
 
@@ -315,11 +308,11 @@ public partial class DocumentDetailPage
         // visible frame.
         _borderChangeSignerCommentEnvelope.Content = _editorChangeSignerCommentEnvelope;
 
-        switch (ViewModel?.DocumentInfo?.Type)
+        switch (ViewModel?.DocumentInfo?.GroupingType)
         {
             // Envelope: the label spans rows 23 to 24, top aligned, and the comment box spans rows
             // 25 to 28.
-            case DocumentType.Envelope:
+            case DocumentGroupingType.Envelope:
                 _lbChangeSignerCommentEnvelope.VerticalTextAlignment = TextAlignment.Start;
                 _lbChangeSignerCommentEnvelope.Margin = new Thickness(0);
                 
@@ -337,7 +330,7 @@ public partial class DocumentDetailPage
                 break;
             // Eform: the label takes row 27, bottom aligned with a 9 margin so it sits just above
             // the box in row 28.
-            case DocumentType.Eform:
+            case DocumentGroupingType.Document:
                 _lbChangeSignerCommentEnvelope.VerticalTextAlignment = TextAlignment.End;
                 _lbChangeSignerCommentEnvelope.Margin = new Thickness(0, 0, 0, 9);
 

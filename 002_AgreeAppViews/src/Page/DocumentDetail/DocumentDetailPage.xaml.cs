@@ -5,6 +5,7 @@ using AgreeApp.Logics.ApiDefinitions.Envelopes;
 using AgreeApp.Logics.Enums;
 using AgreeApp.Logics.Infrastructure.Network.Base;
 using AgreeApp.Views.Model;
+using AgreeApp.Views.Model.Envelopes;
 using AgreeApp.Views.Page.Bases;
 using AgreeApp.Views.ViewModel.DocumentDetail;
 using AgreeApp.Views.ViewModel.PreviewDocuments;
@@ -46,15 +47,15 @@ public partial class DocumentDetailPage : PageBase, INavigationAware, INavigated
     }
 
 	/// <summary>
-	/// async void: navigation does not wait for this, and each branch that fails returns right
-	/// after going back, so no later step runs.
+	/// Loads the envelope's status and checks that the current signer may go on; each branch that
+	/// fails returns right after going back, so no later step runs.
 	/// </summary>
-	public async void OnNavigatedTo(INavigationParameters parameters)
+	private async Task HandleEnvelopeStatusAsync()
 	{
 		await (base.BindingContext as DocumentDetailPageViewModel).GetEnvelopeStatus();
 		switch ((base.BindingContext as DocumentDetailPageViewModel).EnvelopeStatusDto.ConnectionResult)
 		{
-		case ConnectionResult.Success:
+		case ConnectionResult.Succeeded:
 			if ((base.BindingContext as DocumentDetailPageViewModel).EnvelopeStatusDto.IsStatusOk)
 			{
 				(base.BindingContext as DocumentDetailPageViewModel).GetListSignerFromEnvelopeStatus();
@@ -63,7 +64,7 @@ public partial class DocumentDetailPage : PageBase, INavigationAware, INavigated
 				// from the first signer.
 				if (status.HasValue)
 				{
-					if (status.Value == DocumentState.Rejected && SubmenuUtils.CheckEnvelopeStatusIsRejected((base.BindingContext as DocumentDetailPageViewModel).DocumentInfo))
+					if (status.Value == DocumentState.Suspended && SubmenuUtils.CheckEnvelopeStatusIsRejected((base.BindingContext as DocumentDetailPageViewModel).DocumentInfo))
 					{
 						(base.BindingContext as DocumentDetailPageViewModel).CreateSubmenuState();
 					}
@@ -78,7 +79,7 @@ public partial class DocumentDetailPage : PageBase, INavigationAware, INavigated
 					}
 				}
 				// Each check must pass in order; the first failure goes back and stops.
-				if ((base.BindingContext as DocumentDetailPageViewModel).DocumentInfo?.Status == DocumentState.WaitingForSign)
+				if ((base.BindingContext as DocumentDetailPageViewModel).DocumentInfo?.Status == DocumentState.CorrespondenceRequired)
 				{
 					SignerInfoModel val2 = (base.BindingContext as DocumentDetailPageViewModel).GetThisSignerFromInChargeSigners();
 					if (val2 == null)
@@ -99,7 +100,7 @@ public partial class DocumentDetailPage : PageBase, INavigationAware, INavigated
 					(base.BindingContext as DocumentDetailPageViewModel).CreateSubmenuState();
 					// If any signer is over the limit, the shared verification state is marked for
 					// every signer.
-					if (Enumerable.Any((base.BindingContext as DocumentDetailPageViewModel).EnvelopeStatusDto.EnvelopeSignerInfoListDtos, (EnvelopeSignerInfo arg) => arg.IsDriverLicenseCheckLimitOver == IsDriverLicenseCheckLimitOver.LimitOver))
+					if (Enumerable.Any((base.BindingContext as DocumentDetailPageViewModel).EnvelopeStatusDto.EnvelopeSignerInfoListDtos, (EnvelopeSignerInfo arg) => arg.IsDriverLicenseCheckLimitOver == IsDriverLicenseCheckLimitOver.Yes))
 					{
 						DriverLicenseVerificationState.Instance.UpdateStateLimitAlreadyOver();
 					}
@@ -139,8 +140,7 @@ public partial class DocumentDetailPage : PageBase, INavigationAware, INavigated
 			}
 			break;
 		// Any other ConnectionResult leaves the page as it is.
-		case ConnectionResult.NoInternetAccess:
-		case ConnectionResult.ServerNotAvailable:
+		case ConnectionResult.Failed:
 			await (base.BindingContext as DocumentDetailPageViewModel).GoBackOnly();
 			break;
 		}

@@ -42,7 +42,13 @@ public partial class DocumentStorageLocationPage : Bases.PageBase
     public DocumentStorageLocationPage()
     {
         this.InitializeComponent();
+        rowBottomButton.Height = DynamicSize.CalculateSize(68);
+    }
 
+    private sealed partial class DataTemplateBuilder
+    {
+        internal object[] parentValues;
+        internal DocumentStorageLocationPage root;
     }
 
     private void InitializeComponent()

@@ -5,6 +5,7 @@ using AgreeApp.Views.Markup.Control.ExtendedElements;
 using AgreeApp.Views.Markup.Control.GroupElements;
 using AgreeApp.Views.Markup.Extension;
 using AgreeApp.Views.Styles;
+using Microsoft.Maui.Controls.Shapes;
 using Colors = AgreeApp.Views.Styles.Colors;
 
 
@@ -207,7 +208,7 @@ public partial class DocumentManagementPage : Bases.PageBase
                 Height = 80.Height(),
                 View = new Grid
                 {
-                    Style = (Style)Application.Current.Resources["baseGridStyle"],
+                    Style = (Style)Application.Current.Resources["gridBaseStyle"],
                     BackgroundColor = Microsoft.Maui.Graphics.Colors.Transparent,
                     ColumnDefinitions=
                     {

@@ -20,7 +20,7 @@ public partial class DocumentManagementPage : PageBase
     /// </summary>
     private void OnDocumentTapped(object sender, ItemTappedEventArgs e)
     {
-        (BindingContext as DocumentManagementPageViewModel)?.ItemTappedCommand.Execute(e.Item);
+        (BindingContext as DocumentManagementPageViewModel)?.ItemTappedCommand.Execute(e.Item as Model.DocumentManagementModel);
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
 using AgreeApp.Logics.Util;
-using AgreeApp.Logics.ViewModels.Bases;
 using AgreeApp.Views.Markup.Extension;
 using AgreeApp.Views.Page.Bases;
 

@@ -12,4 +12,15 @@ public partial class ChangePasswordPage : PageBase
     /// Конструктор.
     /// </summary>
     public ChangePasswordPage() => InitializeComponent();
+
+    /// <summary>
+    /// Passwords take no spaces: a space typed or pasted into any of the three entries is dropped.
+    /// </summary>
+    private void PasswordTextChanged(object sender, TextChangedEventArgs e)
+    {
+        if (sender is Entry entry && e.NewTextValue?.Any(char.IsWhiteSpace) == true)
+        {
+            entry.Text = string.Concat(e.NewTextValue.Where(c => !char.IsWhiteSpace(c)));
+        }
+    }
 }

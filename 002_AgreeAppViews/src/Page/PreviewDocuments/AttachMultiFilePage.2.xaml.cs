@@ -1,7 +1,3 @@
-using AgreeApp.Logics.GroupDockingFile;
-using AgreeApp.Logics.PreviewDocuments;
-using AgreeApp.Logics.PreviewDocuments.Commands.Parameters;
-using AgreeApp.Logics.PreviewDocuments.Commands.Parameters.Base;
 using AgreeApp.Logics.Util;
 using AgreeApp.Views.Markup.Control.ExtendedElements;
 using AgreeApp.Views.Markup.Control.GroupElements;
@@ -18,7 +14,16 @@ namespace AgreeApp.Views.Page.PreviewDocuments;
 
 public partial class AttachMultiFilePage : PageBase
 {
-	public AttachMultiFilePage(INavigationService navigationService) : base(navigationService)
+	private AttachMultiFilePage main;
+	private Grid gridMain;
+	private Label lblHeader;
+	private Label lblDelete;
+	private CollectionView attachedFileCollection;
+	private ContentViewShadowTop boxViewBottomShadow;
+	private ButtonDisabledStates attachFileUpload;
+	private ButtonDisabledStates deleteFileUpload;
+
+	public AttachMultiFilePage(INavigationService navigationService)
 	{
 		InitializeComponent();
 	}

@@ -187,7 +187,7 @@ public partial class AttachMultiFilePage : Page.Bases.PageBase
                 ? Microsoft.Maui.Controls.ItemSizingStrategy.MeasureFirstItem
                 : Microsoft.Maui.Controls.ItemSizingStrategy.MeasureAllItems,
             ItemsLayout = new Microsoft.Maui.Controls.GridItemsLayout(Microsoft.Maui.Controls.ItemsLayoutOrientation.Vertical) { Span = 2 },
-            ItemTemplate = new Microsoft.Maui.Controls.DataTemplate(new AttachMultiFileItemTemplate { root = this }.LoadDataTemplate),
+            ItemTemplate = new Microsoft.Maui.Controls.DataTemplate(new AttachMultiFileItemTemplate(this).LoadDataTemplate),
         };
         Microsoft.Maui.Controls.Grid.SetRow(attachedFileCollection, 3);
         Microsoft.Maui.Controls.Grid.SetColumn(attachedFileCollection, 1);

@@ -1,6 +1,7 @@
 using AgreeApp.Views.Markup.Control.ExtendedElements;
 using AgreeApp.Views.Markup.Extension;
 using AgreeApp.Views.Page.Bases;
+using Microsoft.Maui.Controls.Internals;
 using Microsoft.Maui.Controls.Xaml;
 using AppColors = AgreeApp.Views.Styles.Colors;
 
@@ -13,6 +14,9 @@ public partial class AttachMultipleImagePage : PageBase
 {
     private sealed partial class AttachImageGridTemplate
     {
+        internal object[] parentValues;
+        internal AttachMultipleImagePage root;
+
         /// <summary>
         /// Children are added from bottom to top: button, photo, shade, check mark, then the add
         /// tile parts, so later ones are drawn above earlier ones.
@@ -186,7 +190,7 @@ public partial class AttachMultipleImagePage : PageBase
 
         private object ProvideStyle(string key, BindableObject target, Grid grid)
         {
-            return ProvideValue(new StaticResourceExtension { Key = key }, VisualElement.StyleProperty, target, grid);
+            return root.Resources[key];
         }
 
         private object FindReference(string name, BindableObject target, Grid grid)
@@ -203,7 +207,7 @@ public partial class AttachMultipleImagePage : PageBase
             return extension.ProvideValue(new MarkupValueTarget(parents, targetProperty));
         }
 
-        private sealed class MarkupValueTarget : IServiceProvider, IProvideParentValues
+        private sealed class MarkupValueTarget : IServiceProvider, IProvideValueTarget, IReferenceProvider
         {
             private readonly object[] _parents;
 
@@ -227,8 +231,10 @@ public partial class AttachMultipleImagePage : PageBase
             {
                 // Only the value-target and parent-value services are answered; a markup extension
                 // asking for any other service gets null.
-                return serviceType == typeof(IProvideValueTarget) || serviceType == typeof(IProvideParentValues) ? this : null;
+                return serviceType == typeof(IProvideValueTarget) || serviceType == typeof(IReferenceProvider) ? this : null;
             }
+
+            public object FindByName(string name) => _parents.OfType<BindableObject>().Select(e => NameScope.GetNameScope(e)?.FindByName(name)).FirstOrDefault(x => x != null);
         }
     }
 }

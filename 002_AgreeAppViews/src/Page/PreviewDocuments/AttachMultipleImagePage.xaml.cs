@@ -21,6 +21,24 @@ namespace AgreeApp.Views.Page.PreviewDocuments;
 /// </summary>
 public partial class AttachMultipleImagePage : PageBase
 {
+  private AttachMultipleImagePage main;
+  private Grid gridContainer;
+  private CollectionView attachedImagesCollection;
+  private Label lblTitle;
+  private Label lblDelete;
+  private ContentViewShadowTop boxViewBottomShadow;
+  private ButtonDisabledStates attachButton;
+  private ButtonDisabledStates deleteButton;
+
+  public AttachMultipleImagePage()
+  {
+    NavigationPage.SetHasNavigationBar(this, false);
+    InitializeComponent();
+    // The image cells find the page ("main") through this name scope.
+    NameScope.SetNameScope(this, new NameScope());
+    NameScope.GetNameScope(this).RegisterName(nameof(main), this);
+  }
+
   /// <summary>
   /// 画面レイアウトを構築する
   /// </summary>

@@ -16,6 +16,17 @@ namespace AgreeApp.Views.Page.PreviewDocuments;
 /// </summary>
 public partial class AttachMultipleImageTabletPage : PageBase
 {
+    private AttachMultipleImageTabletPage main => this;
+
+    /// <summary>Makes one image tile of the page's template.</summary>
+    private sealed class AttachedImageTemplateScope
+    {
+        internal object[] parentValues;
+        internal AttachMultipleImageTabletPage root;
+
+        internal object LoadDataTemplate() => root.LoadDataTemplate().CreateContent();
+    }
+
     DataTemplate LoadDataTemplate() => new DataTemplate(() =>
     {
         var grid = new Grid()

@@ -4,7 +4,6 @@ using AgreeApp.Views.Styles;
 using AgreeApp.Views.Markup.Effect;
 using AgreeApp.Views.Markup.Extension;
 using AgreeApp.Logics.Util;
-using AgreeApp.Views.Page.CompletedPopup;
 using AgreeApp.Views.Page.Bases;
 
 namespace AgreeApp.Views.Page.PreviewDocuments;

@@ -1,6 +1,3 @@
-using AgreeApp.Models.Enums;
-using AgreeApp.Prism.PrismBase;
-using AgreeApp.ViewModels.Pages.Request.SettingDestinationApprover;
 using AgreeApp.Views.Markup.Control.ExtendedElements;
 using AgreeApp.Views.Page.Bases;
 using AgreeApp.Views.Styles;
@@ -16,15 +13,6 @@ namespace AgreeApp.Views.Page.Request;
 /// </summary>
 public partial class SettingDestinationApproverEditPage : PageBase
 {
-    #region クラス変数
-
-    /// <summary>
-    /// PageBase
-    /// </summary>
-    private AgreePageBase<SettingDestinationApproverEditPageModel> _pageModel = null!;
-
-    #endregion
-
     #region プロパティ(外部)
 
     /// <summary>
@@ -43,9 +31,6 @@ public partial class SettingDestinationApproverEditPage : PageBase
     {
         // 初期化
         this.InitializeComponent();
-
-        // サイズ設定
-        this.DataTemplateSet();
     }
 
     #endregion
@@ -67,19 +52,8 @@ public partial class SettingDestinationApproverEditPage : PageBase
     }
     #endregion
 
-    #region メソッド
     /// <summary>
-    /// 初期化
+    /// Closes the keyboard when the list is tapped.
     /// </summary>
-    /// <param name="navigationParameters"></param>
-    public override async Task InitializeAsync(INavigationParameters? navigationParameters)
-    {
-        // PageModel初期化
-        await this.InitializeAsyncPageModel(navigationParameters);
-        // The cast assumes InitializeAsyncPageModel has set BindingContext to an AgreePageBase of
-        // this page model; any other context throws InvalidCastException here.
-        this._pageModel = (AgreePageBase<SettingDestinationApproverEditPageModel>)this.BindingContext;
-    }
-
-    #endregion
+    private void OnGestureTapped(object sender, TappedEventArgs e) => entrySearch.Unfocus();
 }

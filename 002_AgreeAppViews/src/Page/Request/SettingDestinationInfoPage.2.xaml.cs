@@ -1,6 +1,4 @@
-using AgreeApp.Logics.Models.DisplayedRequestModel;
 using AgreeApp.Views.Util.KeyboardOverlapEditable;
-using AgreeApp.Views.Core;
 using static System.Net.Mime.MediaTypeNames;
 using Application = Microsoft.Maui.Controls.Application;
 using Image = Microsoft.Maui.Controls.Image;
@@ -12,12 +10,10 @@ using AgreeApp.Views.Markup.Control.ExtendedElements;
 using AgreeApp.Views.Markup.Effect;
 using AgreeApp.Views.Markup.Extension;
 using AgreeApp.Views.Converters;
-using AgreeApp.Views.Page.Request.Controls;
 using System.Runtime.CompilerServices;
 using AgreeApp.Views.Page.Bases;
 using AgreeApp.Views.Model.Request;
 using AgreeApp.Views.ViewModel.Bases;
-using AgreeApp.Views.Services.Base;
 using AgreeApp.Views.Styles;
 using AgreeApp.Views.ViewModel.Request;
 

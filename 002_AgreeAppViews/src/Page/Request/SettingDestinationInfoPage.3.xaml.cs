@@ -1,9 +1,6 @@
 using System;
-using AgreeApp.Views.Dependency;
 using AgreeApp.Views.Model.Request;
 using AgreeApp.Views.Page.Bases;
-using AgreeApp.Views.Messaging;
-using AgreeApp.Views.Page.Util.Toast;
 using AgreeApp.Views.ViewModel.Request;
 using Microsoft.Maui.Devices;
 using Newtonsoft.Json;

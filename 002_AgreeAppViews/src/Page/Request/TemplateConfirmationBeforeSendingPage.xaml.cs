@@ -1,6 +1,4 @@
 using AgreeApp.Views.Page.Bases;
-using AgreeApp.Views.View.Request;
-using AgreeApp.Logics.ViewModels;
 using AgreeApp.Views.Converters;
 using AgreeApp.Views.Markup.Extension;
 using Prism.Navigation;

@@ -17,6 +17,9 @@ public partial class TemplateDocumentConfirmPage : PageBase
         // Loads the XAML layout; named elements such as rowBottomButton exist only after this
         // call.
         this.InitializeComponent();
+        rowBottomButton.Height = Markup.Extension.DynamicSize.CalculateSize(66);
+        // Each document row is built by DocumentItemTemplate.
+        BindableLayout.SetItemTemplate(stackPreviewDocuments, new DataTemplate(new DocumentItemTemplate().LoadDataTemplate));
     }
 
     #endregion

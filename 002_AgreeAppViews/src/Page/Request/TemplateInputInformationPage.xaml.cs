@@ -22,6 +22,31 @@ namespace AgreeApp.Views.Page.Request;
 /// </summary>
 public partial class TemplateInputInformationPage : PageBase
 {
+    #region Elements
+
+    private TemplateInputInformationPage self;
+    private Grid mainLayout;
+    private Grid gridContent;
+    private RowDefinition rowBottomButton, row0, row2, row3, row4, row6, row8, row10;
+    private Label lbStateListMessage, lbEnvelopeName, lbInputFolderTitle, lbAddFolder;
+    private RefreshView refreshView;
+    private ScrollView scrollView;
+    private StackLayout stackFolders;
+    private BoxView boxTapButtonAddFolder;
+    private NavigationBar navBar;
+    private ButtonDisabledStates bottomButton;
+
+    /// <summary>
+    /// フォルダ行テンプレートの親要素
+    /// </summary>
+    private sealed partial class AdditionalFoldersTemplateLoader
+    {
+        internal object[] parentValues;
+        internal TemplateInputInformationPage root;
+    }
+
+    #endregion
+
     #region Constructors
     /// <summary>
     /// コンストラクタ
@@ -30,6 +55,7 @@ public partial class TemplateInputInformationPage : PageBase
     {
         // 初期化
         InitializeComponent();
+        rowBottomButton.Height = DynamicSize.CalculateSize(66);
     }
 
     #endregion

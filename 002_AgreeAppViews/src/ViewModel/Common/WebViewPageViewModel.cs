@@ -1,9 +1,9 @@
 using System.Threading.Tasks;
-using AgreeApp.Views.Markup.Control.GroupElements;
 using AgreeApp.Views.ViewModel.Bases;
 using Microsoft.Maui.Controls;
 using Prism.Commands;
 using Prism.Navigation;
+using CenterToolBarType = AgreeApp.Views.Markup.Control.GroupElements.ToolBarType.CenterToolBarType;
 
 namespace AgreeApp.Views.ViewModel.Common;
 
@@ -16,7 +16,7 @@ public class WebViewPageViewModel : ViewModelBase
     private readonly INavigationService _navigationService;
     private string _titleWeb;
     private WebViewSource _source;
-    private ToolBarType.CenterToolBarType _toolBarType = ToolBarType.CenterToolBarType.Title;
+    private CenterToolBarType _toolBarType = CenterToolBarType.Title;
 
     public WebViewPageViewModel(INavigationService navigationService)
     {
@@ -35,7 +35,7 @@ public class WebViewPageViewModel : ViewModelBase
         set => SetProperty(ref _source, value);
     }
 
-    public ToolBarType.CenterToolBarType ToolBarType
+    public CenterToolBarType ToolBarType
     {
         get => _toolBarType;
         set => SetProperty(ref _toolBarType, value);
@@ -46,10 +46,9 @@ public class WebViewPageViewModel : ViewModelBase
     public override Task InitializeAsync(INavigationParameters parameters)
     {
         TitleWeb = parameters.GetValue<string>("TitleWeb");
-        Title = TitleWeb;
         Source = parameters.ContainsKey("UrlWeb") ? new UrlWebViewSource { Url = parameters.GetValue<string>("UrlWeb") } : parameters.GetValue<HtmlWebViewSource>("HtmlSource");
         if (parameters.ContainsKey("ToolBarType"))
-            ToolBarType = parameters.GetValue<ToolBarType.CenterToolBarType>("ToolBarType");
+            ToolBarType = parameters.GetValue<CenterToolBarType>("ToolBarType");
         return base.InitializeAsync(parameters);
     }
 }

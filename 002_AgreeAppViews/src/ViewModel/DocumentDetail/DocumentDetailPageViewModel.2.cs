@@ -1,54 +1,14 @@
-using AgreeApp.Logics.ApiDefinitions.Profile.Responses;
-using AgreeApp.Logics.ApiDefinitions.Registration.Responses;
-using AgreeApp.Logics.Entities.DocumentEntity;
-using AgreeApp.Logics.Enums;
-using AgreeApp.Logics.Messages;
-using AgreeApp.Logics.Responses;
-using AgreeApp.Logics.Responses.Foundation;
-using AgreeApp.Logics.Service.DocumentRelations;
-using AgreeApp.Logics.Service.Interfaces.DocumentRelations;
-using AgreeApp.Logics.Service.Interfaces.SignatureService;
-using AgreeApp.Logics.Service.Interfaces.Workflow;
-using AgreeApp.Logics.Service.SignatureService;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using AgreeApp.Logics.ApiDefinitions.Profile;
-using AgreeApp.Logics.Service.Interfaces.Profile;
-using AgreeApp.ResourcesFiles.Resources;
-using AgreeApp.Views.Common;
-using AgreeApp.Views.Common.Others;
-using AgreeApp.Views.Extensions;
-using AgreeApp.Views.Model;
-using AgreeApp.Views.Popup;
-using AgreeApp.Views.Popup.WarningPopup;
-using AgreeApp.Views.View;
-using AgreeApp.Views.View.ApproverSettings;
-using AgreeApp.Views.View.Certification;
-using AgreeApp.Views.View.DocumentDetail;
+using AgreeApp.Logics.ApiDefinitions.Workflow;
+using AgreeApp.Logics.Enums;
+using AgreeApp.Logics.Service.Interfaces.Workflow;
+using AgreeApp.Logics.Util;
+using AgreeApp.Views.Model.Envelopes;
 using AgreeApp.Views.ViewModel.Bases;
-using AgreeApp.Views.ViewModel.DocumentDetail.Popups;
-using AgreeApp.Views.ViewModel.DocumentDetail.Popups.Certificate;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Graphics;
-using Prism.AppModel;
-using Prism.Commands;
-using Prism.Events;
-using Prism.Ioc;
-using Prism.Navigation;
-using System.Web;
-using AgreeApp.ResourcesFiles.Resources.CommonCodeResources;
-using AgreeApp.Logics.ApiDefinitions.OperationHistory;
-using AgreeApp.Views.ViewModel.DocumentDetail.Popups.AccessCode;
-using AgreeApp.Logics.ApiDefinitions.AccessCode.Response;
-using AgreeApp.Logics.ApiDefinitions.DocumentRelations.Response;
-using System.Text.Json;
-using AgreeApp.Views.ViewModel.DocumentList.Popups;
-using AgreeApp.Views.ViewModel.DocumentDetail.Popups.ChangeSigner;
-using AgreeApp.Views.ViewModel.DocumentDetail.Popups.DefaultSignerDisplay;
-using AgreeApp.Views.ViewModel.DocumentDetail.Popups.WithdrawalDeclare;
-using AgreeApp.Logics.Service.Interfaces.AuditDocument;
-using AgreeApp.Logics.Service.Interfaces.SampleDocument;
-using AgreeApp.Views.ViewModel.DocumentDetail.Popups.ApprovalDeny;
-using AgreeApp.Views.ViewModel.DocumentDetail.Popups.ApprovalSelfWithdraw;
-using AgreeApp.Views.ViewModel.DocumentDetail.Popups.SchemSelection;
 
 namespace AgreeApp.Views.ViewModel.DocumentDetail
 {
@@ -67,7 +27,7 @@ namespace AgreeApp.Views.ViewModel.DocumentDetail
             // hidden.
             VisibleSubmenu = DocumentInfo is
             {
-                GroupingType: DocumentGroupingType.Personal
+                GroupingType: DocumentGroupingType.Envelope
             } && !VisibleAccessCode;
             // A missing signer-change flag counts as no signer change.
             var isSignerChange = SignerChangeFromDto ?? false;
@@ -151,7 +111,7 @@ namespace AgreeApp.Views.ViewModel.DocumentDetail
         {
             VisibleSubmenu = DocumentInfo is
             {
-                GroupingType: DocumentGroupingType.Personal
+                GroupingType: DocumentGroupingType.Envelope
             };
             VisibleAccessCode = VisibleReAssign = VisibleSignerSelection = false;
             IsSignerChange = false;
@@ -187,7 +147,7 @@ namespace AgreeApp.Views.ViewModel.DocumentDetail
 
             VisibleSubmenu = DocumentInfo is
             {
-                GroupingType: DocumentGroupingType.Personal
+                GroupingType: DocumentGroupingType.Envelope
             };
 
             // Signer selection is shown before the role is checked, so it stays visible even when
@@ -206,20 +166,186 @@ namespace AgreeApp.Views.ViewModel.DocumentDetail
             // them.
             RaisePropertyChanged(nameof(EnabledCertifiedUsersPicker));
 
-            if (userResponse.Role == UserRole.RealSealOnlyCertificate
-                || userResponse.Role == UserRole.RealSealCloudCertificate
-                || userResponse.Role == UserRole.BothRealSealCertificate)
+            if (userResponse.Role == UserRole.Manager
+                || userResponse.Role == UserRole.DocsManager
+                || userResponse.Role == UserRole.DocsViewer)
             {
                 shouldChangeBottomButton = true;
                 InitChangeSignerOnlyRealSeal();
             }
-            else if (userResponse.Role == UserRole.SignerOnlyCertificate
-                || userResponse.Role == UserRole.SignerCloudCertificate
-                || userResponse.Role == UserRole.BothSignerCertificate)
+            else if (userResponse.Role == UserRole.ManagerAndSigner
+                || userResponse.Role == UserRole.DocsManagerAndSigner
+                || userResponse.Role == UserRole.Signer)
             {
                 shouldChangeBottomButton = await InitChangeSignerAndSignRealSeal();
             }
             return shouldChangeBottomButton;
+        }
+        /// <summary>
+        /// Chooses the layout from the status and type: signing layouts while it is the user's
+        /// turn, re-request for the sender of a request still out, otherwise viewing.
+        /// </summary>
+        private async Task InitLayout()
+        {
+            VisibleListSigners = IsDocument;
+            VisibleDocumentList = IsEnvelope;
+            switch (DocumentInfo.Status)
+            {
+                case DocumentState.CorrespondenceRequired when DocumentInfo.Type == DocumentType.MyNumber:
+                    await LayoutMyNumberPortalExpired();
+                    return;
+                case DocumentState.CorrespondenceRequired when DocumentInfo.Type == DocumentType.ContractSeal && SignerChangeFromDto == true && !HasAccessCode():
+                    if (!await ValidateBeforeLayout())
+                        await LayoutEnvelopeExpired();
+                    return;
+                case DocumentState.CorrespondenceRequired:
+                    await LayoutEnvelopeExpired();
+                    return;
+                case DocumentState.Requesting when GetUserType() == UserType.Requester:
+                    InitLayoutDetailNull();
+                    BottomButtonText = AppResources.DocumentDetail_btnReRequestSignature;
+                    break;
+                default:
+                    InitLayoutDetailNull();
+                    IsEnabledBottomButton = DocumentInfo.Status != DocumentState.Requesting;
+                    break;
+            }
+            var workflow = IsEnvelope ? await GetWorkflow(DocumentInfo.WorkflowId) : null;
+            if (workflow != null) InitListApproversFromDto(workflow);
+        }
+
+        /// <summary>
+        /// The viewing layout: lists only, no access code or signer change.
+        /// </summary>
+        private void InitLayoutDetailNull()
+        {
+            VisibleAccessCode = VisibleSignerSelection = VisibleReAssign = IsSignerChange = false;
+            VisibleListSigners = IsDocument;
+            VisibleDocumentList = VisibleSubmenu = IsEnvelope;
+            BottomButtonText = AppResources.DocumentDetail_btnCheckTheDocument;
+            IsEnabledBottomButton = true;
+        }
+
+        /// <summary>
+        /// An expired document can no longer be signed: the button stays and is disabled.
+        /// </summary>
+        private void SetLayoutExpiredSelfSign()
+        {
+            VisibleSignerSelection = VisibleReAssign = false;
+            BottomButtonText = AppResources.DocumentDetail_btnSign;
+            IsEnabledBottomButton = false;
+        }
+
+        private UserType GetUserType()
+        {
+            var isSender = DocumentInfo?.SenderId == UserInfo?.UserId;
+            var isSigner = ListSigners.Any(s => s.UserId == UserInfo?.UserId);
+            return isSender ? (isSigner ? UserType.RequestInSigner : UserType.Requester) : UserType.Signer;
+        }
+
+        private string ExpectedAccessCode => _documentDetailDto?.Detail?.AccessCode ?? GetThisSignerFromInChargeSigners()?.AccessCode;
+
+        private bool HasAccessCode() => !string.IsNullOrEmpty(ExpectedAccessCode);
+
+        /// <summary>
+        /// True without an access code or when the typed one matches; a wrong code is told.
+        /// </summary>
+        private bool ValidateAccessCode()
+        {
+            if (!HasAccessCode() || AccessCode == ExpectedAccessCode)
+                return true;
+            _ = _pageDialogService.DisplayAlertAsync(string.Empty, AppResources.DocumentDetail_AccessCodeIncorrect, AppResources.Close);
+            return false;
+        }
+
+        private async Task<WorkflowGetDto> GetWorkflow(string workflowId)
+        {
+            if (string.IsNullOrEmpty(workflowId))
+                return null;
+            var dto = await _workflowService.GetWorkflow(new WorkflowGetRequest { WorkflowId = workflowId }, CancellationToken.None);
+            return dto.IsStatusOk ? dto : null;
+        }
+
+        private void InitListApproversFromDto(WorkflowGetDto workflow)
+        {
+            ListApprovers = ApproverInfoModel.FromWorkflow(workflow.Result);
+            VisibleListApprovers = ListApprovers.Count > 0;
+        }
+
+        private void ShowListApproversIfContainsCurrentUser()
+        {
+            VisibleListApprovers = ListApprovers.Any(a => a.UserId == MemoryStorage.Instance.UserId);
+        }
+
+        private async Task<UserInfo> GetCurrentUserInfo()
+        {
+            var users = await SearchUsers(new UserSearchRequest { UserId = MemoryStorage.Instance.UserId });
+            return users?.FirstOrDefault();
+        }
+
+        private async Task<List<UserInfo>> SearchUsers(UserSearchRequest request)
+        {
+            var dto = await _profileService.GetAllUsers(request, CancellationToken.None);
+            if (dto.IsStatusOk)
+                return dto.Result?.ListUsers ?? new();
+            await ProcessErrorAsync(dto);
+            return null;
+        }
+
+        /// <summary>
+        /// In-house users who can sign an envelope, other than the current user.
+        /// </summary>
+        private async Task GetSignableUsers()
+        {
+            CertifiedUsers = (await SearchUsers(new UserSearchRequest { IsSigner = IsSigner.Specify }) ?? new()).Where(u => u.UserId != UserInfo?.UserId).ToList();
+            VisibleNoInHouseSigners = CertifiedUsers.Count == 0;
+        }
+
+        /// <summary>
+        /// In-house signers holding a digital certificate, other than the current user.
+        /// </summary>
+        private async Task GetCertifiedUsers()
+        {
+            CertifiedUsers = (await SearchUsers(new UserSearchRequest { IsSigner = IsSigner.Specify, IsCertification = IsCertification.Specified }) ?? new())
+                .Where(u => u.UserId != UserInfo?.UserId).ToList();
+            VisibleNoInHouseSigners = CertifiedUsers.Count == 0;
+        }
+
+        /// <summary>
+        /// A user who may not sign can only hand the document to another signer.
+        /// </summary>
+        private void InitChangeSignerOnlyRealSeal()
+        {
+            IsSignerChange = true;
+            VisibleSignerSelection = false;
+            SignerSelection = 1;
+            BottomButtonText = AppResources.DocumentDetail_btnSend;
+            IsEnabledBottomButton = true;
+        }
+
+        /// <summary>
+        /// A signer chooses between signing and handing over; without a valid certificate only
+        /// handing over remains.
+        /// </summary>
+        private async Task<bool> InitChangeSignerAndSignRealSeal()
+        {
+            if (!await CheckSignerHasValidDigitalCertification())
+            {
+                InitChangeSignerOnlyRealSeal();
+                return true;
+            }
+            IsSignerChange = VisibleSignerSelection = true;
+            SignerSelection = -1;
+            SignerSelection = 0;
+            BottomButtonText = AppResources.DocumentDetail_btnSend;
+            IsEnabledBottomButton = true;
+            return true;
+        }
+
+        private async Task<bool> CheckSignerHasValidDigitalCertification()
+        {
+            var users = await SearchUsers(new UserSearchRequest { UserId = MemoryStorage.Instance.UserId, IsCertification = IsCertification.Specified });
+            return users?.Count > 0;
         }
         #endregion
     }

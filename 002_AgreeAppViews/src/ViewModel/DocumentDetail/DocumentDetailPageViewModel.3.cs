@@ -1,37 +1,22 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
+using AgreeApp.Logics.ApiDefinitions.Contract;
 using AgreeApp.Logics.ApiDefinitions.Documents;
 using AgreeApp.Logics.ApiDefinitions.Envelopes;
+using AgreeApp.Logics.ApiDefinitions.MyNumber;
 using AgreeApp.Logics.Enums;
-using AgreeApp.Logics.Service.Interfaces.Documents;
-using AgreeApp.Logics.Service.Interfaces.Envelopes;
-using AgreeApp.Logics.Service.Interfaces.Template;
-using AgreeApp.Logics.Service.Interfaces.Users;
-using AgreeApp.Logics.Utilities;
-using AgreeApp.Resources;
-using AgreeApp.Utilities.Extentions;
-using AgreeApp.Views.ViewModel.AgreeVerificationPlus;
-using AgreeApp.Views.ViewModel.Bases;
-using AgreeApp.Views.ViewModel.CertificateSelection;
-using AgreeApp.Views.ViewModel.DocumentCreate;
-using AgreeApp.Views.ViewModel.DocumentManagement;
-using AgreeApp.Views.ViewModel.FileDownload.Popups;
-using AgreeApp.Views.ViewModel.PreviewDocuments;
-using AgreeApp.Views.ViewModel.ReasonSign;
-using AgreeApp.Views.ViewModel.Request;
-using AgreeApp.Views.ViewModel.SharingDocument.PerSonSharing.Popups;
-using AgreeApp.Views.ViewModel.Templates;
-using Microsoft.Maui.Controls;
-using Prism.Common;
-using Prism.Navigation;
-using SignaturePad;
-using AgreeApp.Views.Model;
-using AgreeApp.Views.Model.Common;
+using AgreeApp.Logics.Infrastructure.Ioc;
+using AgreeApp.Logics.Infrastructure.Network.Refit;
+using AgreeApp.Logics.Service.Interfaces.Common;
+using AgreeApp.Logics.Service.Interfaces.YourSign;
 using AgreeApp.Views.Model.Envelopes;
-using AgreeApp.Views.Model.ReasonSignContainer;
-using AgreeApp.Views.ViewModel.Popups;
-using AgreeApp.Views.ViewModel.SelectionList;
-using AgreeApp.Utilities.Utilities;
+using AgreeApp.Views.Util;
+using AgreeApp.Views.ViewModel.Bases;
+using AgreeApp.Views.ViewModel.PreviewDocuments;
+using AgreeApp.Views.ViewModel.Request;
+using Prism.Navigation;
 
 namespace AgreeApp.Views.ViewModel.DocumentDetail;
 
@@ -144,7 +129,7 @@ public partial class DocumentDetailPageViewModel : ViewModelBase, ISubmenu
         }
 
         // Check in-person signing
-        if (DocumentInfo?.IsInpersonSignature == IsInpersonSignature.True)
+        if (DocumentInfo?.IsInpersonSignature == IsInpersonSignature.Yes)
         {
             // The built parameters are kept for later, and the popup receives its own set. It gets
             // the signer and document only when both the signer and the document are cancelled;
@@ -152,7 +137,7 @@ public partial class DocumentDetailPageViewModel : ViewModelBase, ISubmenu
             _cachedParamsInperson = navigationDocParams;
             var paramInperson = new NavigationParameters();
             var docStatus = DocumentInfo?.Status;
-            if (thiSsigner is { SignedStatus: SignedStatus.Cancelled } && docStatus == DocumentState.Cancelled)
+            if (thiSsigner is { SignedStatus: SignedStatus.WorkflowRejected } && docStatus == DocumentState.Suspended)
             {
                 paramInperson.Add("KeySignerInfo", thiSsigner);
                 paramInperson.Add("KeyDetermineSignLaterEnvelope", DocumentInfo);
@@ -177,9 +162,9 @@ public partial class DocumentDetailPageViewModel : ViewModelBase, ISubmenu
             // A null signer list yields null here, which is not true, so the re-request goes
             // ahead.
             var anySignedSigners = EnvelopeStatusDto?.EnvelopeSignerInfoListDtos?.Any(arg =>
-                arg.IsDriverLicenseCheckUse.GetValueOrDefault() == IsDriverLicenseCheckUse.True && (
+                arg.IsDriverLicenseCheckUse.GetValueOrDefault() == IsDriverLicenseCheckUse.Required && (
                     arg.SignedStatus == EnvelopeSignerStatus.Signed ||
-                    arg.SignedStatus == EnvelopeSignerStatus.ForwardAChallengeMail));
+                    arg.SignedStatus == EnvelopeSignerStatus.Opened));
             // Re-requesting is blocked once a signer under the driver licence check has signed or
             // been forwarded a challenge mail. The user is sent back instead.
             if (anySignedSigners is true)
@@ -199,4 +184,156 @@ public partial class DocumentDetailPageViewModel : ViewModelBase, ISubmenu
 
         HideBusyCursor();
     }
+
+    private Task ProcessReRequest() => OnConfirmFileDownloadClicked();
+
+    /// <summary>
+    /// True when every signer has signed in the meantime, so there is nobody to ask again.
+    /// </summary>
+    private async Task<bool> CheckDocHasBeenComleted()
+    {
+        return await EnsureLatestDocumentInfo() && DocumentInfo.Status == DocumentState.Completed;
+    }
+
+    /// <summary>
+    /// Sends the request again to the signer whose turn it is (/sp/envelope/resend or
+    /// /sp/document/resend).
+    /// </summary>
+    private async Task ReRequestDocument()
+    {
+        var signer = SortListSignersByOrderNo().FirstOrDefault(s => s.SignedStatus is SignedStatus.Unopened or SignedStatus.OpenedButUnsigned);
+        DtoBase dto = IsEnvelope
+            ? await _envelopeService.ResendEnvelope(new EnvelopeResendRequest
+            {
+                EnvelopeId = DocumentInfo.EnvelopeId, EnvelopeSignerId = signer?.SignerId, EnvelopeSignToken = signer?.SignToken,
+            }, new ParallelInfo(), CancellationToken.None)
+            : await _documentService.ResendDocument(new DocumentResendRequest
+            {
+                DocumentInfoId = DocumentInfo.DocumentInfoId, DocumentToken = signer?.SignToken, Name = signer?.Name, Organize = signer?.OrganizeName, Email = signer?.Email,
+            }, CancellationToken.None);
+        if (!dto.IsStatusOk)
+        {
+            await ProcessErrorAsync(dto);
+            return;
+        }
+        _analyticsService.LogUserAction("document_detail_screen", "request_again_completed");
+        await _navigationService.PushAsync<ReRequestCompletedPopupViewModel>();
+    }
+
+    private Task ProcessNoSignerChange() => NavigateToSign();
+
+    /// <summary>
+    /// Signing oneself goes to signing; handing over sends the new signer, an in-house user from
+    /// the picker or else the typed e-mail address or phone number (/sp/envelope/signerChange or
+    /// /sp/document/signerChange).
+    /// </summary>
+    private async Task ProcessSignerChange()
+    {
+        if (!ValidateAccessCode())
+            return;
+        if (SignerSelection != 1)
+        {
+            await NavigateToSign();
+            return;
+        }
+        var user = SelectedCertifiedUser;
+        if (user == null && !ValidateDestinationSignerEmailOrSMS())
+            return;
+        var signer = GetThisSignerFromInChargeSigners();
+        var isEmail = user != null || DestinationSignerEmailOrSMS.Contains('@');
+        var email = user?.Email ?? (isEmail ? DestinationSignerEmailOrSMS : null);
+        var phone = isEmail ? null : DestinationSignerEmailOrSMS;
+        var name = user?.Name ?? DestinationSignerName;
+        ShowBusyCursor();
+        DtoBase dto = IsEnvelope
+            ? await _envelopeService.ChangeSigner(new EnvelopeSignerChangeRequest
+            {
+                EnvelopeId = DocumentInfo.EnvelopeId, SignerId = user?.UserId, Name = name, Email = email, Phone = phone,
+                EnvelopeSignerId = signer?.SignerId, EnvelopeSignToken = signer?.SignToken, Comment = ChangeSignerCommentForEnvelope,
+            }, CancellationToken.None)
+            : await _documentService.SignerChange(new SignerChangeRequest
+            {
+                DocumentInfoId = DocumentInfo.DocumentInfoId, SignerId = signer?.SignerId, Name = name, Email = email, Phone = phone, IsSendMail = IsSendMailSignerChange.Send,
+            }, CancellationToken.None);
+        HideBusyCursor();
+        if (!dto.IsStatusOk)
+        {
+            await ProcessErrorAsync(dto);
+            return;
+        }
+        DocumentOrEnvelopeStatusHasBeenChanged = true;
+        await _navigationService.PushAsync<ChangeSignerCompletedPopupViewModel>();
+    }
+
+    /// <summary>
+    /// The new signer is reached by e-mail or by SMS to a mobile number.
+    /// </summary>
+    public bool ValidateDestinationSignerEmailOrSMS()
+    {
+        VisibleInvalidEmailFormat = !ValidationUtil.IsValidEmailRegex(DestinationSignerEmailOrSMS) && !ValidationUtil.IsValidPhoneRegex(DestinationSignerEmailOrSMS);
+        return !VisibleInvalidEmailFormat;
+    }
+
+    /// <summary>
+    /// Prepares individual-number card signing (/sp/mynumber/registrationReady) with the card
+    /// library's public key.
+    /// </summary>
+    private async Task<bool> ReadyForMyNumberRegistration()
+    {
+        _myNumberRegistrationReadyDto = await _myNumberService.RegistrationReady(new MyNumberRegistrationReadyRequest
+        {
+            DocumentInfoId = DocumentInfo.DocumentInfoId, EnvelopeSignerId = GetThisSignerFromInChargeSigners()?.SignerId,
+            Pk = Ioc.Current.Resolve<IYourSignPlatformService>()?.Pk,
+        }, CancellationToken.None);
+        if (_myNumberRegistrationReadyDto.IsStatusOk)
+            return true;
+        await ProcessErrorAsync(_myNumberRegistrationReadyDto);
+        return false;
+    }
+
+    /// <summary>
+    /// Opens the envelope on the web signing site through a one-time login address.
+    /// </summary>
+    public async Task RedirectToSignOnWeb()
+    {
+        var dto = await _contractService.TransLoginUrlGenerate(new TransLoginUrlRequest { ForwardUrl = $"/contracts/{DocumentInfo?.EnvelopeId}" }, CancellationToken.None);
+        if (!dto.IsStatusOk)
+        {
+            await ProcessErrorAsync(dto);
+            return;
+        }
+        await OpenUrl(_navigationService, dto.Result?.TransLoginUrl);
+    }
+
+    private bool IsSigningEnvelopeFlow() => IsEnvelope && DocumentInfo.Status == DocumentState.CorrespondenceRequired && GetThisSignerFromInChargeSigners() != null;
+
+    /// <summary>
+    /// Whether the envelope holds documents this signer does not sign.
+    /// </summary>
+    private bool CheckExistDoNothingDoc()
+    {
+        return _documentsFilteredByType != null && ListDocuments.Any(d => _documentsFilteredByType.All(f => f.DocumentInfoId != d.DocumentInfoId));
+    }
+
+    private List<EnvelopeDetailDocumentInfoModel> FilterDoNothingListDocuments()
+    {
+        return ListDocuments.Where(d => _documentsFilteredByType.Any(f => f.DocumentInfoId == d.DocumentInfoId)).ToList();
+    }
+
+    private List<SignerInfoModel> SortListSignersByOrderNo() => ListSigners?.OrderBy(s => s.OrderNumber).ToList() ?? new();
+
+    /// <summary>
+    /// While signing an envelope the preview opens on the first document this signer signs.
+    /// </summary>
+    private void GetExactDocId(List<SignerInfoModel> signers)
+    {
+        if (!IsSigningEnvelopeFlow() || _documentsFilteredByType?.FirstOrDefault() is not { } document)
+            return;
+        DocumentInfo.DocumentInfoId = document.DocumentInfoId;
+        DocumentInfo.DocumentId = document.DocumentId;
+    }
+
+    private bool IsEnvelopeRequiredPayment() => GetThisSignerFromInChargeSigners()?.PaymentType == IsPayment.Settled;
+
+    private bool IsEnvelopeRequiredSignReason() => _envelopeSignInfoDto?.IsSignReason == IsSignReason.Yes;
 }

@@ -55,7 +55,6 @@ public class DocumentManagementPageViewModel : ViewModelBase
         _navigationService = navigationService;
         _envelopeService = envelopeService;
         _contractService = contractService;
-        Title = AppResources.DocumentList;
     }
 
     public ObservableCollection<DocumentStatusModel> DocumentStatuses { get; } = new();
@@ -248,14 +247,14 @@ public class DocumentManagementPageViewModel : ViewModelBase
         if (IsVersion2)
             return new ContractSearchRequest { StatusContract = (ContractStateGroup?)state, SearchType = searchType, Page = 1, PerPage = PerPage };
 
-        (CreateAtFrom? from, CreatedAtFromUnit? unit) = MemoryStorage.Instance.DisplayPeriod switch
+        (CreateAtFrom? From, CreatedAtFromUnit? Unit) period = MemoryStorage.Instance.DisplayPeriod switch
         {
             DocumentSearchPeriod.Last7Days => (CreateAtFrom.Week, CreatedAtFromUnit.Day),
             DocumentSearchPeriod.Last30Days => (CreateAtFrom.Month, CreatedAtFromUnit.Day),
             DocumentSearchPeriod.Last6Months => (CreateAtFrom.HalfYear, CreatedAtFromUnit.Month),
             _ => (null, null),
         };
-        return new EnvelopeSearchRequest { Status = (DocumentState?)state, SearchType = searchType, Page = 1, PerPage = PerPage, CreatedFrom = from, CreatedFromUnit = unit };
+        return new EnvelopeSearchRequest { Status = (DocumentState?)state, SearchType = searchType, Page = 1, PerPage = PerPage, CreatedFrom = period.From, CreatedFromUnit = period.Unit };
     }
 
     private async Task<(DtoBase Dto, int Count, IEnumerable<DocumentManagementModel> Documents)> SearchAsync(ISearchRequest request, int index, CancellationToken token)

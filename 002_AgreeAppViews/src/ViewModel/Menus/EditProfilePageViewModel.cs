@@ -160,7 +160,7 @@ namespace AgreeApp.Views.ViewModel.Menus
                 var response = await _profileService.UpdateUser(request, _ctsUpdateProfile.Token);
                 switch (response.ConnectionResult)
                 {
-                    case ConnectionResult.Success:
+                    case ConnectionResult.Succeeded:
                         if (response.IsStatusOk)
                         {
                             // Log personal información events
@@ -200,7 +200,7 @@ namespace AgreeApp.Views.ViewModel.Menus
                         break;
                     // Nothing is shown on an SSL error. The screen stays open and IsBusy is reset
                     // below.
-                    case ConnectionResult.SSLError:
+                    case ConnectionResult.Failed:
                         break;
                 }
             
@@ -216,13 +216,13 @@ namespace AgreeApp.Views.ViewModel.Menus
             if (userRole == null) return false;
             switch (userRole)
             {
-                case UserRole.Owner:
-                case UserRole.SuperUser:
+                case UserRole.Manager:
+                case UserRole.ManagerAndSigner:
                     return true;
-                case UserRole.Admin:
-                case UserRole.User:
-                case UserRole.Common:
-                case UserRole.Guest:
+                case UserRole.DocsManager:
+                case UserRole.DocsManagerAndSigner:
+                case UserRole.DocsViewer:
+                case UserRole.Signer:
                     return false;
                 case null:
                 default:
@@ -312,6 +312,19 @@ namespace AgreeApp.Views.ViewModel.Menus
             });
 
         
+        private DelegateCommand _selectImprintCommand;
+        /// <summary>
+        /// Opens the registered imprints; the one chosen comes back in OnNavigatedTo.
+        /// </summary>
+        public DelegateCommand SelectImprintCommand =>
+            _selectImprintCommand ??= new DelegateCommand(async () =>
+            {
+                if (IsBusy) return;
+                IsBusy = true;
+                await _navigationService.PushAsync<SelectRegisterImprintPageViewModel>();
+                IsBusy = false;
+            });
+
         /// <summary>
         /// String converts implicitly to an ImageSource by file name. This placeholder is shown
         /// until an imprint image arrives.
@@ -464,12 +477,12 @@ namespace AgreeApp.Views.ViewModel.Menus
         {
             _ctsGetSignature?.Cancel();
             _ctsGetSignature = new CancellationTokenSource();
-            // SignatureIncludingData.None is passed because only the number of signatures is used
+            // SignatureIncludingData.NotInclude is passed because only the number of signatures is used
             // here.
-            var response = await _signatureService.GetSignature(SignatureIncludingData.None, _ctsGetSignature.Token);
+            var response = await _signatureService.GetSignature(SignatureIncludingData.NotInclude, _ctsGetSignature.Token);
             switch (response.ConnectionResult)
             {
-                case ConnectionResult.Success:
+                case ConnectionResult.Succeeded:
                     if (response.IsStatusOk)
                     {
                         UpdateCountCurrentSignature(response.Signatures.Count(), true);
@@ -483,7 +496,7 @@ namespace AgreeApp.Views.ViewModel.Menus
                     }
 
                     break;
-                case ConnectionResult.SSLError:
+                case ConnectionResult.Failed:
                     break;
             }
         }
@@ -522,7 +535,7 @@ namespace AgreeApp.Views.ViewModel.Menus
             var response = await _signatureService.RegisterImprint(data, fileName, _ctsProfile.Token);
             switch (response.ConnectionResult)
             {
-                case ConnectionResult.Success:
+                case ConnectionResult.Succeeded:
                     if (response.IsStatusOk)
                     {
                         // The cached id is applied as the default imprint only when the profile is
@@ -557,7 +570,7 @@ namespace AgreeApp.Views.ViewModel.Menus
                         }
                     }
                     break;
-                case ConnectionResult.SSLError:
+                case ConnectionResult.Failed:
                     break;
             }
         }

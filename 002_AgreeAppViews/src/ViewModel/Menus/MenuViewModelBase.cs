@@ -35,7 +35,6 @@ namespace AgreeApp.Views.ViewModel.Menus
             _navigationService = navigationService;
             _notificationsService = notificationsService;
             _notificationsService.SubscribeUpdateUIHasUnreadNotification(OnHasUnreadNotificationChanged);
-            Title = AppResources.Menu;
         }
 
         /// <summary>

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using AgreeApp.Logics.Service.Interfaces.Notifications;
 using AgreeApp.Views.Model.Notices;
 using AgreeApp.Views.ViewModel.Bases;
+using Microsoft.Maui.Controls;
 using Prism.Commands;
 using Prism.Navigation;
 
@@ -25,7 +26,6 @@ public class NotificationsPageViewModel : ViewModelBase
     {
         _navigationService = navigationService;
         _notificationsService = notificationsService;
-        Title = AppResources.Menu_Notifications;
     }
 
     public ObservableCollection<NoticeModel> Notices { get; } = new();
@@ -49,7 +49,9 @@ public class NotificationsPageViewModel : ViewModelBase
             notice.IsUnread = false;
             _notificationsService.RequestUpdateUIHasUnreadNotification(Notices.Any(item => item.IsUnread));
         }
-        await OpenUrl(_navigationService, notice.Url, isWebview: true, title: notice.Title);
+        // The news item's content is either the address of its page or the page itself.
+        var isAddress = Uri.TryCreate(notice.Url, UriKind.Absolute, out _);
+        await OpenUrl(_navigationService, isAddress ? notice.Url : null, isAddress ? null : new HtmlWebViewSource { Html = notice.Url }, true, notice.Title);
         IsBusy = false;
     });
 

@@ -16,7 +16,6 @@ public class PlanInforPageViewModel : ViewModelBase
     public PlanInforPageViewModel(INavigationService navigationService)
     {
         _navigationService = navigationService;
-        Title = AppResources.Menu_PlanInfo;
     }
 
     public string PlanName => MemoryStorage.Instance.PlanName;

@@ -354,7 +354,7 @@ public partial class PreviewDocumentPageViewModel : ViewModelBase, ISubmenu
                 // so the previous page receives it.
                 DocumentModel.Status = DocumentState.Completed;
                 _signedParameters.Add("SignatureCompleted", DocumentModel);
-                await _navigationService.GoBackAsync();
+                await _navigationService.GoBackAsync(_signedParameters);
             }
         }
 

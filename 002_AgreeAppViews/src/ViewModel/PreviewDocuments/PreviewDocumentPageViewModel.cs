@@ -205,6 +205,7 @@ namespace AgreeApp.Views.ViewModel.PreviewDocuments
         private void CleanUp()
         {
             DocumentStorage.Instance.ResetBoxSign();
+            DriverLicenseVerificationState.Instance.Reset();
             FilePath = null;
             RemoveDocument();
         }
@@ -311,7 +312,7 @@ namespace AgreeApp.Views.ViewModel.PreviewDocuments
                         // An invisible signature uses a fixed embedded image with type Nothing
                         // instead of a drawn one.
                         _mainSignatureInfo.Type = SignImageType.ThisTimeOnly;
-                        _mainSignatureInfo.SignImage = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAAAXNSR0IArs4c6QAAAARnQU1BAACxjwv8YQUAAAANSURBVBhXY2BgYGAAAAAFAAGKM+MAAAAAAElFTkSuQmCC";
+                        _mainSignatureInfo.SignImage = Base64Utilities.Base64ToImageSource("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAAAXNSR0IArs4c6QAAAARnQU1BAACxjwv8YQUAAAANSURBVBhXY2BgYGAAAAAFAAGKM+MAAAAAAElFTkSuQmCC");
 
                         // Set Done button title for document invisible
                         if (IsEnvelope && !_envelopeSignInfoDto.IsMixedInvisibleAndNotInvisible || IsDocument)
@@ -423,7 +424,7 @@ namespace AgreeApp.Views.ViewModel.PreviewDocuments
 
             // When the connection result is not Ok, nothing is downloaded and no error is shown
             // here.
-            if (result?.ConnectionResult == ConnectionResult.Ok)
+            if (result?.ConnectionResult == ConnectionResult.Succeeded)
             {
                 if (result.IsStatusOk)
                 {

@@ -7,6 +7,9 @@ using AgreeApp.Logics.Service.Interfaces.SignaturePad;
 using AgreeApp.Logics.Util;
 using AgreeApp.Views.Page.PreviewDocuments;
 using AgreeApp.Views.ViewModel.Bases;
+using AgreeApp.Logics.Service.Interfaces.Loading;
+using Prism.Commands;
+using Prism.Dialogs;
 using Newtonsoft.Json;
 using Prism.Common;
 using Prism.Navigation;
@@ -239,7 +242,7 @@ namespace AgreeApp.Views.ViewModel.SignaturePad
         /// </summary>
         private void HandleRemoveIntermediatePagesNotNeeded()
         {
-            Page currentPage = Application.Current.MainPage;
+            Microsoft.Maui.Controls.Page currentPage = Application.Current.MainPage;
 
             // On tablets the main page wraps the real navigation host, so the stack is read from
             // the current inner page.
@@ -252,7 +255,7 @@ namespace AgreeApp.Views.ViewModel.SignaturePad
             // Example: a stack of Home, Preview, A, B, Pad gives A and B. Home is skipped, Preview
             // is skipped, and Pad, the last page, is kept. If no PreviewDocumentPage is in the
             // stack, the list is empty and nothing is removed.
-            List<Page> pagesToRemove = currentPage?.Navigation?.NavigationStack
+            List<Microsoft.Maui.Controls.Page> pagesToRemove = currentPage?.Navigation?.NavigationStack
                .SkipWhile(page => !(page is PreviewDocumentPage)) // Skip the pages before the preview document page.
                 .Skip(1) // Skip preview document page
                 .SkipLast(1) // Keep the last page in the stack.
@@ -319,11 +322,11 @@ namespace AgreeApp.Views.ViewModel.SignaturePad
 
                         switch (regImprintResp.ConnectionResult)
                         {
-                            case ConnectionResult.End:
+                            case ConnectionResult.Failed:
                                 break;
-                            case ConnectionResult.Cancel:
+                            case ConnectionResult.Canceled:
                                 break;
-                            case ConnectionResult.Error:
+                            case ConnectionResult.Succeeded:
                                 // In this branch, only a result with an OK status counts as a
                                 // registered seal. That seal is made default when the caller asked
                                 // for it, the tablet flyout is refreshed, and the page closes two
@@ -336,7 +339,7 @@ namespace AgreeApp.Views.ViewModel.SignaturePad
                                         await _signatureService.SetDefaultImprint(regImprintResp.SignatureId);
                                     }
 
-                                    _menuTabletService.RequestUpdateUIFlyout(Constants.TabletTouchViewConstants.RefreshFlyoutEvent);
+                                    _menuTabletService.RequestUpdateUIFlyout("RefreshFlyoutEvent");
                                     await _signaturePadCloseableService.Close(parameter, 2);
                                     _analyticsService.LogCreateSeal("hand_seal");
                                     return;
@@ -664,6 +667,12 @@ namespace AgreeApp.Views.ViewModel.SignaturePad
             return strokes.SelectMany(st => st.Points);
         }
 
+        bool IClosable.Close(IDialogParameters parameters)
+        {
+            _ = CloseAsync(false);
+            return true;
+        }
+
         /// <summary>
         /// Closes with empty parameters, unlike Cancel, which reports KeyFromToSignaturePad.
         /// </summary>
@@ -700,13 +709,13 @@ namespace AgreeApp.Views.ViewModel.SignaturePad
 
                     switch (para)
                     {
-                        case Constants.SignaturePadConstants.Small:
+                        case "Small":
                             StrokeWidth = 3;
                             break;
-                        case Constants.SignaturePadConstants.Medium:
+                        case "Medium":
                             StrokeWidth = 5;
                             break;
-                        case Constants.SignaturePadConstants.Bigger:
+                        case "Bigger":
                             StrokeWidth = 7;
                             break;
                     }

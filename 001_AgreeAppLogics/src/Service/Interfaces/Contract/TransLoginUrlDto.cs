@@ -6,10 +6,13 @@ namespace AgreeApp.Logics.Service.Interfaces.Contract
     public class TransLoginUrlDto : DtoBase
     {
         /// <summary>
-        /// The login URL reply carries no extra data beyond what DtoBase reads from the response.
+        /// Besides what DtoBase reads, the login URL reply's result is passed through as Result.
         /// </summary>
         public TransLoginUrlDto(TransLoginUrlResponse response) : base(response)
         {
+            Result = response?.Result;
         }
+
+        public TransLoginUrlResult Result { get; set; }
     }
 }

@@ -10,6 +10,9 @@ namespace AgreeApp.Logics.Service.Interfaces.Documents
         /// </summary>
         public DocumentAdditionalFieldDto(DocumentAdditionalFieldResponse response) : base(response)
         {
+            Result = response?.Result;
         }
+
+        public DocumentAdditionalFieldResult Result { get; set; }
     }
 }

@@ -10,6 +10,9 @@ namespace AgreeApp.Logics.Service.Interfaces.Documents
         /// </summary>
         public DocumentAllDto(DocumentAllResponse response) : base(response)
         {
+            Result = response?.Result;
         }
+
+        public DocumentAllResult Result { get; set; }
     }
 }

@@ -14,10 +14,12 @@ namespace AgreeApp.Logics.Service.Interfaces.Documents
             SignatureField = detail?.SignatureField;
             VerificationUse = detail?.IsVerificationUse;
             InvisibledSignature = detail?.IsInvisibledSignature;
+            Detail = detail;
         }
 
         public SignatureField SignatureField { get; set; }
         public VerificationUseType? VerificationUse { get; set; }
         public IsInvisibledSignature? InvisibledSignature { get; set; }
+        public DocumentDetailInfo Detail { get; set; }
     }
 }

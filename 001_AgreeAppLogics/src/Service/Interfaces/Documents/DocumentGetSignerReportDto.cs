@@ -10,6 +10,9 @@ namespace AgreeApp.Logics.Service.Interfaces.Documents
         /// </summary>
         public DocumentGetSignerReportDto(DocumentGetSignerReportResponse response) : base(response)
         {
+            Result = response?.Result;
         }
+
+        public DocumentGetSignerReportResult Result { get; set; }
     }
 }

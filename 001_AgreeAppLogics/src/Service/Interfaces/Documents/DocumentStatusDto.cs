@@ -6,10 +6,13 @@ namespace AgreeApp.Logics.Service.Interfaces.Documents
     public class DocumentStatusDto : DtoBase
     {
         /// <summary>
-        /// The document status reply carries no extra data beyond what DtoBase reads from the response.
+        /// Besides what DtoBase reads, the document status reply's result is passed through as Result.
         /// </summary>
         public DocumentStatusDto(DocumentStatusResponse response) : base(response)
         {
+            Result = response?.Result;
         }
+
+        public DocumentStatusResult Result { get; set; }
     }
 }

@@ -18,6 +18,8 @@ namespace AgreeApp.Logics.Service.Interfaces.Envelopes
             InPersonSkipSignerAddress = response?.Result?.InPersonSkipSignerAddress;
             UseUploadAttachment = response?.Result?.UseUploadAttachment;
             UploadAttachmentRequired = response?.Result?.UploadAttachmentRequired;
+            IsSignReason = response?.Result?.IsSignReason;
+            IsAllowNotStoreDocument = response?.Result?.IsAllowNotStoreDocument;
         }
 
         public List<EnvelopeSignInfo> EnvelopeSignInfoDtos { get; set; }
@@ -25,5 +27,7 @@ namespace AgreeApp.Logics.Service.Interfaces.Envelopes
         public InPersonSkipSignerAddress? InPersonSkipSignerAddress { get; set; }
         public UseUploadAttachment? UseUploadAttachment { get; set; }
         public UploadAttachmentRequired? UploadAttachmentRequired { get; set; }
+        public IsSignReason? IsSignReason { get; set; }
+        public IsAllowNotStoreDocument? IsAllowNotStoreDocument { get; set; }
     }
 }

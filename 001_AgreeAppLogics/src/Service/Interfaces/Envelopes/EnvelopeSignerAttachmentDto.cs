@@ -6,10 +6,13 @@ namespace AgreeApp.Logics.Service.Interfaces.Envelopes
     public class EnvelopeSignerAttachmentDto : DtoBase
     {
         /// <summary>
-        /// The signer attachment reply carries no extra data beyond what DtoBase reads from the response.
+        /// Besides what DtoBase reads, the signer attachment reply's result is passed through as Result.
         /// </summary>
         public EnvelopeSignerAttachmentDto(EnvelopeSignerAttachmentResponse response) : base(response)
         {
+            Result = response?.Result;
         }
+
+        public EnvelopeSignerAttachmentResult Result { get; set; }
     }
 }

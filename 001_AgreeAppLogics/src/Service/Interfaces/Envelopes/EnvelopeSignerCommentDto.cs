@@ -6,10 +6,13 @@ namespace AgreeApp.Logics.Service.Interfaces.Envelopes
     public class EnvelopeSignerCommentDto : DtoBase
     {
         /// <summary>
-        /// The signer comment reply carries no extra data beyond what DtoBase reads from the response.
+        /// Besides what DtoBase reads, the signer comment reply's result is passed through as Result.
         /// </summary>
         public EnvelopeSignerCommentDto(EnvelopeSignerCommentResponse response) : base(response)
         {
+            Result = response?.Result;
         }
+
+        public EnvelopeSignerCommentResult Result { get; set; }
     }
 }

@@ -10,8 +10,11 @@ namespace AgreeApp.Logics.Service.Interfaces.Envelopes
         {
             // An empty list rather than null, so callers can enumerate without a null check.
             EnvelopeSignerInfoListDtos = response?.Result?.EnvelopeSignerInfoList ?? new List<EnvelopeSignerInfo>();
+            Result = response?.Result;
         }
 
         public List<EnvelopeSignerInfo> EnvelopeSignerInfoListDtos { get; set; }
+
+        public EnvelopeStatusResult Result { get; set; }
     }
 }

@@ -10,6 +10,9 @@ namespace AgreeApp.Logics.Service.Interfaces.Profile
         /// </summary>
         public UserAuthPinCodeDto(UserAuthPinCodeResponse response) : base(response)
         {
+            Result = response?.Result?.Result;
         }
+
+        public Enums.AuthPinCodeResult? Result { get; set; }
     }
 }

@@ -6,10 +6,13 @@ namespace AgreeApp.Logics.Service.Interfaces.Template
     public class ApproverUserDto : DtoBase
     {
         /// <summary>
-        /// The approver reply carries no extra data beyond what DtoBase reads from the response.
+        /// Passes on the approver reply's result.
         /// </summary>
         public ApproverUserDto(ApproverUserResponse response) : base(response)
         {
+            Result = response?.Result;
         }
+
+        public ApproverUserResult Result { get; set; }
     }
 }

@@ -6,10 +6,13 @@ namespace AgreeApp.Logics.Service.Interfaces.Template
     public class FolderGetDto : DtoBase
     {
         /// <summary>
-        /// The folder reply carries no extra data beyond what DtoBase reads from the response.
+        /// Passes on the folder reply's result.
         /// </summary>
         public FolderGetDto(FolderGetResponse response) : base(response)
         {
+            Result = response?.Result;
         }
+
+        public FolderGetResult Result { get; set; }
     }
 }

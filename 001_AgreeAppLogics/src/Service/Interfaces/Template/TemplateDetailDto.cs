@@ -6,10 +6,13 @@ namespace AgreeApp.Logics.Service.Interfaces.Template
     public class TemplateDetailDto : DtoBase
     {
         /// <summary>
-        /// The template detail reply carries no extra data beyond what DtoBase reads from the response.
+        /// Passes on the template detail reply's result.
         /// </summary>
         public TemplateDetailDto(TemplateDetailResponse response) : base(response)
         {
+            Result = response?.Result;
         }
+
+        public TemplateDetailResult Result { get; set; }
     }
 }

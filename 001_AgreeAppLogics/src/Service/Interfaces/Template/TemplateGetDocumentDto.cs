@@ -6,10 +6,13 @@ namespace AgreeApp.Logics.Service.Interfaces.Template
     public class TemplateGetDocumentDto : DtoBase
     {
         /// <summary>
-        /// The template document reply carries no extra data beyond what DtoBase reads from the response.
+        /// Passes on the template document reply's result.
         /// </summary>
         public TemplateGetDocumentDto(TemplateGetDocumentResponse response) : base(response)
         {
+            Result = response?.Result;
         }
+
+        public TemplateGetDocumentResult Result { get; set; }
     }
 }

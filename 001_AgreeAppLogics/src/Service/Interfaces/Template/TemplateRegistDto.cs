@@ -6,10 +6,13 @@ namespace AgreeApp.Logics.Service.Interfaces.Template
     public class TemplateRegistDto : DtoBase
     {
         /// <summary>
-        /// The template register reply carries no extra data beyond what DtoBase reads from the response.
+        /// Passes on the template register reply's result.
         /// </summary>
         public TemplateRegistDto(TemplateRegistResponse response) : base(response)
         {
+            Result = response?.Result;
         }
+
+        public Result Result { get; set; }
     }
 }

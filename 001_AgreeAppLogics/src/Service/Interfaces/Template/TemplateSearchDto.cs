@@ -6,10 +6,13 @@ namespace AgreeApp.Logics.Service.Interfaces.Template
     public class TemplateSearchDto : DtoBase
     {
         /// <summary>
-        /// The template search reply carries no extra data beyond what DtoBase reads from the response.
+        /// Passes on the template search reply's result.
         /// </summary>
         public TemplateSearchDto(TemplateSearchResponse response) : base(response)
         {
+            Result = response?.Result;
         }
+
+        public TemplateSearchResult Result { get; set; }
     }
 }

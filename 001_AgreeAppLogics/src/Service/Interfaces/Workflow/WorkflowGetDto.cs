@@ -6,10 +6,13 @@ namespace AgreeApp.Logics.Service.Interfaces.Workflow
     public class WorkflowGetDto : DtoBase
     {
         /// <summary>
-        /// The workflow reply carries no extra data beyond what DtoBase reads from the response.
+        /// Besides what DtoBase reads, the workflow reply's result is passed through as Result.
         /// </summary>
         public WorkflowGetDto(WorkflowGetResponse response) : base(response)
         {
+            Result = response?.Result;
         }
+
+        public WorkflowGetResult Result { get; set; }
     }
 }

@@ -1,0 +1,11 @@
+using AgreeApp.Views.Page.Bases;
+
+namespace AgreeApp.Views.Page.DocumentDetail;
+
+public partial class ChangeSignerCompletedPopup : PopupBase
+{
+    public ChangeSignerCompletedPopup()
+    {
+        InitializeComponent();
+    }
+}

@@ -1,0 +1,11 @@
+using AgreeApp.Views.Page.Bases;
+
+namespace AgreeApp.Views.Page.PreviewDocuments;
+
+public partial class ImprintSelectedPage : PageBase
+{
+    public ImprintSelectedPage()
+    {
+        InitializeComponent();
+    }
+}

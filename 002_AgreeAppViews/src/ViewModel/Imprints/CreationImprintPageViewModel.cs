@@ -1,0 +1,43 @@
+using AgreeApp.Logics.Service.Interfaces.FireBaseAnalytics;
+using AgreeApp.Logics.Service.Interfaces.SignaturePad;
+using AgreeApp.Logics.Util;
+using Prism.Commands;
+using Prism.Navigation;
+using Prism.Services;
+
+namespace AgreeApp.Views.ViewModel.Imprints;
+
+/// <summary>
+/// 印影作成: a seal made from text. The page's preview of the seal is rendered to an image, which
+/// is registered with the text as its file name.
+/// </summary>
+public class CreationImprintPageViewModel : ImprintRegisterViewModelBase
+{
+    public CreationImprintPageViewModel(INavigationService navigationService, ISignatureService signatureService,
+        IPageDialogService pageDialogService, IAnalyticsService analyticsService)
+        : base(navigationService, signatureService, pageDialogService, analyticsService)
+    {
+    }
+
+    private string _imprintText;
+    public string ImprintText
+    {
+        get => _imprintText;
+        set { SetProperty(ref _imprintText, value); RaisePropertyChanged(nameof(EnabledDone)); }
+    }
+
+    public bool EnabledDone => !string.IsNullOrWhiteSpace(ImprintText);
+
+    private DelegateCommand<View> _doneCommand;
+    /// <summary>
+    /// The parameter is the preview of the seal.
+    /// </summary>
+    public DelegateCommand<View> DoneCommand => _doneCommand ??= new DelegateCommand<View>(async preview => await RunOnceAsync(async () =>
+    {
+        if (!EnabledDone)
+            return;
+
+        var image = _platformInfoService.RenderIImage(preview);
+        await RegisterAsync(image, await Base64Utilities.ImageSourceToBase64(image), ImprintText.Trim(), "text_seal");
+    }));
+}
