@@ -1,3 +1,4 @@
+using AgreeApp.Logics.Service.Implements.Loading;
 using AgreeApp.Views.ViewModel.Bases;
 using Prism.Navigation;
 
@@ -7,8 +8,13 @@ namespace AgreeApp.Views.Page.Bases;
 /// Base of every screen page. It gives its view model the page that owns the busy overlay, lets
 /// SwipeEnable block going back, and receives Prism's destroy and navigated-from calls.
 /// </summary>
-public class PageBase : ContentPage, IDestructible
+public class PageBase : ContentPage, IDestructible, ITemplatedPage
 {
+    /// <summary>
+    /// The busy overlay host, when the page has a template; otherwise the loading service wraps Content.
+    /// </summary>
+    public AbsoluteLayout TemplateContainer { get; set; }
+
     /// <summary>
     /// When false, the back gesture and the device back button are consumed and the page stays.
     /// </summary>

@@ -1,3 +1,4 @@
+using AgreeApp.Logics.Service.Implements.Loading;
 using AgreeApp.Views.ViewModel.Bases;
 using Mopups.Pages;
 
@@ -7,8 +8,11 @@ namespace AgreeApp.Views.Page.Bases;
 /// Base of every popup page; Prism's popup navigation shows it through Mopups. Like PageBase, it
 /// gives its view model the page that owns the busy overlay.
 /// </summary>
-public class PopupBase : PopupPage
+public class PopupBase : PopupPage, ITemplatedPage
 {
+    /// <inheritdoc cref="PageBase.TemplateContainer"/>
+    public AbsoluteLayout TemplateContainer { get; set; }
+
     protected override void OnBindingContextChanged()
     {
         base.OnBindingContextChanged();

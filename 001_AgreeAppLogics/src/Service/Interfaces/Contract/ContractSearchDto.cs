@@ -5,11 +5,14 @@ namespace AgreeApp.Logics.Service.Interfaces.Contract
 {
     public class ContractSearchDto : DtoBase
     {
-        /// <summary>
-        /// The contract search reply carries no extra data beyond what DtoBase reads from the response.
-        /// </summary>
         public ContractSearchDto(ContractSearchResponse response) : base(response)
         {
+            ContractList = response?.Result?.ContractList ?? new List<ContractSearch>();
+            Count = response?.Result?.Count ?? -1;
         }
+
+        public List<ContractSearch> ContractList { get; set; }
+
+        public int Count { get; set; }
     }
 }

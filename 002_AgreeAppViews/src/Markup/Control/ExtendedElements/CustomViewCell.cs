@@ -71,14 +71,14 @@ public class CustomViewCell : ViewCell
         // 所持者取得
         Element parent = this.Parent;
         // Walks up from the cell until an ancestor whose exact type is BoxView; subclasses do not
-        // match, and if none exists parent becomes null and this throws.
-        while (!parent.GetType().Equals(typeof(BoxView)))
+        // match, and a cell with no such ancestor is left as it is.
+        while (parent != null && !parent.GetType().Equals(typeof(BoxView)))
         {
             parent = parent.Parent;
         }
 
         // Only the first BoxView ancestor found is recoloured and given the effect.
-        BoxView boxView = (BoxView)parent;
+        if (parent is not BoxView boxView) return;
         var effectValue = HighlightBackgroundColor;
         // 指定時
         if (effectValue != null)
