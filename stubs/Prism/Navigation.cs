@@ -78,7 +78,10 @@ namespace Prism.Navigation
 	{
 		internal Page Page = page;
 
-		Window Window => window ?? Page?.Window ?? Application.Current?.Windows.FirstOrDefault();
+		/// <summary>The window the CreateWindow callback is filling, before the app lists it.</summary>
+		internal static Window CreatingWindow;
+
+		Window Window => window ?? Page?.Window ?? Application.Current?.Windows.FirstOrDefault() ?? CreatingWindow;
 
 		IPopupNavigation Popups => container.IsRegistered(typeof(IPopupNavigation))
 			? (IPopupNavigation)container.Resolve(typeof(IPopupNavigation)) : MopupService.Instance;

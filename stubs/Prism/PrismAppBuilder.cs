@@ -78,7 +78,11 @@ namespace Prism
 				var window = new Window();
 				window.Stopped += (_, _) => Lifecycle(window, a => a.OnSleep());
 				window.Resumed += (_, _) => Lifecycle(window, a => a.OnResume());
+				PageNavigationService.CreatingWindow = window;
 				prism.OnCreateWindow?.Invoke(container, new PageNavigationService(container, null, window)).GetAwaiter().GetResult();
+				// Popups pushed while the window was being made are shown on it now.
+				foreach (var popup in Mopups.Services.MopupService.Instance.PopupStack.Where(p => !window.Page.Navigation.ModalStack.Contains(p)))
+					window.Page.Navigation.PushModalAsync(popup, false).GetAwaiter().GetResult();
 				return window;
 			}
 

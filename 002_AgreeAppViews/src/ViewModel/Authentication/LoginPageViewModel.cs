@@ -6,6 +6,7 @@ using AgreeApp.Logics.ApiDefinitions.SamlAuthentication;
 using AgreeApp.Logics.ApiDefinitions.Verification;
 using AgreeApp.Logics.Enums;
 using AgreeApp.Logics.Infrastructure.Ioc;
+using AgreeApp.Logics.Infrastructure.Network.Base;
 using AgreeApp.Logics.Service.Interfaces.Authentication;
 using AgreeApp.Logics.Service.Interfaces.Common;
 using AgreeApp.Logics.Service.Interfaces.EmailVerification;
@@ -106,9 +107,10 @@ public class LoginPageViewModel : ViewModelBase
             await _storageService.SetSecureAsync("SamlToken", samlAuthDto.Result.SamlToken);
             await OpenUrl(_navigationService, samlAuthDto.Result.LoginUrl);
         }
-        else
+        else if (samlAuthDto.ConnectionResult == ConnectionResult.Succeeded)
         {
-            await ProcessErrorAsync(samlAuthDto);
+            // This call keeps the raw response (no HTTP status code), so its error is shown here.
+            await _pageDialogService.DisplayAlertAsync("", samlAuthDto.Description, null, AppResources.CloseDialogButton);
         }
         IsBusy = false;
     });

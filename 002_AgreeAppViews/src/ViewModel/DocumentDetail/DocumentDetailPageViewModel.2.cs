@@ -187,6 +187,7 @@ namespace AgreeApp.Views.ViewModel.DocumentDetail
         /// </summary>
         private async Task InitLayout()
         {
+            IsEnabledAccessCode = IsEnabledReAssign = true;
             VisibleListSigners = IsDocument;
             VisibleDocumentList = IsEnvelope;
             switch (DocumentInfo.Status)

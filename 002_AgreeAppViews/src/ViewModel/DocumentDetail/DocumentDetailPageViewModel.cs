@@ -661,6 +661,16 @@ public partial class DocumentDetailPageViewModel : ViewModelBase, ISubmenu
 
     #region Loading
     /// <summary>
+    /// Opening from the list shows the busy overlay until the page has loaded the detail.
+    /// </summary>
+    public override Task InitializeAsync(INavigationParameters parameters)
+    {
+        if (parameters.ContainsKey("DocumentDetail"))
+            ShowLoading();
+        return base.InitializeAsync(parameters);
+    }
+
+    /// <summary>
     /// /sp/envelope/status of the opened envelope; the page checks the result.
     /// </summary>
     public async Task GetEnvelopeStatus()

@@ -294,6 +294,12 @@ namespace AgreeApp.Logics.Service.Implements.Loading
                 return templatedPage.Content as AbsoluteLayout;
             }
 
+            // A plain ContentPage holds the overlay GetOrCreateOverlay put in as its content.
+            if (currentPage is ContentPage { Content: AbsoluteLayout host } && host.GetValue(IsPopupHostProperty) is true)
+            {
+                return host;
+            }
+
             if (currentPage is ITemplatedPage templatedPage2 &&
                 templatedPage2.TemplateContainer != null &&
                 templatedPage2.TemplateContainer.GetValue(IsPopupHostProperty) is bool isPopupHost2 &&

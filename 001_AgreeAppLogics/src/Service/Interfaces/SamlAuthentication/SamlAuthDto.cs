@@ -5,11 +5,11 @@ namespace AgreeApp.Logics.Service.Interfaces.SamlAuthentication
 {
     public class SamlAuthDto : DtoBase
     {
-        /// <summary>
-        /// The SAML auth reply carries no extra data beyond what DtoBase reads from the response.
-        /// </summary>
         public SamlAuthDto(SamlAuthResponse response) : base(response)
         {
+            Result = response?.Result;
         }
+
+        public SamlAuthInfomation Result { get; set; }
     }
 }
