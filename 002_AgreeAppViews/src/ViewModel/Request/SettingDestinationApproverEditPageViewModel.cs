@@ -38,7 +38,11 @@ public class SettingDestinationApproverEditPageViewModel : TemplateRequestViewMo
     public string SearchUserName
     {
         get => _searchUserName;
-        set => SetProperty(ref _searchUserName, value);
+        set
+        {
+            SetProperty(ref _searchUserName, value);
+            Filter();
+        }
     }
 
     public bool IsRefreshEnabled => true;

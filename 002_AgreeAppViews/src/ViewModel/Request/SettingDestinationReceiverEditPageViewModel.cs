@@ -73,6 +73,8 @@ public class SettingDestinationReceiverEditPageViewModel : TemplateRequestViewMo
         (DownloadCode, DownloadCodePhoneNumber) = (_receiver?.DownloadCode, _receiver?.DownloadCodePhoneNumber);
         DownloadCodeTypeIndex = Math.Max(0, Array.IndexOf(SettingDestinationSignerEditPageViewModel.CodeTypes, (AccessCodeType)(_receiver?.DownloadCodeType ?? DownloadCodeType.NotSet)));
         ListDocuments = _receiver?.ListDocuments ?? TemplateRequestModel.SendingOptions(request.Detail.DocumentList ?? new());
+        // The page was bound before the entries were filled.
+        RaisePropertyChanged(string.Empty);
         return base.InitializeAsync(parameters);
     }
 }

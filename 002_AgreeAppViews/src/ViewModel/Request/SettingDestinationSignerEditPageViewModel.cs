@@ -73,6 +73,8 @@ public class SettingDestinationSignerEditPageViewModel : TemplateRequestViewMode
         (Name, Email, Phone, OrganizeName, Comment) = (_signer.Name, _signer.Email, _signer.Phone, _signer.OrganizeName, _signer.Comment);
         (AccessCode, AccessCodePhoneNumber, AttendantName, AttendantEmail) = (_signer.AccessCode, _signer.AccessCodePhoneNumber, _signer.AttendantName, _signer.AttendantEmail);
         AccessCodeTypeIndex = Math.Max(0, Array.IndexOf(CodeTypes, _signer.AccessCodeType));
+        // The page was bound before the entries were filled.
+        RaisePropertyChanged(string.Empty);
         return base.InitializeAsync(parameters);
     }
 
