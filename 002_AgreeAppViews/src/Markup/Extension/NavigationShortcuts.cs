@@ -30,7 +30,7 @@ public static class NavigationShortcuts
     /// <summary>
     /// Home: the document list and menu tabs of BottomTabbedPage under the main NavigationPage.
     /// </summary>
-    private const string HomePagePath = "/NavigationPage/BottomTabbedPage?createTab=DocumentManagementPageViewModel&createTab=MenuPageViewModel";
+    private const string HomePagePath = "/NavigationPage/BottomTabbedPage?createTab=DocumentManagementPageViewModel&createTab=RequestTemplatePageViewModel&createTab=MenuPageViewModel";
 
     /// <summary>
     /// Secure key of the login id whose session reached home; with the password kept under that

@@ -137,7 +137,8 @@ public partial class DocumentDetailPageViewModel : ViewModelBase, ISubmenu
 
     private int _signerSelection = -1;
     /// <summary>
-    /// 0 signs as oneself, 1 hands the signing to another signer (shows the re-assign inputs).
+    /// 0 signs as oneself, 1 hands the signing to another signer (shows the re-assign inputs);
+    /// the button works once one is chosen.
     /// </summary>
     public int SignerSelection
     {
@@ -146,6 +147,7 @@ public partial class DocumentDetailPageViewModel : ViewModelBase, ISubmenu
         {
             if (SetProperty(ref _signerSelection, value))
             {
+                IsEnabledBottomButton = value >= 0;
                 VisibleReAssign = IsSignerChange && value == 1;
                 VisibleInvalidEmailFormat = false;
             }

@@ -1,5 +1,7 @@
 using System.Collections.ObjectModel;
+using AgreeApp.Views.Markup.Extension;
 using AgreeApp.Views.Model.Request;
+using AgreeApp.Views.ViewModel.DocumentManagement;
 using Prism.Commands;
 using Prism.Navigation;
 
@@ -72,7 +74,12 @@ public class TemplateConfirmationBeforeSendingPageViewModel : TemplateRequestVie
     {
         base.OnNavigatedTo(parameters);
         if (_isSent)
-            await GoToAllDocsPageIfTokenAliveAsync();
+        {
+            // Back to the home tabs, on to the document list, which reloads and shows the new envelope.
+            await _navigationInternalService.GoBackToRootInvokeCurrentPageOnNavigatedToAsync(null);
+            await NavigationShortcuts.GetCurrentPageOfMainStack().CreateNavigationService()
+                .ChangeTabAsync<DocumentManagementPageViewModel>(new NavigationParameters { { "AllDocsUniversalLinkOrPushReceived", true } });
+        }
         else if (Request != null)
             Refresh();
     }
