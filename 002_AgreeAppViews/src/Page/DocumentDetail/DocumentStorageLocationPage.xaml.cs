@@ -54,6 +54,10 @@ public partial class DocumentStorageLocationPage : Bases.PageBase
     private void InitializeComponent()
     {
         self = this;
+        // The folder rows find this page by the name "self", as a XAML x:Name would register it.
+        var nameScope = new Microsoft.Maui.Controls.Internals.NameScope();
+        Microsoft.Maui.Controls.Internals.NameScope.SetNameScope(this, nameScope);
+        ((Microsoft.Maui.Controls.Internals.INameScope)nameScope).RegisterName("self", this);
 
         // Resources
         var baseGridStyle = new Style(typeof(Grid));

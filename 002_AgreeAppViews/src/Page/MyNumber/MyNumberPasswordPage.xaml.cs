@@ -1,4 +1,3 @@
-using AgreeApp.Views.ExtendMethod;
 using AgreeApp.Views.Markup.Extension;
 using AgreeApp.Views.Styles;
 using AgreeApp.Views.ViewModel.MyNumber;

@@ -38,6 +38,7 @@ public class DocumentManagementPageViewModel : ViewModelBase
     {
         "AllDocsUniversalLinkOrPushReceived", "FailedToGetDocumentDetailAndStatus", "FailedToGetLatestDocumentInfo",
         "CancelSignatureComplete", "KeyReloadDataDriverLicenseFailedAll", "KeyVersionDisplayMode",
+        "DocumentOrEnvelopeStatusHasBeenChanged",
     };
 
     private readonly INavigationService _navigationService;
@@ -130,7 +131,10 @@ public class DocumentManagementPageViewModel : ViewModelBase
         if (document == null || IsBusy)
             return;
         IsBusy = true;
-        await _navigationService.NavigateAsync("DocumentDetailPageViewModel", new NavigationParameters { { "DocumentDetail", document } });
+        // An approver's turn opens the workflow to approve; everything else opens the detail.
+        var target = !string.IsNullOrEmpty(document.WorkflowToken) && document.Status == DocumentState.CorrespondenceRequired
+            ? "WorkflowDetailPageViewModel" : "DocumentDetailPageViewModel";
+        await _navigationService.NavigateAsync(target, new NavigationParameters { { "DocumentDetail", document } });
         IsBusy = false;
     });
 

@@ -10,6 +10,9 @@ namespace AgreeApp.Logics.Service.Interfaces.MyNumber
         /// </summary>
         public MyNumberRegistrationReadyDto(MyNumberRegistrationReadyResponse response) : base(response)
         {
+            Result = response?.Result;
         }
+
+        public MyNumberRegistrationReadyResult Result { get; set; }
     }
 }
