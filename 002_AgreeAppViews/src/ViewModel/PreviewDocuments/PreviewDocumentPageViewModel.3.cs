@@ -74,7 +74,15 @@ public partial class PreviewDocumentPageViewModel : ViewModelBase, ISubmenu
 
     #region Properties
     private DocumentManagementModel _documentModel;
-    public DocumentManagementModel DocumentModel { get => _documentModel; set => SetProperty(ref _documentModel, value); }
+    public DocumentManagementModel DocumentModel
+    {
+        get => _documentModel;
+        set
+        {
+            SetProperty(ref _documentModel, value);
+            SetCurrentDocumentSigner();
+        }
+    }
 
     public bool IsEnvelope => DocumentModel?.GroupingType == DocumentGroupingType.Envelope;
     public bool IsDocument => !IsEnvelope;
