@@ -33,7 +33,6 @@ public sealed class HostApp
 {
     public static HostApp Current { get; private set; }
 
-    readonly IDictionary<string, string> _settings;
     readonly HostSyncContext _sync = new();
     readonly List<string> _notices = new();
     HostScreen _screen;
@@ -59,18 +58,20 @@ public sealed class HostApp
 
     HostApp(string dataDir, IDictionary<string, string> settings)
     {
-        _settings = settings ?? new Dictionary<string, string>();
+        // The app's own code (001) reads AGREE_API_ROOT from the environment too.
+        foreach (var (name, value) in settings ?? new Dictionary<string, string>())
+            Environment.SetEnvironmentVariable(name, value);
         DataDir = Directory.CreateDirectory(dataDir).FullName;
     }
 
-    /// <summary>A setting: from the settings given to Boot, else the environment variable, else the fallback.</summary>
-    public string Setting(string name, string fallback = null) =>
-        _settings.TryGetValue(name, out var value) ? value : Environment.GetEnvironmentVariable(name) ?? fallback;
+    /// <summary>A setting: the environment variable (Boot's settings are put there), else the fallback.</summary>
+    public string Setting(string name, string fallback = null) => Environment.GetEnvironmentVariable(name) ?? fallback;
 
     /// <summary>
     /// Starts the app as Android does (one app per process at a time): MAUI's dispatcher and
     /// Essentials, MauiProgram.CreateMauiApp with the host's platform services, the window (App.OnInitialized,
-    /// then the first page), then waits until the first screen is shown.
+    /// then the first page), then waits until the first screen is shown. <paramref name="settings"/>
+    /// (AGREE_* names; a null value removes one) are put into the environment first.
     /// </summary>
     public static HostApp Boot(string dataDir, IDictionary<string, string> settings = null)
     {
@@ -82,12 +83,18 @@ public sealed class HostApp
                 request.Cancel, request.Buttons.Take(request.Buttons.Count - (request.Cancel == null ? 0 : 1)).ToArray());
             host.MauiApp = MauiProgram.CreateMauiApp(host.RegisterTypes);
             host.App = (Application)host.Services.GetRequiredService<IApplication>();
-            host.Window = (Window)((IApplication)host.App).CreateWindow(new ActivationState(new MauiContext(host.Services)));
-            ((IWindow)host.Window).Created();
-            ((IWindow)host.Window).Activated();
+        });
+        // Window creation waits for App.OnInitialized, which may wait for a dialog (the update
+        // dialog): it runs aside, so the dialog can be answered.
+        host._pending = Task.Factory.StartNew(() => host.OnUi(() =>
+        {
+            var window = (Window)((IApplication)host.App).CreateWindow(new ActivationState(new MauiContext(host.Services)));
+            ((IWindow)window).Created();
+            ((IWindow)window).Activated();
+            host.Window = window;
             // MainActivity.OnResume
             Ioc.Current.Resolve<INfcScannerService>().StartListening();
-        });
+        }), TaskCreationOptions.LongRunning);
         host.WaitUntilIdle();
         host.Refresh();
         return host;
@@ -271,9 +278,11 @@ public sealed class HostApp
         return taps.Count == 0 && touches.Count == 0 ? "nothing to tap" : null;
     }
 
-    /// <summary>A row tap: ListView's ItemTapped and selection, CollectionView's selection, else the row's own tap.</summary>
+    /// <summary>A row tap: ListView's ItemTapped and selection, CollectionView's selection, and the row view's own taps.</summary>
     static string TapRow(HostTarget row)
     {
+        var view = (row.Element as ViewCell)?.View ?? row.Element as View;
+        var tapped = view == null ? "nothing to tap" : Tapped(view.GestureRecognizers, view);
         switch (row.List)
         {
             case ListView list:
@@ -287,7 +296,7 @@ public sealed class HostApp
                 if (!list.SelectedItems.Remove(row.Item)) list.SelectedItems.Add(row.Item);
                 return null;
             default:
-                return row.Element is View view ? Tapped(view.GestureRecognizers, view) : "nothing to tap";
+                return tapped;
         }
     }
 
@@ -328,6 +337,7 @@ public sealed class HostApp
             return null;
         }
         var activePage = MvvmHelpers.GetCurrentPage(App.MainPage);
+        if (activePage == null) return null;
         var navigationPage = activePage.Parent as NavigationPage;
         var isRoot = navigationPage == null || navigationPage.RootPage == activePage;
         bool handled;

@@ -24,7 +24,8 @@ sealed class HostScreen
     readonly StringBuilder _text = new();
     public readonly List<HostTarget> Targets = new();
     int _depth;
-    bool _inRow;
+    bool _inRow, _passive;
+    Element _rowRoot;
 
     public static HostScreen Render(Page root, IEnumerable<HostDialog> dialogs)
     {
@@ -67,17 +68,27 @@ sealed class HostScreen
     void Walk(Element e)
     {
         if (e is VisualElement { IsVisible: false }) return;
+        // Touches go through an input-transparent element (and, cascading, its children): decoration.
+        var passive = _passive;
+        _passive |= e is VisualElement { InputTransparent: true } && (e is not Layout || e is Layout { CascadeInputTransparent: true });
+        try { Show(e); }
+        finally { _passive = passive; }
+    }
+
+    void Show(Element e)
+    {
         switch (e)
         {
             case Label x:
-                if (!_inRow && !string.IsNullOrEmpty(LabelText(x)) || Tappable(x)) Add(new HostTarget { Element = x }, $"{(Tappable(x) ? "tap label" : "label")} {Q(LabelText(x))}");
+                var tap = Tappable(x) && !_passive;
+                if (!_inRow && !string.IsNullOrEmpty(LabelText(x)) || tap) Add(new HostTarget { Element = x }, $"{(tap ? "tap label" : "label")} {Q(LabelText(x))}");
                 foreach (var span in x.FormattedText?.Spans.Where(s => s.GestureRecognizers.Count > 0) ?? [])
                     Add(new HostTarget { Element = span }, $"link {Q(span.Text)}");
                 return;
             case Entry x: Add(x, $"entry {Q(x.IsPassword && !string.IsNullOrEmpty(x.Text) ? "***" : x.Text)}{Hint(x.Placeholder)}{Off(x)}"); return;
             case Editor x: Add(x, $"editor {Q(x.Text)}{Hint(x.Placeholder)}{Off(x)}"); return;
             case SearchBar x: Add(x, $"search {Q(x.Text)}{Hint(x.Placeholder)}{Off(x)}"); return;
-            case Button x: Add(x, $"button {Q(x.Text)}{Off(x)}"); return;
+            case Button x: Add(x, $"button {Q(x.Text)}{(string.IsNullOrEmpty(x.Text) ? " " + Source(x.ImageSource) : "")}{Off(x)}"); return;
             case ImageButton x: Add(x, $"imagebutton {Source(x.Source)}{Off(x)}"); return;
             case Switch x: Add(x, $"switch {(x.IsToggled ? "on" : "off")}{Off(x)}"); return;
             case CheckBox x: Add(x, $"checkbox {(x.IsChecked ? "on" : "off")}{Off(x)}"); return;
@@ -91,7 +102,11 @@ sealed class HostScreen
             case ItemsView x: Items(x); return;
             case Image x: if (Tappable(x)) Add(x, $"tap image {Source(x.Source)}"); return;
         }
-        if (e is View v && Tappable(v)) Add(v, $"tap {Q(Texts(v))}");
+        if (e is View v && Tappable(v) && e != _rowRoot)
+        {
+            var name = Texts(v) is { Length: > 0 } texts ? texts : Texts(v.Parent);
+            Add(v, $"tap {Q(name.Length > 60 ? name[..60] + "…" : name)}");
+        }
         foreach (var child in ((IVisualTreeElement)e).GetVisualChildren().OfType<Element>().ToList()) Walk(child);
     }
 
@@ -132,12 +147,12 @@ sealed class HostScreen
         if (item == null) return;
         var row = Realize(list, item, template);
         Add(new HostTarget { Element = row, List = list, Item = item, Group = group, Index = index }, $"row {Q(Texts(Cell(row)))}");
-        var inRow = _inRow;
-        _inRow = true;
+        var (inRow, rowRoot) = (_inRow, _rowRoot);
+        (_inRow, _rowRoot) = (true, Cell(row));
         _depth++;
-        Walk(Cell(row));
+        Walk(_rowRoot);
         _depth--;
-        _inRow = inRow;
+        (_inRow, _rowRoot) = (inRow, rowRoot);
     }
 
     /// <summary>Makes the row from its template once per item, bound to the item.</summary>
@@ -182,6 +197,8 @@ sealed class HostScreen
                 foreach (var child in ((IVisualTreeElement)x).GetVisualChildren().OfType<Element>()) Collect(child);
         }
         if (e != null) Collect(e);
+        if (texts.Count == 0 && e is IVisualTreeElement tree)
+            texts.AddRange(tree.GetVisualTreeDescendants().OfType<Image>().Select(i => Source(i.Source)).Where(f => f != "").Take(1));
         return string.Join(" | ", texts);
     }
 
@@ -194,6 +211,7 @@ sealed class HostScreen
 
     void Add(HostTarget target, string text)
     {
+        if (_passive && target.Element is not Label) return;
         Targets.Add(target);
         Line($"[{Targets.Count}] {text}");
     }

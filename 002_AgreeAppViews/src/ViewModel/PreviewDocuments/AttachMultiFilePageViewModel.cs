@@ -75,7 +75,7 @@ public class AttachMultiFilePageViewModel : ViewModelBase, IMediaForeground
                 IsVisibleErrorExtensionFile = true;
                 continue;
             }
-            await using var stream = await picked.OpenReadAsync();
+            await using var stream = await _platformInfoService.OpenReadCustomAsync(picked);
             using var memory = new MemoryStream();
             await stream.CopyToAsync(memory);
             var bytes = memory.ToArray();
