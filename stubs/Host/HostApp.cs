@@ -89,6 +89,9 @@ public sealed class HostApp
         host._pending = Task.Factory.StartNew(() => host.OnUi(() =>
         {
             var window = (Window)((IApplication)host.App).CreateWindow(new ActivationState(new MauiContext(host.Services)));
+            // A handler gives the window MAUI's animation manager (the scan screen animates).
+            window.Handler = new WindowHandler();
+            window.Handler.SetMauiContext(new MauiContext(host.Services));
             ((IWindow)window).Created();
             ((IWindow)window).Activated();
             host.Window = window;
@@ -216,7 +219,7 @@ public sealed class HostApp
     }
 
     /// <summary>Runs app code as the UI thread would: under the host's synchronization context, exceptions reported.</summary>
-    void OnUi(Action action)
+    internal void OnUi(Action action)
     {
         var old = SynchronizationContext.Current;
         SynchronizationContext.SetSynchronizationContext(_sync);
@@ -414,4 +417,10 @@ public sealed class HostApp
         if (popupStack == null || !popupStack.Any()) return viewModelBase;
         return popupStack.LastOrDefault()?.BindingContext as PopupViewModelBase;
     }
+}
+
+/// <summary>The window's platform side on the console: nothing to show, but MAUI finds its services through it.</summary>
+sealed class WindowHandler() : Microsoft.Maui.Handlers.ElementHandler<Window, object>(ElementMapper)
+{
+    protected override object CreatePlatformElement() => new();
 }

@@ -23,7 +23,7 @@ sealed class HostDispatcher : IDispatcher, IDispatcherProvider
     public bool DispatchDelayed(TimeSpan delay, Action action)
     {
         Interlocked.Increment(ref Pending);
-        Task.Delay(delay).ContinueWith(_ => { try { action(); } catch (Exception e) { HostApp.Fault(e); } finally { Interlocked.Decrement(ref Pending); } });
+        Task.Delay(delay).ContinueWith(_ => { try { HostApp.Current.OnUi(action); } finally { Interlocked.Decrement(ref Pending); } });
         return true;
     }
 

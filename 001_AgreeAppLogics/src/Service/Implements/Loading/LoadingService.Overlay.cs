@@ -16,6 +16,17 @@ namespace AgreeApp.Logics.Service.Implements.Loading
         /// </summary>
         private (Page currentPage, AbsoluteLayout overlay) GetOrCreateOverlay(Page owner)
         {
+            var found = FindOrCreateOverlay(owner);
+            if (found.overlay != null)
+            {
+                _shownOn.Remove(found.currentPage);
+                _shownOn.Add(found.currentPage);
+            }
+            return found;
+        }
+
+        private (Page currentPage, AbsoluteLayout overlay) FindOrCreateOverlay(Page owner)
+        {
             var currentPage = owner ?? _popupNavigation.PopupStack.LastOrDefault() ?? MvvmHelpers.GetCurrentPage(Application.Current?.MainPage);
             if (currentPage is ITabbedPage tabbedPage)
                 return (currentPage, tabbedPage.PopupView);
@@ -56,7 +67,19 @@ namespace AgreeApp.Logics.Service.Implements.Loading
             var result = Close(stack, dialog);
             if (result == CloseDialogResult.Succeeded && mask != null)
                 stack.Remove(mask);
+            // Pages load at once (the home tabs): when this page has no dialog left, the next
+            // Close goes to the latest other page that still shows one.
+            _shownOn.Remove(_showOnPage);
+            if (GetOverlayOnShowPage()?.Children.OfType<DialogContainer>().Any() == true)
+                _shownOn.Add(_showOnPage);
+            else if (_shownOn.Count > 0)
+                _showOnPage = _shownOn[^1];
             return result;
         }
+
+        /// <summary>
+        /// Pages a dialog was shown on, latest last.
+        /// </summary>
+        private readonly List<Page> _shownOn = new();
     }
 }
