@@ -19,7 +19,7 @@ public static class MediaPickerHelper
     /// カメラで撮影する。キャンセルされたら null。
     /// </summary>
     public static Task<MediaFile> TakePhotoAsync()
-        => PickAsync(() => MediaPicker.Default.CapturePhotoAsync(), file => file.OpenReadAsync());
+        => PickAsync(() => MediaPicker.Default.CapturePhotoAsync(), Ioc.Current.Resolve<IPlatformInfoService>().OpenReadCustomAsync);
 
     /// <summary>
     /// 写真ライブラリから選択する。キャンセルされたら null。
