@@ -524,12 +524,22 @@ Post(sp, "/mynumber/registration", c =>
     var order = S.MyNumberOrders.FirstOrDefault(o => o.Id == r.MyNumberOrderQueuesId && o.UserId == c.User.UserId) ?? throw NotFound("registration order");
     if (order.Registered != null) throw NotNow();
     if (string.IsNullOrEmpty(r.Sig) || string.IsNullOrEmpty(r.FullName)) throw Bad("sig / bearer_full_name");
+    // The card signs the account code it was given (its Base64 bytes, else its text) with the key whose public half came with registrationReady.
+    using (var rsa = System.Security.Cryptography.RSA.Create())
+    {
+        var ac = new byte[order.Ac.Length];
+        ac = Convert.TryFromBase64String(order.Ac, ac, out var n) ? ac[..n] : System.Text.Encoding.UTF8.GetBytes(order.Ac);
+        var sig = new byte[r.Sig.Length];
+        try { rsa.ImportSubjectPublicKeyInfo(Convert.FromBase64String(order.Pk), out _); } catch (FormatException) { throw Bad("pk"); }
+        if (!Convert.TryFromBase64String(r.Sig, sig, out n) || !rsa.VerifyData(ac, sig[..n], System.Security.Cryptography.HashAlgorithmName.SHA256, System.Security.Cryptography.RSASignaturePadding.Pkcs1))
+            throw Bad("sig");
+    }
     var card = c.User.MyNumber;
     if (card != null && (card.FullName != r.FullName || card.DateOfBirth != r.DateOfBirth || card.Sex != r.Sex || card.Address != r.Address)) throw Bad("card data");
     var (e, d) = DocOf(c, order.DocumentInfosId);
     var s = e.Signers.First(x => x.Id == order.SignerId);
     var sd = Signable(c, e, s).FirstOrDefault(x => x.DocumentId == d.Id) ?? throw Denied();
-    order.Registered = new MyNumberData { FullName = r.FullName, Sex = r.Sex, DateOfBirth = r.DateOfBirth, Address = r.Address };
+    order.Registered = new MyNumberData { FullName = r.FullName, Sex = r.Sex, DateOfBirth = r.DateOfBirth, Address = r.Address, Sig = r.Sig };
     sd.Values["sign"] = "mynumber:" + order.Id;
     S.Signed(e, s);
     return new MyNumberRegistrationResponse { Result = new MyNumberRegistrationResult() };

@@ -152,7 +152,7 @@ public class User
     public MyNumberData MyNumber;
 }
 
-public class MyNumberData { public string FullName, Sex, DateOfBirth, Address; }
+public class MyNumberData { public string FullName, Sex, DateOfBirth, Address, Sig; }
 
 public class Envelope
 {
