@@ -632,8 +632,10 @@ Post(sp, "/envelope/templateRegist", c =>
         var ts = t.SignerList?.FirstOrDefault(s => s.OrderNo == x.order.ToString());
         var email = x.email ?? ts?.Email;
         var user = ts?.UserId != null ? S.UserById(ts.UserId) : S.UserByEmail(email);
-        if (string.IsNullOrEmpty(email) && user == null) throw Bad($"email of signer {x.order}");
-        e.Signers.Add(new Signer { Id = S.NewId(), Token = State.NewToken(), UserId = user?.UserId, Email = email ?? user.Email, Name = x.name ?? ts?.Name, Organize = x.org, Phone = x.phone,
+        // An in-person signer signs on the sender's phone: a name is enough.
+        if (string.IsNullOrEmpty(email) && user == null && ((x.SignType ?? ts?.SignType) != SignType.FaceToFace || string.IsNullOrEmpty(x.name)))
+            throw Bad($"email of signer {x.order}");
+        e.Signers.Add(new Signer { Id = S.NewId(), Token = State.NewToken(), UserId = user?.UserId, Email = email ?? user?.Email, Name = x.name ?? ts?.Name, Organize = x.org, Phone = x.phone,
             OrderNo = x.order, Comment = x.Comment, AccessCode = x.AccessCode, SignType = x.SignType ?? ts?.SignType, CanChange = x.IsSignerChange ?? ChangeSignerPermission.DoNotAllow,
             AttendantEmail = x.attendant, Status = EnvelopeSignerStatus.BeforeRequesting, Docs = (t.DocumentList ?? []).Select(td =>
             {

@@ -27,7 +27,13 @@ public class PlatformInfoService : IPlatformInfoService
     public Thickness GetSafeAreaInset() => new(0);
     public Thickness GetAndroidInsets() => new(0);
     public void AndroidSetClipChildren(VisualElement view, bool clip) { }
-    public ImageSource RenderIImage(View view) => null;
+    /// <summary>The console draws no pixels: a blank PNG of the view's size.</summary>
+    public ImageSource RenderIImage(View view)
+    {
+        var canvas = new Signature.Pad.SignaturePadView();
+        canvas.Layout(new Rect(0, 0, Math.Max(view.Width, view.WidthRequest), Math.Max(view.Height, view.HeightRequest)));
+        return ImageSource.FromStream(() => canvas.GetImageStreamAsync().Result);
+    }
     public string AdjsutOrentionImage(string base64Source) => base64Source;
     public string AdjsutOrentionImageWithExtensionFile(string base64Source) => base64Source;
     public string GetLanguageOSCurrent() => System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;

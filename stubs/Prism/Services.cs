@@ -30,8 +30,8 @@ namespace Prism.Services
 			PageDialogHost.ShowAsync(new(DialogKind.Alert, title, message, null, cancelButton, null, Buttons(cancelButton)));
 
 		public async Task<bool> DisplayAlertAsync(string title, string message, string acceptButton, string cancelButton) =>
-			acceptButton != null && await PageDialogHost.ShowAsync(new(DialogKind.Alert, title, message, acceptButton, cancelButton, null,
-				Buttons(acceptButton, cancelButton))) == acceptButton;
+			await PageDialogHost.ShowAsync(new(DialogKind.Alert, title, message, acceptButton, cancelButton, null,
+				Buttons(acceptButton, cancelButton))) is { } answer && answer == acceptButton;
 
 		public Task<string> DisplayActionSheetAsync(string title, string cancelButton, string destroyButton, params string[] otherButtons) =>
 			PageDialogHost.ShowAsync(new(DialogKind.ActionSheet, title, null, null, cancelButton, destroyButton,

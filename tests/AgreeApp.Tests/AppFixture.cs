@@ -62,7 +62,7 @@ public abstract class AppTest(ServerFixture server)
 
 	protected HostApp Boot(string dataDir = null, IDictionary<string, string> settings = null)
 	{
-		var all = new Dictionary<string, string> { ["AGREE_API_ROOT"] = Server.Root, ["AGREE_REMOTE_CONFIG"] = null, ["AGREE_APP_VERSION"] = null, ["AGREE_CARD_FILE"] = null };
+		var all = new Dictionary<string, string> { ["AGREE_API_ROOT"] = Server.Root, ["AGREE_REMOTE_CONFIG"] = null, ["AGREE_APP_VERSION"] = null, ["AGREE_CARD_FILE"] = null, ["AGREE_BIOMETRIC"] = null };
 		foreach (var (k, v) in settings ?? new Dictionary<string, string>())
 			all[k] = v;
 		return Host = HostApp.Boot(dataDir ?? Directory.CreateTempSubdirectory("agree-data-").FullName, all);

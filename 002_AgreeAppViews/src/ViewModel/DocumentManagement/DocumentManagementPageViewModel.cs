@@ -84,7 +84,8 @@ public class DocumentManagementPageViewModel : ViewModelBase
         get => _displayPeriodIndex;
         set
         {
-            if (!SetProperty(ref _displayPeriodIndex, value))
+            // The picker gives -1 while it has no items yet (its index binds before its list).
+            if (value < 0 || !SetProperty(ref _displayPeriodIndex, value))
                 return;
             MemoryStorage.Instance.DisplayPeriod = (DocumentSearchPeriod)value;
             _ = LoadAsync();
