@@ -209,6 +209,16 @@ sealed class HostMediaPicker : IMediaPicker
     }
 }
 
+/// <summary>The file picker opens as a dialog on the screen too; `answer PATH` picks that file.</summary>
+sealed class HostFilePicker : IFilePicker
+{
+    public async Task<FileResult> PickAsync(PickOptions options = null) =>
+        await HostApp.Current.Dialogs.Show("FILE", "file path", null, "cancel", null) is { } path ? new FileResult(Path.GetFullPath(path)) : null;
+
+    public async Task<IEnumerable<FileResult>> PickMultipleAsync(PickOptions options = null) =>
+        await PickAsync(options) is { } file ? [file] : [];
+}
+
 static class HostPlatform
 {
     /// <summary>Installs the dispatcher and the Essentials implementations through MAUI's own hooks.</summary>
@@ -227,6 +237,7 @@ static class HostPlatform
         Hook(typeof(Launcher), "SetDefault", openers);
         Hook(typeof(Share), "SetDefault", openers);
         Hook(typeof(MediaPicker), "SetDefault", new HostMediaPicker());
+        Hook(typeof(FilePicker), "SetDefault", new HostFilePicker());
     }
 
     static void Hook(Type type, string method, object implementation) =>
