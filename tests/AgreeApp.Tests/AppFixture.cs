@@ -65,6 +65,9 @@ public abstract class AppTest(ServerFixture server)
 		var all = new Dictionary<string, string> { ["AGREE_API_ROOT"] = Server.Root, ["AGREE_REMOTE_CONFIG"] = null, ["AGREE_APP_VERSION"] = null, ["AGREE_CARD_FILE"] = null, ["AGREE_BIOMETRIC"] = null };
 		foreach (var (k, v) in settings ?? new Dictionary<string, string>())
 			all[k] = v;
+		// A dialog an earlier failed test left open would hold the app's static error handling in this one.
+		while (HostApp.Current?.Dialogs.Open is { Count: > 0 } open)
+			HostApp.Current.Dialogs.Answer(open[^1].Cancel ?? open[^1].Buttons.FirstOrDefault() ?? "");
 		return Host = HostApp.Boot(dataDir ?? Directory.CreateTempSubdirectory("agree-data-").FullName, all);
 	}
 
