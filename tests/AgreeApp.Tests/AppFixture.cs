@@ -66,7 +66,7 @@ public abstract class AppTest(ServerFixture server)
 		foreach (var (k, v) in settings ?? new Dictionary<string, string>())
 			all[k] = v;
 		// A dialog an earlier failed test left open would hold the app's static error handling in this one.
-		while (HostApp.Current?.Dialogs.Open is { Count: > 0 } open)
+		for (var i = 0; i < 5 && HostApp.Current?.Dialogs.Open is { Count: > 0 } open; i++)
 			HostApp.Current.Dialogs.Answer(open[^1].Cancel ?? open[^1].Buttons.FirstOrDefault() ?? "");
 		return Host = HostApp.Boot(dataDir ?? Directory.CreateTempSubdirectory("agree-data-").FullName, all);
 	}
