@@ -1,5 +1,5 @@
-using AgreeApp.Logics.Util;
 using System.Text.RegularExpressions;
+using AgreeApp.Logics.Util;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Newtonsoft.Json.Linq;
