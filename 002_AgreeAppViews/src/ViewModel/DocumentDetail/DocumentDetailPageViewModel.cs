@@ -246,7 +246,7 @@ public partial class DocumentDetailPageViewModel : ViewModelBase, ISubmenu
         if (IsBusy) return;
         IsBusy = true;
         if (_submenuState == null) CreateSubmenuState();
-        await _navigationService.PushAsync<EnvelopeSubmenuPopupPageViewModel>(new NavigationParameters { { "KeySubmenu", _submenuState } });
+        await _navigationService.PushAsync<EnvelopeSubmenuPopupPageViewModel>(new NavigationParameters { { "KeySubmenu", _submenuState }, { "KeyListDocuments", ListDocuments } });
         IsBusy = false;
     });
     #endregion

@@ -1,7 +1,10 @@
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using AgreeApp.Logics.Enums;
 using AgreeApp.Views.Model;
+using AgreeApp.Views.Model.Envelopes;
 using AgreeApp.Views.ViewModel.Bases;
+using AgreeApp.Views.ViewModel.PreviewDocuments;
 using Prism.Commands;
 using Prism.Navigation;
 
@@ -15,6 +18,7 @@ public class EnvelopeSubmenuPopupPageViewModel : PopupViewModelBase
 {
     private readonly INavigationService _navigationService;
     private SubmenuState _submenuState;
+    private List<EnvelopeDetailDocumentInfoModel> _listDocuments;
 
     public EnvelopeSubmenuPopupPageViewModel(INavigationService navigationService)
     {
@@ -30,6 +34,8 @@ public class EnvelopeSubmenuPopupPageViewModel : PopupViewModelBase
     /// </summary>
     public bool VisibleRejectSign => _submenuState?.CanReject == true && !(_submenuState.IsInScreenPreviewDocument && _submenuState.IsInPerson == IsInpersonSignature.Yes);
 
+    public bool VisibleSignerReport => _submenuState?.DocumentInfo?.Status == DocumentState.Completed;
+
     public DelegateCommand CloseCommand => new(async () => await CloseAsync(true));
 
     public DelegateCommand SignerCommentsCommand => new(async () => await OpenAsync<SignerCommentsPageViewModel>(EnvelopeCommentSearchType.CommentsForSigner));
@@ -38,9 +44,18 @@ public class EnvelopeSubmenuPopupPageViewModel : PopupViewModelBase
 
     public DelegateCommand RejectSignCommand => new(async () => await OpenAsync<RejectSignPageViewModel>(null));
 
+    public DelegateCommand SignerReportCommand => new(async () =>
+    {
+        if (IsBusy) return;
+        IsBusy = true;
+        await _navigationService.PushAsync<PreviewDocumentPageViewModel>(new NavigationParameters { { "KeyCertificateConclusion", _submenuState.DocumentInfo }, { "KeyListDocuments", _listDocuments } });
+        IsBusy = false;
+    });
+
     public override Task InitializeAsync(INavigationParameters parameters)
     {
         _submenuState = parameters.GetValue<SubmenuState>("KeySubmenu");
+        _listDocuments = parameters.GetValue<List<EnvelopeDetailDocumentInfoModel>>("KeyListDocuments");
         RaisePropertyChanged(string.Empty);
         return base.InitializeAsync(parameters);
     }

@@ -279,6 +279,7 @@ public partial class PreviewDocumentPageViewModel : ViewModelBase, ISubmenu
                 RaisePropertyChanged(nameof(IsSigningInpersonSignature));
                 RaisePropertyChanged(nameof(CompletedChecklistInPersonSendCopy));
                 RaisePropertyChanged(nameof(UseSpacingTopAndListDocument));
+                RaisePropertyChanged(nameof(VisibleDocumentStorage));
                 UpdateButtonDownloadVisibility();
             }
         }

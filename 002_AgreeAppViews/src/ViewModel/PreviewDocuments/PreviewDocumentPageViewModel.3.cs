@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.Text.RegularExpressions;
 using AgreeApp.Logics.ApiDefinitions.Documents;
 using AgreeApp.Logics.ApiDefinitions.Envelopes;
+using AgreeApp.Logics.ApiDefinitions.Template;
 using AgreeApp.Logics.Enums;
 using AgreeApp.Logics.Infrastructure.Network.Base;
 using AgreeApp.Logics.Service.Interfaces.Common;
@@ -16,6 +17,7 @@ using AgreeApp.Views.Model.Envelopes;
 using AgreeApp.Views.Model.PreviewDocuments;
 using AgreeApp.Views.ViewModel.Authentication;
 using AgreeApp.Views.ViewModel.Bases;
+using AgreeApp.Views.ViewModel.DocumentDetail;
 using Prism.Commands;
 using Prism.Navigation;
 
@@ -55,6 +57,8 @@ public partial class PreviewDocumentPageViewModel : ViewModelBase, ISubmenu
     private SubmenuState _submenuState;
     private string _navigatedToKey;
     private int _currentIndex;
+    private bool _isNotStoreDocument;
+    private List<FolderRecord> _storageFolders;
 
     public PreviewDocumentPageViewModel(INavigationService navigationService, IDocumentService documentService, IEnvelopeService envelopeService,
         IAnalyticsService analyticsService, IExtendedPageDialogService extendedPageDialogService, IStorageService storageService,
@@ -272,6 +276,13 @@ public partial class PreviewDocumentPageViewModel : ViewModelBase, ISubmenu
     public DelegateCommand AttachFileCommand => _attachFileCommand ??= new DelegateCommand(async () =>
         await _navigationService.PushAsync<AttachMultiFilePageViewModel>(new NavigationParameters { { "KeyListAttachMultiFile", AttachedFileModels } }));
 
+    public bool VisibleDocumentStorage => _envelopeSignInfoDto?.IsDocumentStorage == IsDocumentStorage.Yes;
+
+    private DelegateCommand _documentStorageCommand;
+    public DelegateCommand DocumentStorageCommand => _documentStorageCommand ??= new DelegateCommand(async () =>
+        await _navigationService.PushAsync<DocumentStorageLocationPageViewModel>(new NavigationParameters
+            { { "KeyEnvelopeSignInfo", _envelopeSignInfoDto }, { "KeyIsNotStoreDocument", _isNotStoreDocument }, { "KeyStorageFolders", _storageFolders } }));
+
     private DelegateCommand _driverLicenseCommand;
     public DelegateCommand DriverLicenseCommand => _driverLicenseCommand ??= new DelegateCommand(async () =>
         await _navigationService.PushAsync<DriverLicenseVerificationPageViewModel>(new NavigationParameters { { "KeyDocumentInfo", DocumentModel }, { "KeySignerInfo", _signInfo } }));
@@ -322,6 +333,8 @@ public partial class PreviewDocumentPageViewModel : ViewModelBase, ISubmenu
             _listDocument = listDocument;
         if (parameters.TryGetValue("KeyEnvelopeSignInfo", out EnvelopeSignInfoDto envelopeSignInfo))
             _envelopeSignInfoDto = envelopeSignInfo;
+        if (parameters.TryGetValue("KeyStorageFolders", out List<FolderRecord> storageFolders))
+            (_storageFolders, _isNotStoreDocument) = (storageFolders, parameters.GetValue<bool>("KeyIsNotStoreDocument"));
         if (parameters.ContainsKey("DocumentDetail") || parameters.ContainsKey("KeyPreviewDocumentOnly") || parameters.ContainsKey("KeyCertificateConclusion"))
             ShowBusyCursor();
     }
@@ -656,7 +669,8 @@ public partial class PreviewDocumentPageViewModel : ViewModelBase, ISubmenu
                 EnvelopeSignerId = _signInfo?.SignerId,
                 EnvelopeSignToken = _signInfo?.SignToken,
                 IsSpEnvelopeSign = IsSpEnvelopeSign.SmartPhone,
-                IsNotStore = IsAllowNotStoreDocument.No,
+                IsNotStore = _isNotStoreDocument ? IsAllowNotStoreDocument.Yes : IsAllowNotStoreDocument.No,
+                FolderList = _storageFolders?.Select(f => new FolderItem { Id = f.FolderId }).ToList(),
                 InPersonSignerEmail = IsVisibleInPersonSendCopy ? EmailSendCopy : null,
                 InPersonSignerSms = IsVisibleInPersonSendCopy ? SMSSendCopy : null,
                 AttachmentFileList = AttachedFileModels?.Where(x => !x.IsAdd).Select(x => new AttachmentFile { FileName = x.FileName, FileData = x.Base64Encode }).ToList(),

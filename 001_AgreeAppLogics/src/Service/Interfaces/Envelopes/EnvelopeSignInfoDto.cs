@@ -20,6 +20,7 @@ namespace AgreeApp.Logics.Service.Interfaces.Envelopes
             UploadAttachmentRequired = response?.Result?.UploadAttachmentRequired;
             IsSignReason = response?.Result?.IsSignReason;
             IsAllowNotStoreDocument = response?.Result?.IsAllowNotStoreDocument;
+            IsDocumentStorage = response?.Result?.IsDocumentStorage;
         }
 
         public List<EnvelopeSignInfo> EnvelopeSignInfoDtos { get; set; }
@@ -29,5 +30,6 @@ namespace AgreeApp.Logics.Service.Interfaces.Envelopes
         public UploadAttachmentRequired? UploadAttachmentRequired { get; set; }
         public IsSignReason? IsSignReason { get; set; }
         public IsAllowNotStoreDocument? IsAllowNotStoreDocument { get; set; }
+        public IsDocumentStorage? IsDocumentStorage { get; set; }
     }
 }
