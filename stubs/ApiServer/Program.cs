@@ -369,6 +369,7 @@ Post(sp, "/document/sign", c =>
     var given = (r.FreeTextFields ?? []).Select(f => (f.Id, f.Comment)).Concat((r.CheckBoxFields ?? []).Select(f => (f.Id, ((int)f.Checked).ToString())))
         .Concat((r.AdditionalSignFields ?? []).Select(f => (f.Id, Image(c, null, f.SignatureImageBytes, null))));
     foreach (var (k, v) in Values(sd, main, given)) sd.Values[k] = v;
+    s.VerificationImages.AddRange(r.VerificationImage ?? []);
     S.Signed(e, s);
     return new DocumentSignetResponse();
 });
@@ -418,6 +419,7 @@ Post(sp, "/envelope/sign", c =>
     foreach (var (sd, vals) in values) foreach (var (k, v) in vals) sd.Values[k] = v;
     e.FolderIds.AddRange(folders.Except(e.FolderIds));
     s.Attachments.AddRange((r.AttachmentFileList ?? []).Select(a => new Attachment { Id = S.NewId(), FileName = a.FileName, Data = a.FileData }));
+    s.VerificationImages.AddRange((r.EnvelopeSignRequestDocumentInfo ?? []).SelectMany(x => x.VerificationImage ?? []));
     S.Signed(e, s);
     return new EnvelopeSignResponse();
 });

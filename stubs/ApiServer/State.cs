@@ -180,6 +180,7 @@ public class Doc
 public class Signer
 {
     public string Id, Token, UserId, Name, Email, Organize, Phone, AccessCode, Comment, AttendantName, AttendantEmail, AttendantDivision;
+    public List<string> VerificationImages = new();
     public int OrderNo = 1, ResendCount, LicenseErrors;
     public EnvelopeSignerStatus Status = EnvelopeSignerStatus.Unopened;
     public DateTime? SignedAt, DueDate;

@@ -163,6 +163,7 @@ public class PreviewSigningTests(ServerFixture server) : AppTest(server)
 		Assert.DoesNotContain("(disabled)", back);
 		Done();
 		Assert.Equal(4, (int)Signer("PV attachments deal")["Status"]);
+		Assert.NotEmpty(Signer("PV attachments deal")["VerificationImages"]!);
 	}
 
 	[Fact]
