@@ -88,7 +88,7 @@ public class TemplateRequestTests(ServerFixture server) : AppTest(server)
 		Assert.Contains("entry \"Supply agreement\"", info);
 		Assert.Contains("picker \"Contracts\"", info);
 		Run($"type {N("entry")} Supply 2025 main", $"tap {N("label \"Add folder\"", "tap")}");
-		Run($"select {N("picker \"\"")} 1");
+		Run($"select {N("picker \"\"")} Request archive");
 		var sender = Tap("\"Next\"");
 		Assert.StartsWith("== TemplateSenderInfoPage", sender);
 		Assert.Contains("entry \"Rin Sender\"", sender);
