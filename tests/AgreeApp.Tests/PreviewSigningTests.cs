@@ -148,7 +148,7 @@ public class PreviewSigningTests(ServerFixture server) : AppTest(server)
 	}
 
 	[Fact]
-	public void Attachments_PhotoRequiredBeforeDone_SignsWithIt()
+	public void Attachments_PhotoRequiredBeforeDone_PhotoAndFileReachServer()
 	{
 		Open("PV attachments deal");
 		var preview = Tap("\"Send\"");
@@ -161,9 +161,13 @@ public class PreviewSigningTests(ServerFixture server) : AppTest(server)
 		var back = Tap("button \"Attach\"");
 		Assert.Contains("row \"Required | Attach photos\"\n", back);
 		Assert.DoesNotContain("(disabled)", back);
+		Tap("button \"Attach files\"");
+		Run($"tap {int.Parse(N("row \"Add file\"")) + 2}", $"answer {Photo}");
+		Assert.Contains("button \"Done\"", Tap("button \"Attach files\""));
 		Done();
 		Assert.Equal(4, (int)Signer("PV attachments deal")["Status"]);
 		Assert.NotEmpty(Signer("PV attachments deal")["VerificationImages"]!);
+		Assert.NotEmpty(Signer("PV attachments deal")["Attachments"]!);
 	}
 
 	[Fact]
