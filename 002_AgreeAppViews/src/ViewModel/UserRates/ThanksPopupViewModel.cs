@@ -1,28 +1,15 @@
-using AgreeApp.Views.ViewModel.Bases;
-using Prism.Commands;
+using AgreeApp.Views.ViewModel.Authentication;
 using Prism.Navigation;
 
 namespace AgreeApp.Views.ViewModel.UserRates;
 
 /// <summary>
 /// 感謝ポップアップ: shown after the first signature when the user found the app helpful; closing
-/// it hands the completed signature back to the preview.
+/// it hands the completed signature back to the preview, as the signature-completed popup does.
 /// </summary>
-public class ThanksPopupViewModel : PopupViewModelBase
+public class ThanksPopupViewModel : SignatureCompletedPageViewModel
 {
-    private readonly INavigationService _navigationService;
-
-    public ThanksPopupViewModel(INavigationService navigationService)
+    public ThanksPopupViewModel(INavigationService navigationService) : base(navigationService)
     {
-        _navigationService = navigationService;
     }
-
-    private DelegateCommand _closeCommand;
-    public DelegateCommand CloseCommand => _closeCommand ??= new DelegateCommand(async () =>
-    {
-        if (IsBusy) return;
-        IsBusy = true;
-        await _navigationService.PopAsync(new NavigationParameters { { "SignatureCompleted", true } });
-        IsBusy = false;
-    });
 }
