@@ -89,9 +89,9 @@ public sealed class HostApp
         host._pending = Task.Factory.StartNew(() => host.OnUi(() =>
         {
             var window = (Window)((IApplication)host.App).CreateWindow(new ActivationState(new MauiContext(host.Services)));
-            // A handler gives the window MAUI's animation manager (the scan screen animates).
+            // A handler gives the window an animation manager (the scan screen animates).
             window.Handler = new WindowHandler();
-            window.Handler.SetMauiContext(new MauiContext(host.Services));
+            window.Handler.SetMauiContext(new MauiContext(new HostServiceProvider(host.Services)));
             ((IWindow)window).Created();
             ((IWindow)window).Activated();
             host.Window = window;

@@ -3,6 +3,7 @@
 // device, network, app, browser, share and photo picker answered on the host.
 using System.Globalization;
 using System.Reflection;
+using Microsoft.Maui.Animations;
 using Microsoft.Maui.ApplicationModel.DataTransfer;
 using Microsoft.Maui.Dispatching;
 using Microsoft.Maui.Media;
@@ -217,6 +218,38 @@ sealed class HostFilePicker : IFilePicker
 
     public async Task<IEnumerable<FileResult>> PickMultipleAsync(PickOptions options = null) =>
         await PickAsync(options) is { } file ? [file] : [];
+}
+
+/// <summary>
+/// MAUI's animation manager taken one step at a time: on a phone its ticker and the code that adds
+/// animations share the main thread; on the host both run on pool threads, so adding, removing and
+/// each tick hold one lock, and ticks never overlap.
+/// </summary>
+sealed class HostAnimationManager : IAnimationManager
+{
+    readonly AnimationManager _manager;
+    public HostAnimationManager() => _manager = new AnimationManager(new HostTicker(this));
+    public double SpeedModifier { get => _manager.SpeedModifier; set => _manager.SpeedModifier = value; }
+    public bool AutoStartTicker { get => _manager.AutoStartTicker; set => _manager.AutoStartTicker = value; }
+    public ITicker Ticker => _manager.Ticker;
+    public void Add(Microsoft.Maui.Animations.Animation animation) { lock (this) _manager.Add(animation); }
+    public void Remove(Microsoft.Maui.Animations.Animation animation) { lock (this) _manager.Remove(animation); }
+
+    /// <summary>About 60 ticks a second, each under the manager's lock; started and stopped under it too.</summary>
+    sealed class HostTicker(object gate) : Ticker
+    {
+        Timer _timer;
+        public override bool IsRunning => _timer != null;
+        public override void Start() => _timer ??= new Timer(_ => { lock (gate) if (_timer != null) Fire?.Invoke(); }, null, 0, 1000 / MaxFps);
+        public override void Stop() { _timer?.Dispose(); _timer = null; }
+    }
+}
+
+/// <summary>The app's services, with the host's animation manager in place of MAUI's.</summary>
+sealed class HostServiceProvider(IServiceProvider services) : IServiceProvider
+{
+    readonly HostAnimationManager _animations = new();
+    public object GetService(Type serviceType) => serviceType == typeof(IAnimationManager) ? _animations : services.GetService(serviceType);
 }
 
 static class HostPlatform
