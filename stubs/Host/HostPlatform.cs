@@ -1,5 +1,5 @@
 // Stand-in for Android's main thread and for MAUI Essentials on the console: a dispatcher, a
-// synchronization context that keeps async work countable, and Preferences, SecureStorage, files,
+// synchronization context that keeps async work countable, an animation ticker, and Preferences, SecureStorage, files,
 // device, network, app, browser, share and photo picker answered on the host.
 using System.Globalization;
 using System.Reflection;
