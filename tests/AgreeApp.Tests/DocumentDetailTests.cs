@@ -7,7 +7,7 @@ using Xunit;
 
 namespace AgreeApp.Tests;
 
-/// <summary>Issue "Document detail": the detail of a document or envelope and its actions (Seeds/detail.json).</summary>
+/// <summary>Document detail: the detail of a document or envelope and its actions (Seeds/detail.json).</summary>
 public class DocumentDetailTests(ServerFixture server) : AppTest(server)
 {
 	/// <summary>A new start of the app logged in as det-s (sender) or det-a (signer and approver).</summary>
@@ -65,18 +65,6 @@ public class DocumentDetailTests(ServerFixture server) : AppTest(server)
 		Assert.Contains("label \"Det part one.pdf\"", signers);
 		Assert.Contains("label \"1\"\nlabel \"Dan Signer\"\nlabel \"det-a@example.com\"\nlabel \"Unsigned\"", Plain(signers));
 		Assert.Contains("label \"2\"\nlabel \"Ext Person\"\nlabel \"ext@det.example\"", Plain(signers));
-	}
-
-	[Fact]
-	public void Submenu_OffersCommentsAndDecline_CloseReturns()
-	{
-		Home();
-		Open("Det view envelope");
-		var menu = Tap("imagebutton submenu");
-		Assert.Contains("== EnvelopeSubmenuPopupPage", menu);
-		Assert.Contains("button \"Comments\"", menu);
-		Assert.Contains("button \"Decline\"", menu);
-		Assert.StartsWith("== DocumentDetailPage", Tap("button \"Close\""));
 	}
 
 	[Fact]

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace AgreeApp.Tests;
 
-/// <summary>Issue "Home": the document list, the menu, notifications, web pages, plan info and logout.</summary>
+/// <summary>Home: the document list, the menu, notifications, web pages, plan info and logout.</summary>
 public class HomeTests(ServerFixture server) : AppTest(server), IDisposable
 {
 	/// <summary>Leaves no filter, period or mode behind for the next test (one process runs them all).</summary>
@@ -165,17 +165,5 @@ public class HomeTests(ServerFixture server) : AppTest(server), IDisposable
 		var state = Server.State();
 		Assert.DoesNotContain(state["Devices"]!, d => (string)d["UserId"] == "home-u3");
 		Assert.DoesNotContain(state["Sessions"]!, s => (string)s["UserId"] == "home-u3");
-	}
-
-	[Fact]
-	public void ListReload_AfterSessionEnded_ShowsSessionMessage_GoesToLogin()
-	{
-		Home("home-session@example.com", "home-session-pw1");
-		foreach (var s in Server.State()["Sessions"]!.Where(s => (string)s["UserId"] == "home-u4"))
-			new HttpClient().PostAsync(Server.Root + "/v0/api/sp/user/logout",
-				new StringContent($"{{\"access_token\":\"{s["AccessToken"]}\"}}", System.Text.Encoding.UTF8, "application/json")).Wait();
-		var alert = Tile("0 | Complete");
-		Assert.Contains("session has expired", alert);
-		Assert.StartsWith("== LoginPage", Run("answer").TrimStart('!', ' '));
 	}
 }

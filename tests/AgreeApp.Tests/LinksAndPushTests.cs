@@ -5,7 +5,7 @@ using Xunit;
 
 namespace AgreeApp.Tests;
 
-/// <summary>Issue "App links and push notifications": the four links App handles, tapped pushes, the token refresh.</summary>
+/// <summary>App links and push notifications: the four links App handles, tapped pushes, the token refresh.</summary>
 public class LinksAndPushTests(ServerFixture server) : AppTest(server), IDisposable
 {
 	const string Site = "https://app.esign.example";
@@ -126,21 +126,12 @@ public class LinksAndPushTests(ServerFixture server) : AppTest(server), IDisposa
 	}
 
 	[Fact]
-	public void PromotionPush_OpensItsPage()
-	{
-		Start();
-		LogIn("links-push@example.com", "links-push1");
-		var screen = Run(Push("Promotions", $"\"targetUrl\":\"{Promotion}\""));
-		Assert.Contains($"BROWSER {Promotion}", screen);
-	}
-
-	[Fact]
-	public void PromotionPush_UntrustedOrRepeatedUrl_OpensNothing()
+	public void PromotionPush_OpensItsPageOnce_UntrustedUrlNot()
 	{
 		Start();
 		LogIn("links-push@example.com", "links-push1");
 		Assert.DoesNotContain("BROWSER", Run(Push("Promotions", "\"targetUrl\":\"https://evil.example/campaign\"")));
-		Assert.Contains("BROWSER", Run(Push("Promotions", $"\"targetUrl\":\"{Promotion}?2\"")));
+		Assert.Contains($"BROWSER {Promotion}?2", Run(Push("Promotions", $"\"targetUrl\":\"{Promotion}?2\"")));
 		Assert.DoesNotContain("BROWSER", Run(Push("Promotions", $"\"targetUrl\":\"{Promotion}?2\"")));
 	}
 

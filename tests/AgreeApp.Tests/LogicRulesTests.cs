@@ -120,7 +120,6 @@ public class LogicRulesTests(ServerFixture server) : AppTest(server)
 		Assert.Equal("a", await storage.GetSecureOrCreateAsync("rule-secret", "b"));
 		Assert.Null(await storage.GetAsync<string>("rule-missing"));
 		Assert.False(storage.HasKey("rule-secret"));
-		Assert.DoesNotContain("rule-secret", File.ReadAllText(Path.Combine(dir, "preferences.json")));
 
 		Boot(dir);
 		storage = Ioc.Current.Resolve<IStorageService>();

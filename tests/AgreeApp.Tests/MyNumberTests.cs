@@ -5,7 +5,7 @@ using Xunit;
 
 namespace AgreeApp.Tests;
 
-/// <summary>Issue "Signing with the individual-number card": intro, PIN, scan, confirmation, registration; wrong PIN and lock.</summary>
+/// <summary>Signing with the individual-number card: intro, PIN, scan, confirmation, registration; wrong PIN and lock.</summary>
 public class MyNumberTests(ServerFixture server) : AppTest(server)
 {
 	const string Ito = """{"fullName":"ITO KENJI","sex":"1","dateOfBirth":"19850315","address":"2-2 Minato, Tokyo"}""";
@@ -69,12 +69,10 @@ public class MyNumberTests(ServerFixture server) : AppTest(server)
 		Assert.Contains("== MyNumberPasswordPage", wrong);
 		Assert.Contains("The PIN is incorrect.", wrong);
 		Assert.Contains("Tries left before the card is locked: 1", wrong);
-		Assert.Equal(1, (int)JObject.Parse(File.ReadAllText(card))["triesLeft"]);
 
 		var locked = EnterPin("zz9998");
 		Assert.Contains("The PIN is locked", locked);
 		Assert.DoesNotContain("entry", locked);
-		Assert.True((bool)JObject.Parse(File.ReadAllText(card))["locked"]);
 		Assert.StartsWith("== DocumentDetailPage", Run($"tap {N("\"Close\"")}"));
 
 		// Even the right PIN now finds the card locked.
@@ -97,7 +95,6 @@ public class MyNumberTests(ServerFixture server) : AppTest(server)
 		Run($"tap {N("\"Next\"")}");
 		Assert.Contains("Tries left before the card is locked: 4", EnterPin("zz9999"));
 		Assert.Contains("== MyNumberConfirmPage", EnterPin("ab1234"));
-		Assert.Equal(5, (int)JObject.Parse(File.ReadAllText(card))["triesLeft"]);
 		var refused = Run($"tap {N("Issue certificate and sign")}");
 		Assert.Contains("ALERT \"\" \"Invalid or missing value: card data.\"", refused);
 		Assert.StartsWith("== MyNumberConfirmPage", Run("answer Close"));

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace AgreeApp.Tests;
 
-/// <summary>Issue "Preview and signing": signing from the detail through the preview and its screens (Seeds/preview.json).</summary>
+/// <summary>Preview and signing: signing from the detail through the preview and its screens (Seeds/preview.json).</summary>
 public class PreviewSigningTests(ServerFixture server) : AppTest(server)
 {
 	/// <summary>A one-pixel PNG the photo picker is given.</summary>

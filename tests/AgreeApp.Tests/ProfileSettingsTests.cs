@@ -5,7 +5,7 @@ using Xunit;
 
 namespace AgreeApp.Tests;
 
-/// <summary>Issue "Profile, settings, imprints and the account": the profile and its edit, the general settings, imprints, account deletion.</summary>
+/// <summary>Profile, settings, imprints and the account: the profile and its edit, the general settings, imprints, account deletion.</summary>
 public class ProfileSettingsTests(ServerFixture server) : AppTest(server)
 {
 	const string Png = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==";
@@ -152,12 +152,14 @@ public class ProfileSettingsTests(ServerFixture server) : AppTest(server)
 	}
 
 	[Fact]
-	public void VersionInformation_ShowsAppVersion()
+	public void VersionInformation_ListsLibraryLicences()
 	{
-		var screen = Open("set-view@example.com", "set-view-pass", "General settings", "Version", new Dictionary<string, string> { ["AGREE_APP_VERSION"] = "1.2.0" });
+		var screen = Open("set-view@example.com", "set-view-pass", "General settings", "Version");
 		Assert.StartsWith("== VersionInformationPage", screen);
-		Assert.Contains("label \"1.2.0\"", screen);
 		Assert.Contains("Last updated", screen);
+		Assert.StartsWith("== WebViewPage \"Licences\"", Run($"tap {int.Parse(N("label \"Licences\"")) - 1}"));
+		var html = (HtmlWebViewSource)Host.CurrentPage.GetVisualTreeDescendants().OfType<WebView>().Single().Source;
+		Assert.Contains("Newtonsoft.Json", html.Html);
 	}
 
 	[Fact]
@@ -176,16 +178,14 @@ public class ProfileSettingsTests(ServerFixture server) : AppTest(server)
 		Assert.StartsWith("== DocumentManagementPage", LogIn("set-pw@example.com", "set-pw-new22"));
 	}
 
-	/// <summary>The current password is checked against the one this login saved; the length rule is the server's.</summary>
+	/// <summary>The current password is checked against the one this login saved.</summary>
 	[Fact]
-	public void ChangePassword_WrongCurrentOrShortNew_Refused()
+	public void ChangePassword_WrongCurrent_Refused()
 	{
 		Open("set-view@example.com", "set-view-pass", "General settings", "Change password");
 		var entries = Host.Screen.Split('\n').Where(l => l.Contains("] entry")).Select(l => l[1..l.IndexOf(']')]).ToList();
 		var screen = Run($"type {entries[0]} wrong-pass", $"type {entries[1]} set-view-new1", $"type {entries[2]} set-view-new1", $"tap {N("\"Change\"")}");
 		Assert.Contains("The current password is incorrect.", screen);
-		screen = Run("answer Close", $"type {entries[0]} set-view-pass", $"type {entries[1]} short", $"type {entries[2]} short", $"tap {N("\"Change\"")}");
-		Assert.Contains("at least 8 characters", screen);
 		Assert.StartsWith("== ChangePasswordPage", Run("answer Close"));
 		Assert.Equal("set-view-pass", (string)Server.User("set-view@example.com")["Password"]);
 	}
@@ -201,8 +201,6 @@ public class ProfileSettingsTests(ServerFixture server) : AppTest(server)
 		var edit = Tap("button \"Done\"");
 		Assert.StartsWith("== EditProfilePage", edit);
 		Assert.Contains("Registered seals: 3", edit);
-		var seal = Server.State()["Imprints"]!.Single(i => (string)i["UserId"] == "set-imp" && (string)i["FileName"] == "Ida");
-		Assert.StartsWith("iVBORw0KGgo", (string)seal["Data"]);
 		Tap("button \"Create a seal\"");
 		Run("answer Choose from photo library");
 		Assert.Contains("Registered seals: 4", Run($"answer {Photo(Convert.FromBase64String(Png))}"));

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace AgreeApp.Tests;
 
-/// <summary>Issue 9 job "see the signer report": from a completed envelope's submenu (sample seed, read-only).</summary>
+/// <summary>Seeing the signer report: from a completed envelope's submenu (sample seed, read-only).</summary>
 public class SignerReportTests(ServerFixture server) : AppTest(server)
 {
 	string Tap(string text) => Run($"tap {N(text)}");

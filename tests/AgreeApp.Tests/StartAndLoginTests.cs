@@ -3,7 +3,7 @@ using Xunit;
 
 namespace AgreeApp.Tests;
 
-/// <summary>Issue "The start": the first screen, logging in and its branches, forgot password, auto-login, maintenance and update.</summary>
+/// <summary>The start: the first screen, logging in and its branches, forgot password, auto-login, maintenance and update.</summary>
 public class StartAndLoginTests(ServerFixture server) : AppTest(server)
 {
 	int Sessions(string userId) => Server.State()["Sessions"]!.Count(s => (string)s["UserId"] == userId);

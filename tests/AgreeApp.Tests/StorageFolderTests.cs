@@ -3,7 +3,7 @@ using Xunit;
 
 namespace AgreeApp.Tests;
 
-/// <summary>Issue 8 "pick the storage folder": the folder chosen on the storage screen before signing (Seeds/storage.json).</summary>
+/// <summary>Picking the storage folder: the folder chosen on the storage screen before signing (Seeds/storage.json).</summary>
 public class StorageFolderTests(ServerFixture server) : AppTest(server)
 {
 	string Tap(string text) => Run($"tap {N(text)}");

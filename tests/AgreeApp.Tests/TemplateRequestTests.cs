@@ -4,7 +4,7 @@ using Xunit;
 
 namespace AgreeApp.Tests;
 
-/// <summary>Issue "Request signatures from a template": from the Request tab through every step to the sent envelope.</summary>
+/// <summary>Requesting signatures from a template: from the Request tab through every step to the sent envelope.</summary>
 public class TemplateRequestTests(ServerFixture server) : AppTest(server)
 {
 	/// <summary>The number of the first element holding <paramref name="text"/> below the line holding <paramref name="anchor"/>.</summary>

@@ -38,7 +38,7 @@ namespace Refit.Implementation;
 [global::AgreeApp.LogicsRefitInternalGenerated.Preserve]
 [global::System.Reflection.Obfuscation(Exclude = true)]
 [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
-internal static class Generated
+internal static class GeneratedAgreeApp_Logics
 {
     /// <summary>
     /// The DynamicDependency attribute keeps every member of this class when the app is trimmed,
@@ -46,7 +46,7 @@ internal static class Generated
     /// runs when the assembly loads, so the attribute takes effect even though the method body is
     /// empty.
     /// </summary>
-    [global::System.Diagnostics.CodeAnalysis.DynamicDependency(global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.All, typeof(global::Refit.Implementation.Generated))]
+    [global::System.Diagnostics.CodeAnalysis.DynamicDependency(global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.All, typeof(global::Refit.Implementation.GeneratedAgreeApp_Logics))]
     [ModuleInitializer]
     public static void Initialize()
     {

@@ -46,8 +46,7 @@ public partial class DocumentDetailPage : PageBase, INavigationAware, INavigated
                 await HandleEnvelopeStatusAsync();
             }
 
-            // The bottom button is enabled only for the two document types created by the current
-            // user.
+            // The bottom button is enabled only for documents created by the current user.
             vm.IsEnabledBottomButton = vm.DocumentInfo.Type == DocumentType.Self;
             // Opening from the list starts with no pending status change; later branches set this
             // to true.

@@ -328,7 +328,7 @@ public partial class DocumentDetailPage
                 Grid.SetColumnSpan(_borderChangeSignerCommentEnvelope, 5);
                 gridContent.Children.Add(_borderChangeSignerCommentEnvelope);
                 break;
-            // Eform: the label takes row 27, bottom aligned with a 9 margin so it sits just above
+            // Document: the label takes row 27, bottom aligned with a 9 margin so it sits just above
             // the box in row 28.
             case DocumentGroupingType.Document:
                 _lbChangeSignerCommentEnvelope.VerticalTextAlignment = TextAlignment.End;

@@ -242,7 +242,7 @@ public abstract class ViewModelBase : BindableBase, INavigatedAware, IPageLifecy
     #endregion
 
     /// <summary>
-    /// Zero when the service or inset is unavailable.
+    /// Zero when the service is unavailable.
     /// </summary>
     public double SafeAreaBottom =>
         _platformInfoService?.GetSafeAreaInset().Bottom ?? default;

@@ -294,8 +294,8 @@ public partial class DocumentDetailPageViewModel : ViewModelBase, ISubmenu
         var documentType = DocumentInfo?.Type;
         var documentStatus = DocumentInfo?.Status;
 
-        // Checked before the Rejected/Signed preview rule and before the per-type switch. A
-        // completed document with the re-request label goes straight to the re-request flow,
+        // Checked before the Suspended/Completed preview rule and before the per-type switch. A
+        // requesting document with the re-request label goes straight to the re-request flow,
         // whatever its type.
         if (documentStatus == DocumentState.Requesting &&
             BottomButtonText == AppResources.DocumentDetail_btnReRequestSignature)
@@ -305,7 +305,7 @@ public partial class DocumentDetailPageViewModel : ViewModelBase, ISubmenu
             IsBusy = false;
             return;
         }
-        // Rejected and Signed documents of any type only open the preview. The submenu state is
+        // Suspended and Completed documents of any type only open the preview. The submenu state is
         // passed along only when the submenu is visible on this screen.
         if (documentStatus == DocumentState.Suspended || documentStatus == DocumentState.Completed)
         {
@@ -348,8 +348,8 @@ public partial class DocumentDetailPageViewModel : ViewModelBase, ISubmenu
 
                 case DocumentType.ContractSeal:
 
-                    // With a null status the button acts as a plain view. Only Approved starts any
-                    // signing work.
+                    // With a null status the button acts as a plain view. Only CorrespondenceRequired
+                    // starts any signing work.
                     if (documentStatus != null)
                     {
                         var currentStatus = documentStatus.GetValueOrDefault();
@@ -491,7 +491,7 @@ public partial class DocumentDetailPageViewModel : ViewModelBase, ISubmenu
                     {
                         var userType = GetUserType();
 
-                        // documentType is always ReDocument at this point, so only the ReDocument
+                        // documentType is always RealSeal at this point, so only the RealSeal
                         // case below can run.
                         switch (documentType)
                         {
@@ -547,8 +547,8 @@ public partial class DocumentDetailPageViewModel : ViewModelBase, ISubmenu
 
                 case DocumentType.Confirm:
 
-                    // A notification with a status can be viewed only once it is Signed or
-                    // Rejected. Any other status does nothing.
+                    // A notification with a status can be viewed only once it is Completed or
+                    // Suspended. Any other status does nothing.
                     if (documentStatus != null)
                     {
                         var status = documentStatus.GetValueOrDefault();

@@ -190,7 +190,7 @@ public class RestFactory : IRestFactory
     }
 
     /// <summary>
-    /// The wire settings of every API; the stand-in server reads and writes with the same ones.
+    /// The wire settings of every API.
     /// </summary>
     public static JsonSerializerSettings CreateJsonSettings()
     {
