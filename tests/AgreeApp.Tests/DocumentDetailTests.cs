@@ -99,6 +99,7 @@ public class DocumentDetailTests(ServerFixture server) : AppTest(server)
 		Tap("imagebutton submenu");
 		var reject = Tap("button \"Decline\"");
 		Assert.StartsWith("== RejectSignPage", reject);
+		Assert.Contains("label \"Enter the reason for declining (required).\"", reject);
 		Assert.Contains("! disabled", Tap("button \"Decline\""));
 		Assert.Equal(2, (int)Envelope("Det reject envelope")["Status"]);
 		Run($"type {N("editor")} Det wrong fee");
