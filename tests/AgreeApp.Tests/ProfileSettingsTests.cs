@@ -196,17 +196,22 @@ public class ProfileSettingsTests(ServerFixture server) : AppTest(server)
 		Open("set-imp@example.com", "set-imp-pass", "Profile");
 		Tap("button \"Edit\"");
 		Tap("button \"Create a seal\"");
-		Assert.StartsWith("== CreationImprintPage", Run("answer Create a seal"));
+		Assert.StartsWith("== SignaturePadPage \"Create a seal\"", Run("answer Create a seal"));
+		Run("draw 10,10 50,60 90,20");
+		Assert.Contains("Registered seals: 3", Tap("button \"Complete\""));
+		Tap("button \"Create a seal\"");
+		Run("answer Create a seal");
+		Assert.StartsWith("== CreationImprintPage", Tap("button \"Create a seal from text\""));
 		Run($"type {N("entry")} Ida");
 		var edit = Tap("button \"Done\"");
 		Assert.StartsWith("== EditProfilePage", edit);
-		Assert.Contains("Registered seals: 3", edit);
+		Assert.Contains("Registered seals: 4", edit);
 		var seal = Server.State()["Imprints"]!.Single(i => (string)i["UserId"] == "set-imp" && (string)i["FileName"] == "Ida");
 		Assert.StartsWith("iVBORw0KGgo", (string)seal["Data"]);
 		Tap("button \"Create a seal\"");
 		Run("answer Choose from photo library");
-		Assert.Contains("Registered seals: 4", Run($"answer {Photo(Convert.FromBase64String(Png))}"));
-		Assert.Equal(["first.png", "second.png", "Ida", "noname"], Imprints("set-imp"));
+		Assert.Contains("Registered seals: 5", Run($"answer {Photo(Convert.FromBase64String(Png))}"));
+		Assert.Equal(["first.png", "second.png", "noname", "Ida", "noname"], Imprints("set-imp"));
 	}
 
 	[Fact]
@@ -235,6 +240,7 @@ public class ProfileSettingsTests(ServerFixture server) : AppTest(server)
 		Tap("button \"Edit\"");
 		Tap("button \"Create a seal\"");
 		Run("answer Create a seal");
+		Tap("button \"Create a seal from text\"");
 		Run($"type {N("entry")} Fay");
 		Assert.Contains("You have reached the maximum number of registered seals.", Tap("button \"Done\""));
 		Assert.StartsWith("== CreationImprintPage", Run("answer Close"));

@@ -4,19 +4,40 @@ using AgreeApp.Logics.Util;
 using Prism.Commands;
 using Prism.Navigation;
 using Prism.Services;
+using NavigationMode = Prism.Navigation.NavigationMode;
 
 namespace AgreeApp.Views.ViewModel.Imprints;
 
 /// <summary>
-/// 印影作成: a seal made from text. The page's preview of the seal is rendered to an image, which
-/// is registered with the text as its file name.
+/// 印影作成: a seal drawn by hand on the signature pad, which opens over this page, or made from
+/// text. The page's preview of the seal is rendered to an image, which is registered with the
+/// text as its file name.
 /// </summary>
 public class CreationImprintPageViewModel : ImprintRegisterViewModelBase
 {
+    private readonly ISignaturePadService _signaturePadService;
+
     public CreationImprintPageViewModel(INavigationService navigationService, ISignatureService signatureService,
-        IPageDialogService pageDialogService, IAnalyticsService analyticsService)
+        IPageDialogService pageDialogService, IAnalyticsService analyticsService, ISignaturePadService signaturePadService)
         : base(navigationService, signatureService, pageDialogService, analyticsService)
     {
+        _signaturePadService = signaturePadService;
+    }
+
+    /// <summary>
+    /// The pad in seal mode closes itself and this page once the seal is registered; its button
+    /// closes only itself, leaving the text on this page.
+    /// </summary>
+    public override async void OnNavigatedTo(INavigationParameters parameters)
+    {
+        base.OnNavigatedTo(parameters);
+        if (parameters.GetValue<NavigationMode>(KnownNavigationParameters.NavigationMode) != NavigationMode.New || _signaturePadService.IsSignaturePadAlive())
+            return;
+        await _signaturePadService.Open(new NavigationParameters
+        {
+            { ParameterKey.KeyTedToSignaturePad, true },
+            { ParameterKey.KeyRequireUpdateDefaultImprint, parameters.GetValue<bool>(ParameterKey.KeyRequireUpdateDefaultImprint) },
+        });
     }
 
     private string _imprintText;

@@ -10,8 +10,8 @@ using Prism.Services;
 namespace AgreeApp.Views.ViewModel.Imprints;
 
 /// <summary>
-/// 新たな印影を登録: a new imprint from text (the creation screen), a camera photo or a library
-/// photo. What the creation screen registered is handed on back to the caller.
+/// 新たな印影を登録: a new imprint drawn or from text (the creation screen), a camera photo or a
+/// library photo. What the creation screen registered is handed on back to the caller.
 /// </summary>
 public class RegisterImprintPageViewModel : ImprintRegisterViewModelBase, IMediaForeground
 {
@@ -36,7 +36,7 @@ public class RegisterImprintPageViewModel : ImprintRegisterViewModelBase, IMedia
     public override async void OnNavigatedTo(INavigationParameters parameters)
     {
         base.OnNavigatedTo(parameters);
-        if (parameters.TryGetValue<ImageSource>("KeyImprintToSelectImprintPage", out var image))
+        if (parameters.TryGetValue<ImageSource>("KeyImprintToSelectImprintPage", out var image) || parameters.TryGetValue(ParameterKey.KeyFromToSignaturePad, out image))
         {
             await _navigationService.PopAsync(new NavigationParameters
             {

@@ -285,6 +285,7 @@ namespace AgreeApp.Views.ViewModel.Menus
                     var navParams = new NavigationParameters
                     {
                         {"KeyCreationImprintState", CreationImprintState.Normal},
+                        {ParameterKey.KeyRequireUpdateDefaultImprint, true},
                     };
                     await _navigationService.PushAsync<CreationImprintPageViewModel>(navParams);
                 }
