@@ -161,7 +161,7 @@ public class PreviewSigningTests(ServerFixture server) : AppTest(server)
 		var back = Tap("button \"Attach\"");
 		Assert.Contains("row \"Required | Attach photos\"\n", back);
 		Assert.DoesNotContain("(disabled)", back);
-		Tap("button \"Attach files\"");
+		Assert.Contains("label \"PV attach the signed invoice.\"", Tap("button \"Attach files\""));
 		Run($"tap {int.Parse(N("row \"Add file\"")) + 2}", $"answer {Photo}");
 		Assert.Contains("button \"Done\"", Tap("button \"Attach files\""));
 		Done();
@@ -205,14 +205,14 @@ public class PreviewSigningTests(ServerFixture server) : AppTest(server)
 		Assert.StartsWith("(under PreviewDocumentPage", Tap("go_back"));
 		Assert.Contains("== InPersonSuspendSigningPopupPage", Host.Screen);
 		Assert.StartsWith("== PreviewDocumentPage", Tap("\"Back to signing\""));
-		Tap("| Sign");
-		Tap("\"Handwritten signature\"");
+		Assert.StartsWith("== SignaturePadPage \"Handwritten signature\"", Tap("| Sign"));
 		Run("draw 10,10 40,40");
 		Tap("\"Sign with this\"");
 		Assert.Contains("== InPersonConfirmSigningPopup", Tap("\"Done\""));
 		Assert.Equal(2, (int)Signer("PV in-person deal")["Status"]);
 		Assert.Contains("== InPersonCompletedSigningPopup", Tap("\"Complete signing\""));
 		Assert.Equal(4, (int)Signer("PV in-person deal")["Status"]);
+		Assert.StartsWith("iVBORw0KGgo", (string)Values(Signer("PV in-person deal"))["sign"]);
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using AgreeApp.Logics.Enums;
+using AgreeApp.Logics.Service.Interfaces.Envelopes;
 using AgreeApp.Views.Model.PreviewDocuments;
 using AgreeApp.Views.ViewModel.Bases;
 using Prism.Commands;
@@ -45,8 +46,9 @@ public class AttachMultiFilePageViewModel : ViewModelBase, IMediaForeground
     private bool _isVisibleErrorTotalLimitSizeFile;
     public bool IsVisibleErrorTotalLimitSizeFile { get => _isVisibleErrorTotalLimitSizeFile; set => SetProperty(ref _isVisibleErrorTotalLimitSizeFile, value); }
 
-    /// <summary>What the sender asks to be attached (the sign info of this app carries none).</summary>
-    public string Comment { get; }
+    private string _comment;
+    /// <summary>What the sender asks to be attached (the envelope's attachment description).</summary>
+    public string Comment { get => _comment; set { SetProperty(ref _comment, value); RaisePropertyChanged(nameof(IsVisibleComment)); } }
 
     public bool IsVisibleComment => !string.IsNullOrEmpty(Comment);
 
@@ -55,6 +57,7 @@ public class AttachMultiFilePageViewModel : ViewModelBase, IMediaForeground
         base.OnNavigatedTo(parameters);
         if (parameters.GetValue<NavigationMode>(KnownNavigationParameters.NavigationMode) != NavigationMode.New)
             return;
+        Comment = parameters.GetValue<EnvelopeSignInfoDto>("KeyEnvelopeSignInfo")?.UploadAttachmentDescription;
         foreach (var file in parameters.GetValue<List<AttachedFileModel>>("KeyListAttachMultiFile") ?? new())
             AttachFiles.Insert(AttachFiles.Count - 1, file.ShallowCopy());
         RaiseListChanged();

@@ -23,6 +23,7 @@ public class ImprintSelectedPageViewModel : ViewModelBase
     private readonly INavigationService _navigationService;
     private readonly ISignatureService _signatureService;
     private bool _isMainSignature;
+    private bool _isHandwriteOnly;
     private string _handwrittenData;
 
     public ImprintSelectedPageViewModel(INavigationService navigationService, ISignatureService signatureService)
@@ -41,7 +42,12 @@ public class ImprintSelectedPageViewModel : ViewModelBase
         {
             _isMainSignature = parameters.GetValue<bool>("KeyIsMainSignature");
             _handwrittenData = parameters.GetValue<string>(ParameterKey.KeyPreviewDocumentEditSignImage) ?? DocumentStorage.Instance.SignImage?.HandwrittenData;
-            await LoadImprintsAsync();
+            // An in-person guest held to handwriting goes straight to the pad.
+            _isHandwriteOnly = parameters.GetValue<bool>(ParameterKey.KeyPushSignaturePadPageInPerson);
+            if (_isHandwriteOnly)
+                HandwrittenCommand.Execute();
+            else
+                await LoadImprintsAsync();
         }
         else if (parameters.TryGetValue(ParameterKey.KeyFromToSignaturePad, out ImageSource image))
         {
@@ -55,6 +61,10 @@ public class ImprintSelectedPageViewModel : ViewModelBase
         else if (parameters.ContainsKey(ParameterKey.KeyImprintToSelectId))
         {
             await LoadImprintsAsync();
+        }
+        else if (_isHandwriteOnly)
+        {
+            await _navigationService.PopAsync();
         }
     }
 
@@ -87,11 +97,20 @@ public class ImprintSelectedPageViewModel : ViewModelBase
 
     private DelegateCommand _handwrittenCommand;
     public DelegateCommand HandwrittenCommand => _handwrittenCommand ??= new DelegateCommand(async () =>
-        await _navigationService.PushAsync<SignturePageMiddlePageViewModel>(new NavigationParameters
+    {
+        var parameters = new NavigationParameters
         {
             { ParameterKey.KeyTedToSignaturePad, false },
             { ParameterKey.KeyPreviewDocumentEditSignImage, _handwrittenData },
-        }));
+        };
+        // The guest is offered no other imprint; the pad knows the in-person preview opened it.
+        if (_isHandwriteOnly)
+        {
+            parameters.Add(ParameterKey.KeyFromImprintSelectedDocInPerson, false);
+            parameters.Add(ParameterKey.KeyPushSignaturePadPageInPerson, true);
+        }
+        await _navigationService.PushAsync<SignturePageMiddlePageViewModel>(parameters);
+    });
 
     private DelegateCommand _createImprintCommand;
     public DelegateCommand CreateImprintCommand => _createImprintCommand ??= new DelegateCommand(async () =>

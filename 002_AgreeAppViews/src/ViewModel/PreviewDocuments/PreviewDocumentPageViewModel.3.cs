@@ -274,7 +274,7 @@ public partial class PreviewDocumentPageViewModel : ViewModelBase, ISubmenu
 
     private DelegateCommand _attachFileCommand;
     public DelegateCommand AttachFileCommand => _attachFileCommand ??= new DelegateCommand(async () =>
-        await _navigationService.PushAsync<AttachMultiFilePageViewModel>(new NavigationParameters { { "KeyListAttachMultiFile", AttachedFileModels } }));
+        await _navigationService.PushAsync<AttachMultiFilePageViewModel>(new NavigationParameters { { "KeyListAttachMultiFile", AttachedFileModels }, { "KeyEnvelopeSignInfo", _envelopeSignInfoDto } }));
 
     public bool VisibleDocumentStorage => _envelopeSignInfoDto?.IsDocumentStorage == IsDocumentStorage.Yes;
 
@@ -592,6 +592,7 @@ public partial class PreviewDocumentPageViewModel : ViewModelBase, ISubmenu
                 {
                     { "KeyIsMainSignature", string.IsNullOrEmpty(field.Id) },
                     { ParameterKey.KeyPreviewDocumentEditSignImage, field.MainSignatureInfo?.HandwrittenData },
+                    { ParameterKey.KeyPushSignaturePadPageInPerson, IsSigningInpersonSignature && _envelopeSignInfoDto?.InPersonRestrictHandwrite == InPersonRestrictHandwrite.RestrictHandwrite },
                 });
                 break;
             case SignatureType.CheckBox:
