@@ -1,4 +1,7 @@
+using System.Reflection;
+using AgreeApp.Host;
 using AgreeApp.Logics.Util;
+using Microsoft.Maui.Controls;
 using Xunit;
 
 namespace AgreeApp.Tests;
@@ -38,6 +41,20 @@ public class HomeTests(ServerFixture server) : AppTest(server), IDisposable
 		Assert.Contains("row \"2 | Action required\"", home);
 		Assert.Contains("row \"1 | Requesting\"", home);
 		Assert.DoesNotContain("Sales contract", home);
+	}
+
+	[Fact]
+	public void List_LastRowShown_LoadsNextPage()
+	{
+		Assert.Contains("row \"105 | Requesting\"", Home("home-many@example.com", "home-many-pw1"));
+		var list = Host.CurrentPage.GetVisualTreeDescendants().OfType<ListView>().Single();
+		var rows = list.ItemsSource.Cast<object>();
+		Assert.Equal(100, rows.Count());
+		// The renderer shows the last row, as a phone does when the list is scrolled to its end.
+		typeof(HostApp).GetMethod("OnUi", BindingFlags.Instance | BindingFlags.NonPublic)!
+			.Invoke(Host, [(Action)(() => list.SendCellAppearing(new ViewCell { BindingContext = rows.Last() }))]);
+		Host.WaitUntilIdle();
+		Assert.Equal(105, rows.Count());
 	}
 
 	[Fact]
@@ -81,6 +98,7 @@ public class HomeTests(ServerFixture server) : AppTest(server), IDisposable
 		Assert.Contains("Home finished deal", finished);
 		Assert.Contains("Home declined deal", finished);
 		Assert.DoesNotContain("Home rental deal", finished);
+		Assert.Contains("label \"Finished.pdf\"", Run($"tap {N("row \"Home finished deal")}"));
 	}
 
 	[Fact]

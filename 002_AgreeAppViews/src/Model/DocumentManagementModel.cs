@@ -123,12 +123,13 @@ namespace AgreeApp.Views.Model
 
         /// <summary>
         /// A contract row (display mode ver2), shown with the document state its contract state
-        /// falls under.
+        /// falls under; its UUID is the envelope's id (the web's /contracts/{id}), which the detail opens.
         /// </summary>
         public static DocumentManagementModel FromContract(ContractSearch contract)
         {
             var document = new DocumentManagementModel
             {
+                EnvelopeId = contract.UUID,
                 ControlNumber = contract.ContractNumber,
                 DocumentName = contract.EnvelopeName,
                 EnvelopeName = contract.EnvelopeName,

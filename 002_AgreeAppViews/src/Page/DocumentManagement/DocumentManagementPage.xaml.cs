@@ -24,6 +24,14 @@ public partial class DocumentManagementPage : PageBase
     }
 
     /// <summary>
+    /// A row coming into view; the last one loads the next page.
+    /// </summary>
+    private void OnDocumentAppearing(object sender, ItemVisibilityEventArgs e)
+    {
+        (BindingContext as DocumentManagementPageViewModel)?.ItemAppearingCommand.Execute(e.Item as Model.DocumentManagementModel);
+    }
+
+    /// <summary>
     /// Counts of three digits or more get a smaller font so they fit the status tile.
     /// </summary>
     private void LabelNumberDocumentPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)

@@ -48,8 +48,10 @@ public class DocumentManagementPageViewModel : ViewModelBase
     private DocumentStatusModel _stateSelected;
     private int _displayPeriodIndex;
     private bool _isRefreshing;
+    private int _listCount;
     private DelegateCommand<DocumentStatusModel> _filterDocStatusCommand;
     private DelegateCommand<DocumentManagementModel> _itemTappedCommand;
+    private DelegateCommand<DocumentManagementModel> _itemAppearingCommand;
 
     public DocumentManagementPageViewModel(INavigationService navigationService, IEnvelopeService envelopeService, IContractService contractService)
     {
@@ -139,6 +141,38 @@ public class DocumentManagementPageViewModel : ViewModelBase
         IsBusy = false;
     });
 
+    /// <summary>
+    /// The last row coming into view loads the next page of the list's search, while it has more.
+    /// </summary>
+    public DelegateCommand<DocumentManagementModel> ItemAppearingCommand => _itemAppearingCommand ??= new(async document =>
+    {
+        var request = MemoryStorage.Instance.LastDocumentSearchRequest;
+        if (document == null || document != Documents.LastOrDefault() || Documents.Count >= _listCount || request == null || IsBusy)
+            return;
+        IsBusy = true;
+        var token = _cts.Token;
+        request.Page = Documents.Count / PerPage + 1;
+        ShowBusyCursor();
+        try
+        {
+            var result = await SearchAsync(request, DocumentStatuses.Count, token);
+            if (token.IsCancellationRequested)
+                return;
+            if (!result.Dto.IsStatusOk)
+            {
+                await ProcessErrorAsync(result.Dto);
+                return;
+            }
+            foreach (var item in result.Documents)
+                Documents.Add(item);
+        }
+        finally
+        {
+            HideBusyCursor();
+            IsBusy = false;
+        }
+    });
+
     public override async Task InitializeAsync(INavigationParameters parameters)
     {
         await base.InitializeAsync(parameters);
@@ -173,7 +207,7 @@ public class DocumentManagementPageViewModel : ViewModelBase
     }
 
     /// <summary>
-    /// Counts every tile and fetches the list for the selected one, all at once.
+    /// Counts every tile and fetches the list's first page for the selected one, all at once.
     /// </summary>
     public override async Task LoadAsync()
     {
@@ -202,6 +236,7 @@ public class DocumentManagementPageViewModel : ViewModelBase
             Documents.Clear();
             foreach (var document in results[^1].Documents)
                 Documents.Add(document);
+            _listCount = results[^1].Count;
             MemoryStorage.Instance.LastDocumentSearchRequest = listRequest;
         }
         finally
