@@ -68,6 +68,7 @@ public class ProfileSettingsTests(ServerFixture server) : AppTest(server)
 		Assert.Contains("Research", profile);
 		var user = Server.User("set-edit@example.com");
 		Assert.Equal(("Eddie Renamed", "Research"), ((string)user["Name"], (string)user["Department"]));
+		Assert.Contains("label \"Eddie Renamed\"", Run("back"));
 	}
 
 	[Fact]

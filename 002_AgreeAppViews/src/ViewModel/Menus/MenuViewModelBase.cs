@@ -77,6 +77,15 @@ namespace AgreeApp.Views.ViewModel.Menus
         }
 
         /// <summary>
+        /// Shown again (back from the profile, or its tab chosen again): the name may have been changed meanwhile.
+        /// </summary>
+        public override void OnAppearing()
+        {
+            base.OnAppearing();
+            UserName = MemoryStorage.Instance.UserName;
+        }
+
+        /// <summary>
         /// Reloads the user name and asks the notifications service whether anything is unread.
         /// </summary>
         protected async Task RefreshAsync()
