@@ -122,6 +122,8 @@ public class PreviewSigningTests(ServerFixture server) : AppTest(server)
 		Assert.Contains("row \"Required | Date\"\n", filled);
 		Assert.DoesNotContain("(disabled)", filled);
 		Done();
+		// Ned Next signs after pv-u1: the detail shows it waiting for him.
+		Assert.Contains("label \"Requesting\"", Tap("\"Close\""));
 		var docs = Signer("PV fields form")["Docs"]!;
 		Assert.Equal("imprint:pv-i1", (string)docs[0]!["Values"]!["sign"]);
 		Assert.Equal(new JObject { ["pv-f1"] = "Director", ["pv-f2"] = "1", ["pv-f3"] = "2025/07/01", ["sign"] = "imprint:pv-i1" }, docs[1]!["Values"], JToken.EqualityComparer);
@@ -236,6 +238,7 @@ public class PreviewSigningTests(ServerFixture server) : AppTest(server)
 		Assert.StartsWith("== PreviewDocumentPage \"Finished deal.pdf\"", preview);
 		Assert.DoesNotContain("Done", preview);
 		var shared = Tap("\"Download\"").Split('\n').Single(l => l.StartsWith("SHARE "))[6..];
+		Assert.EndsWith("_ts_Finished deal.pdf", shared);
 		Assert.Equal(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "sample.pdf")), File.ReadAllBytes(shared));
 		Tap("go_back");
 		Run($"tap {int.Parse(N("label \"Finished deal.pdf\"")) - 1}");

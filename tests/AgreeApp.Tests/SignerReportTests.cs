@@ -1,10 +1,14 @@
+using AgreeApp.Logics.ApiDefinitions.Documents;
+using AgreeApp.Logics.Enums;
+using AgreeApp.Logics.Infrastructure.Ioc;
+using AgreeApp.Logics.Service.Interfaces.Documents;
 using AgreeApp.Logics.Util;
 using AgreeApp.Views.ViewModel.PreviewDocuments;
 using Xunit;
 
 namespace AgreeApp.Tests;
 
-/// <summary>Issue 9 job "see the signer report": from a completed envelope's submenu (sample seed, read-only).</summary>
+/// <summary>Issue 9 job "see the signer report": from a completed envelope's submenu (Seeds/report.json, read-only).</summary>
 public class SignerReportTests(ServerFixture server) : AppTest(server)
 {
 	string Tap(string text) => Run($"tap {N(text)}");
@@ -15,12 +19,17 @@ public class SignerReportTests(ServerFixture server) : AppTest(server)
 		MemoryStorage.Instance.Reset();
 		Boot();
 		LogIn("alice@example.com", "alice-pass1");
-		Tap("row \"Office lease |");
+		Tap("row \"Supply framework |");
 		Tap("imagebutton submenu");
 		var preview = Tap("button \"Signer report\"");
-		Assert.StartsWith("== PreviewDocumentPage \"Lease.pdf\"", preview);
+		Assert.StartsWith("== PreviewDocumentPage \"Framework.pdf\"", preview);
 		Assert.Contains("button \"Download\"", preview);
 		var model = (PreviewDocumentPageViewModel)Host.CurrentPage.BindingContext;
 		Assert.StartsWith("%PDF", File.ReadAllText(model.FilePath));
+		// ">" shows the next document's signer report, saved under the document's own name.
+		Assert.StartsWith("== PreviewDocumentPage \"Annex.pdf\"", Tap("button \">\""));
+		Assert.Equal("Annex.pdf", Path.GetFileName(model.FilePath));
+		var report = Ioc.Current.Resolve<IDocumentService>().GetSignerReport(new DocumentGetSignerReportRequest { ControlNumber = "rep-3002", DownloadType = DownloadType.DataUriScheme }, default).Result.Result.DocumentData;
+		Assert.Equal(Convert.FromBase64String(report[(report.IndexOf(',') + 1)..]), File.ReadAllBytes(model.FilePath));
 	}
 }

@@ -352,8 +352,9 @@ public partial class PreviewDocumentPageViewModel : ViewModelBase, ISubmenu
             else
             {
                 // The signed document is put into the shared signed parameters before going back,
+                // with the status the signing left on the server (others may still have to sign),
                 // so the previous page receives it.
-                DocumentModel.Status = DocumentState.Completed;
+                DocumentModel.Status = await GetLatestStatus();
                 _signedParameters.Add("SignatureCompleted", DocumentModel);
                 await _navigationService.GoBackAsync(_signedParameters);
             }

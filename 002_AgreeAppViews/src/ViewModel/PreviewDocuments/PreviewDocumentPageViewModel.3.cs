@@ -5,6 +5,7 @@ using AgreeApp.Logics.ApiDefinitions.Envelopes;
 using AgreeApp.Logics.ApiDefinitions.Template;
 using AgreeApp.Logics.Enums;
 using AgreeApp.Logics.Infrastructure.Network.Base;
+using AgreeApp.Logics.Infrastructure.Network.Refit;
 using AgreeApp.Logics.Service.Interfaces.Common;
 using AgreeApp.Logics.Service.Interfaces.Documents;
 using AgreeApp.Logics.Service.Interfaces.Downloads;
@@ -307,7 +308,7 @@ public partial class PreviewDocumentPageViewModel : ViewModelBase, ISubmenu
     });
 
     private DelegateCommand<string> _changeDocumentCommand;
-    /// <summary>Shows the previous ("-1") or next ("1") document of the envelope.</summary>
+    /// <summary>Shows the previous ("-1") or next ("1") document of the envelope (in a signer report, its signer report).</summary>
     public DelegateCommand<string> ChangeDocumentCommand => _changeDocumentCommand ??= new DelegateCommand<string>(async step =>
     {
         var index = _currentIndex + int.Parse(step);
@@ -318,7 +319,10 @@ public partial class PreviewDocumentPageViewModel : ViewModelBase, ISubmenu
         RaisePropertyChanged(nameof(CheckLists));
         RaisePropertyChanged(nameof(VerificationUseType));
         ShowBusyCursor();
-        await DocumentGetAll(GetCurrentDocumentInfoId());
+        if (_navigatedToKey == "KeyCertificateConclusion")
+            await GetSignerReport(GetCurrentDocumentDataForEnvelope().DetailListSignersInfo.ControlNumber);
+        else
+            await DocumentGetAll(GetCurrentDocumentInfoId());
         HideBusyCursor();
     });
     #endregion
@@ -418,6 +422,19 @@ public partial class PreviewDocumentPageViewModel : ViewModelBase, ISubmenu
     private static string GetTargetFullPath(string fileName) =>
         Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), fileName);
 
+    /// <summary>The document's file name: ".pdf" is added only where the name lacks it.</summary>
+    private static string PdfFileName(string name) => name?.EndsWith(".pdf", StringComparison.OrdinalIgnoreCase) == true ? name : $"{name}.pdf";
+
+    /// <summary>The document's status as the server now has it for this user; the one it had when that can't be had.</summary>
+    private async Task<DocumentState?> GetLatestStatus()
+    {
+        var dto = await _envelopeService.SearchEnvelope(new EnvelopeSearchRequest
+        {
+            EnvelopeId = IsEnvelope ? DocumentModel.EnvelopeId : null, DocumentId = IsDocument ? DocumentModel.DocumentId : null, Page = 1, PerPage = 1,
+        }, new ParallelInfo(), CancellationToken.None);
+        return (dto.IsStatusOk ? dto.EnvelopeSearchInfoDtos.FirstOrDefault()?.Status : null) ?? DocumentModel.Status;
+    }
+
     private async Task DocumentGetAll(string documentInfoId)
     {
         _getAllCts?.Cancel();
@@ -463,7 +480,7 @@ public partial class PreviewDocumentPageViewModel : ViewModelBase, ISubmenu
     {
         if (string.IsNullOrEmpty(data))
             return null;
-        var path = GetTargetFullPath($"{name}.pdf");
+        var path = GetTargetFullPath(PdfFileName(name));
         await File.WriteAllBytesAsync(path, Convert.FromBase64String(data[(data.IndexOf(',') + 1)..]));
         return path;
     }
@@ -476,7 +493,7 @@ public partial class PreviewDocumentPageViewModel : ViewModelBase, ISubmenu
         var encryptedPath = await _downloaderService.DownloadFile(url, "PdfEncrypt.pdf");
         if (encryptedPath == null)
             return;
-        var targetPath = GetTargetFullPath($"{documentName}.pdf");
+        var targetPath = GetTargetFullPath(PdfFileName(documentName));
         await File.WriteAllBytesAsync(targetPath, _encryptionService.DecryptBytesFromBytes(await File.ReadAllBytesAsync(encryptedPath)));
         await _sharingService.ShareFileAsync(targetPath, documentName);
     }

@@ -109,7 +109,7 @@ namespace AgreeApp.Views.ViewModel.PreviewDocuments
         private void RemoveDocument()
         {
             var targetPathEncrypt = GetTargetFullPath($"PdfEncrypt.pdf");
-            var targetPath = GetTargetFullPath($"{DocumentName}.pdf");
+            var targetPath = GetTargetFullPath(PdfFileName(DocumentName));
 
             if (File.Exists(targetPath))
                 File.Delete(targetPath);
