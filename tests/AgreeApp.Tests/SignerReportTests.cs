@@ -8,7 +8,7 @@ using Xunit;
 
 namespace AgreeApp.Tests;
 
-/// <summary>Issue 9 job "see the signer report": from a completed envelope's submenu (Seeds/report.json, read-only).</summary>
+/// <summary>Job "see the signer report": from a completed envelope's submenu (Seeds/report.json, read-only).</summary>
 public class SignerReportTests(ServerFixture server) : AppTest(server)
 {
 	string Tap(string text) => Run($"tap {N(text)}");
