@@ -633,8 +633,9 @@ Post(sp, "/envelope/templateRegist", c =>
     {
         var ts = t.SignerList?.FirstOrDefault(s => s.OrderNo == x.order.ToString());
         var email = x.email ?? ts?.Email;
-        var user = ts?.UserId != null ? S.UserById(ts.UserId) : S.UserByEmail(email);
-        // An in-person signer signs on the sender's phone: a name is enough.
+        // The request's attendant (an in-person signer signs on the attendant's phone; a name is enough) or
+        // e-mail names the user, else the template's signer does.
+        var user = (x.attendant ?? x.email) is { } given ? S.UserByEmail(given) : ts?.UserId != null ? S.UserById(ts.UserId) : S.UserByEmail(email);
         if (string.IsNullOrEmpty(email) && user == null && ((x.SignType ?? ts?.SignType) != SignType.FaceToFace || string.IsNullOrEmpty(x.name)))
             throw Bad($"email of signer {x.order}");
         e.Signers.Add(new Signer { Id = S.NewId(), Token = State.NewToken(), UserId = user?.UserId, Email = email ?? user?.Email, Name = x.name ?? ts?.Name, Organize = x.org, Phone = x.phone,
@@ -655,6 +656,7 @@ Post(sp, "/envelope/templateRegist", c =>
             }).Where(sd => sd != null).ToList() });
     }
     if (e.Signers.Count == 0) throw Bad("signer list");
+    if (e.Signers.Any(s => s.SignType == SignType.FaceToFace)) (e.SignType, e.InPerson) = (SignType.FaceToFace, true);
     var approvers = (r.ApproverList ?? []).GroupBy(a => a.OrderNo).OrderBy(g => g.Key)
         .Select(g => g.Select(a => new Step { UserId = S.UserByEmail(a.Email)?.UserId ?? throw NotFound($"approver {a.Email}"), Token = State.NewToken() }).ToList()).ToList();
     if (approvers.Count > 0) (e.Workflow, e.Status) = (new Flow { Id = S.NewId(), Hierarchies = approvers }, EnvelopeFlowStatus.WaitingForWorkflowApproval);

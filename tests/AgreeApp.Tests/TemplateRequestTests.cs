@@ -172,7 +172,7 @@ public class TemplateRequestTests(ServerFixture server) : AppTest(server)
 	}
 
 	[Fact]
-	public void InPersonSigner_SendOpensInPersonPopup_SignLaterShowsList()
+	public void InPersonSigner_SendOpensInPersonPopup_StartSigningSignsTheNewEnvelope()
 	{
 		OpenTemplate("Counter receipt");
 		Tap("Use this template");
@@ -193,9 +193,22 @@ public class TemplateRequestTests(ServerFixture server) : AppTest(server)
 		Assert.Contains("== TemplateStartInPersonSigningPopup", popup);
 		var signer = Envelope("Receipt in person")!["Signers"]!.Single();
 		Assert.Equal(("3", "walk@customer.example", "req-sender@example.com"), ((string)signer["SignType"], (string)signer["Email"], (string)signer["AttendantEmail"]));
-		var list = Tap("Sign later");
+		var preview = Tap("Start signing");
+		Assert.StartsWith("== PreviewDocumentPage \"Receipt.pdf\"", preview);
+		Assert.Contains("entry \"walk@customer.example\" (Email address)", preview);
+		Run($"tap {N("SMS", "Done")}");
+		Tap("| Sign");
+		Tap("\"Handwritten signature\"");
+		Run("draw 10,10 40,40");
+		Tap("\"Sign with this\"");
+		Tap("\"Done\"");
+		Tap("\"Complete signing\"");
+		Assert.Equal(4, (int)Envelope("Receipt in person")!["Signers"]![0]!["Status"]);
+		Tap("\"Close\"");
+		Run("answer Yes");
+		var list = Tap("\"Close\"");
 		Assert.StartsWith("== DocumentManagementPage", list);
-		Assert.Contains("Receipt in person", list);
+		Assert.Contains("Receipt in person | From: | Rin Sender | Complete", list);
 	}
 
 	[Fact]
