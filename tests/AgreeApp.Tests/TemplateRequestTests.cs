@@ -154,6 +154,10 @@ public class TemplateRequestTests(ServerFixture server) : AppTest(server)
 
 		Run($"tap {N("Destinations", "Edit")}");
 		SetPartner("Zoe Partner", "zoe@partner.example");
+		Tap("\"Change\"");
+		Tap("tap \"2 | Zoe Partner");
+		Assert.Contains("tap \"1 | Zoe Partner", Tap("tap \"1 | Ina Inhouse"));
+		Tap("\"Done\"");
 		confirmation = Tap("\"Done\"");
 		Assert.StartsWith("== TemplateConfirmationBeforeSendingPage", confirmation);
 		Assert.Contains("zoe@partner.example", confirmation);
@@ -167,7 +171,7 @@ public class TemplateRequestTests(ServerFixture server) : AppTest(server)
 		var envelope = Envelope("Supply edit after");
 		Assert.NotNull(envelope);
 		Assert.Null(Envelope("Supply edit before"));
-		Assert.Equal("zoe@partner.example", (string)envelope["Signers"]![1]!["Email"]);
+		Assert.Equal(new[] { "zoe@partner.example", "req-inhouse@example.com" }, envelope["Signers"]!.Select(s => (string)s["Email"]));
 		Assert.Equal("700 JPY", (string)envelope["Documents"]![0]!["FillFields"]![0]!["comment"]);
 	}
 
@@ -236,6 +240,12 @@ public class TemplateRequestTests(ServerFixture server) : AppTest(server)
 		destinations = Run("answer Close", "back");
 		Assert.DoesNotContain("Rae Reader", destinations);
 		Assert.Contains("button \"Next\" (disabled)", destinations);
+
+		Tap("\"Change\"");
+		Run($"tap {N("tap \"2 |", "trash_bin")}");
+		destinations = Run($"tap {N("label \"Planning\"", "Delete")}");
+		Assert.DoesNotContain("tap \"2 |", destinations);
+		Assert.DoesNotContain("(disabled)", destinations);
 	}
 
 	[Fact]

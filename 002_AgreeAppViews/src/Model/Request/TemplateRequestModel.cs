@@ -104,6 +104,30 @@ public class TemplateRequestModel
     }
 
     /// <summary>
+    /// Removes a signer; the others keep their signing order and are numbered again on screen.
+    /// </summary>
+    public void RemoveSigner(TemplateSignerModel signer)
+    {
+        Signers.Remove(signer);
+        for (var i = 0; i < Signers.Count; i++)
+            Signers[i].OrderNoUi = i + 1;
+    }
+
+    /// <summary>
+    /// Moves a signer to the place of another. The places keep their signing order, so the signers
+    /// in between move one place along with theirs.
+    /// </summary>
+    public void MoveSigner(TemplateSignerModel signer, TemplateSignerModel to)
+    {
+        var orders = Signers.Select(s => s.OrderNoLogic).ToList();
+        var index = Signers.IndexOf(to);
+        Signers.Remove(signer);
+        Signers.Insert(index, signer);
+        for (var i = 0; i < Signers.Count; i++)
+            (Signers[i].OrderNoLogic, Signers[i].OrderNoUi) = (orders[i], i + 1);
+    }
+
+    /// <summary>
     /// Switches the signers sharing the signer's order between "all sign" and "one signs".
     /// </summary>
     public void SwitchAndOrSign(TemplateSignerModel signer)

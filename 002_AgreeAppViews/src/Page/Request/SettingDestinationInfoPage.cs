@@ -28,7 +28,9 @@ public partial class SettingDestinationInfoPage : PageBase, IKeyboardOverlapEdit
 			RowList("ListApprovers", new DataTemplate(new ApproverRowTemplate { _scope0 = scope }.LoadDataTemplate), "VisibleApprovers"),
 			AddLink(AppResources.SettingDestination_AddApprover, "AddApproverCommand", "VisibleApprovers"),
 			SectionTitle(AppResources.SettingDestination_Signer, null),
-			RowList("ListSigners", new DataTemplate(new RequestLayoutBuilder { _scope0 = scope }.LoadDataTemplate), null),
+			SortableRowList("ListSigners", new DataTemplate(new RequestLayoutBuilder { _scope0 = scope }.LoadDataTemplate),
+				new DataTemplate(new RequestTemplateScopes { _scope0 = scope }.LoadDataTemplate), "IsSortingSigners"),
+			SortLink("SortSignersCommand", "IsSortingSigners"),
 			SectionTitle(AppResources.SettingDestination_Receiver, null),
 			RowList("ListReceivers", receiverTemplate, null),
 			AddLink(AppResources.SettingDestination_AddReceiver, "AddReceiverCommand", null),
@@ -87,6 +89,30 @@ public partial class SettingDestinationInfoPage : PageBase, IKeyboardOverlapEdit
 		if (isVisible != null)
 			list.SetBinding(IsVisibleProperty, isVisible);
 		return list;
+	}
+
+	/// <summary>
+	/// Rows from the first template, or from the second while sorting.
+	/// </summary>
+	internal static StackLayout SortableRowList(string itemsSource, DataTemplate template, DataTemplate sortableTemplate, string isSorting)
+	{
+		var list = RowList(itemsSource, template, null);
+		var sortTrigger = new DataTrigger(typeof(StackLayout)) { Binding = new Binding(isSorting), Value = true };
+		sortTrigger.Setters.Add(new Setter { Property = BindableLayout.ItemTemplateProperty, Value = sortableTemplate });
+		list.Triggers.Add(sortTrigger);
+		return list;
+	}
+
+	/// <summary>
+	/// Starts sorting the rows above, and reads "Done" while sorting.
+	/// </summary>
+	internal static Label SortLink(string command, string isSorting)
+	{
+		var label = AddLink(AppResources.Change, command, null);
+		var sortTrigger = new DataTrigger(typeof(Label)) { Binding = new Binding(isSorting), Value = true };
+		sortTrigger.Setters.Add(new Setter { Property = Label.TextProperty, Value = AppResources.Done });
+		label.Triggers.Add(sortTrigger);
+		return label;
 	}
 
 	/// <summary>

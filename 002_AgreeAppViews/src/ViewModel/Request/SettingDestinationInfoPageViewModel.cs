@@ -1,6 +1,7 @@
 using System.Collections.ObjectModel;
 using AgreeApp.Logics.ApiDefinitions.Template;
 using AgreeApp.Logics.Enums;
+using AgreeApp.Views.Markup.Extension;
 using AgreeApp.Views.Model.Request;
 using Prism.Commands;
 using Prism.Navigation;
@@ -9,11 +10,14 @@ namespace AgreeApp.Views.ViewModel.Request;
 
 /// <summary>
 /// 宛先情報: the envelope's approvers (when the sender's envelopes need approval,
-/// /sp/user/approver/get), signers and receivers, each opened for editing. "Next" needs every
-/// signer and receiver to be complete.
+/// /sp/user/approver/get), signers and receivers, each opened for editing. While sorting, the
+/// signers are removed or moved instead. "Next" needs every signer and receiver to be complete.
 /// </summary>
 public class SettingDestinationInfoPageViewModel : TemplateRequestViewModelBase
 {
+    private bool _isSortingSigners;
+    private TemplateSignerModel _movingSigner;
+
     public SettingDestinationInfoPageViewModel(INavigationService navigationService) : base(navigationService)
     {
         Title = AppResources.SettingDestinationInfoTitle;
@@ -26,6 +30,12 @@ public class SettingDestinationInfoPageViewModel : TemplateRequestViewModelBase
     public ObservableCollection<TemplateReceiverModel> ListReceivers { get; } = new();
 
     public bool VisibleApprovers => Request?.IsWorkflowSetting == true;
+
+    public bool IsSortingSigners
+    {
+        get => _isSortingSigners;
+        set => SetProperty(ref _isSortingSigners, value);
+    }
 
     public bool IsEnabledButtonNext => ListSigners.Count > 0 && ListSigners.All(s => s.IsValidInfomation) && ListReceivers.All(r => r.IsValidInfomation);
 
@@ -48,6 +58,47 @@ public class SettingDestinationInfoPageViewModel : TemplateRequestViewModelBase
     {
         Request.SwitchAndOrSign(signer);
         Refresh();
+    });
+
+    public DelegateCommand SortSignersCommand => new(() =>
+    {
+        IsSortingSigners = !IsSortingSigners;
+        _movingSigner = null;
+        Refresh();
+    });
+
+    /// <summary>
+    /// The trash bin slides the row aside, showing its "Delete" behind.
+    /// </summary>
+    public DelegateCommand<Grid> SignerTrashBinCommand => new(cell => cell.FindByName<View>("gridBackgroundApprover").TranslationX = -DynamicSize.CalculateSize(60));
+
+    public DelegateCommand<TemplateSignerModel> DeleteSignerCommand => new(signer =>
+    {
+        Request.RemoveSigner(signer);
+        Refresh();
+    });
+
+    /// <summary>
+    /// A tap on a row slid aside closes it; otherwise the first tap picks the signer to move and the
+    /// next moves it to the tapped row (a second tap on the same row lets it go).
+    /// </summary>
+    public DelegateCommand<Grid> SortableSignerTapCommand => new(cell =>
+    {
+        var content = cell.FindByName<View>("gridBackgroundApprover");
+        if (content.TranslationX != 0)
+            content.TranslationX = 0;
+        else if (_movingSigner == null)
+        {
+            _movingSigner = (TemplateSignerModel)cell.BindingContext;
+            content.BackgroundColor = Styles.Colors.SettingButtonHighlightColor;
+        }
+        else
+        {
+            if (_movingSigner != cell.BindingContext)
+                Request.MoveSigner(_movingSigner, (TemplateSignerModel)cell.BindingContext);
+            _movingSigner = null;
+            Refresh();
+        }
     });
 
     public DelegateCommand AddReceiverCommand => new(async () => await _navigationService.PushAsync<SettingDestinationReceiverEditPageViewModel>(RequestParameters()));
