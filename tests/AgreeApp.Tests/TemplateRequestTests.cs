@@ -154,6 +154,10 @@ public class TemplateRequestTests(ServerFixture server) : AppTest(server)
 
 		Run($"tap {N("Destinations", "Edit")}");
 		SetPartner("Zoe Partner", "zoe@partner.example");
+		Tap("\"Change\"");
+		Tap("tap \"2 | Zoe Partner");
+		Assert.Contains("tap \"1 | Zoe Partner", Tap("tap \"1 | Ina Inhouse"));
+		Tap("\"Done\"");
 		confirmation = Tap("\"Done\"");
 		Assert.StartsWith("== TemplateConfirmationBeforeSendingPage", confirmation);
 		Assert.Contains("zoe@partner.example", confirmation);
@@ -167,12 +171,12 @@ public class TemplateRequestTests(ServerFixture server) : AppTest(server)
 		var envelope = Envelope("Supply edit after");
 		Assert.NotNull(envelope);
 		Assert.Null(Envelope("Supply edit before"));
-		Assert.Equal("zoe@partner.example", (string)envelope["Signers"]![1]!["Email"]);
+		Assert.Equal(new[] { "zoe@partner.example", "req-inhouse@example.com" }, envelope["Signers"]!.Select(s => (string)s["Email"]));
 		Assert.Equal("700 JPY", (string)envelope["Documents"]![0]!["FillFields"]![0]!["comment"]);
 	}
 
 	[Fact]
-	public void InPersonSigner_SendOpensInPersonPopup_SignLaterShowsList()
+	public void InPersonSigner_SendOpensInPersonPopup_StartSigningSignsTheNewEnvelope()
 	{
 		OpenTemplate("Counter receipt");
 		Tap("Use this template");
@@ -193,9 +197,22 @@ public class TemplateRequestTests(ServerFixture server) : AppTest(server)
 		Assert.Contains("== TemplateStartInPersonSigningPopup", popup);
 		var signer = Envelope("Receipt in person")!["Signers"]!.Single();
 		Assert.Equal(("3", "walk@customer.example", "req-sender@example.com"), ((string)signer["SignType"], (string)signer["Email"], (string)signer["AttendantEmail"]));
-		var list = Tap("Sign later");
+		var preview = Tap("Start signing");
+		Assert.StartsWith("== PreviewDocumentPage \"Receipt.pdf\"", preview);
+		Assert.Contains("entry \"walk@customer.example\" (Email address)", preview);
+		Run($"tap {N("SMS", "Done")}");
+		Tap("| Sign");
+		Tap("\"Handwritten signature\"");
+		Run("draw 10,10 40,40");
+		Tap("\"Sign with this\"");
+		Tap("\"Done\"");
+		Tap("\"Complete signing\"");
+		Assert.Equal(4, (int)Envelope("Receipt in person")!["Signers"]![0]!["Status"]);
+		Tap("\"Close\"");
+		Run("answer Yes");
+		var list = Tap("\"Close\"");
 		Assert.StartsWith("== DocumentManagementPage", list);
-		Assert.Contains("Receipt in person", list);
+		Assert.Contains("Receipt in person | From: | Rin Sender | Complete", list);
 	}
 
 	[Fact]
@@ -223,6 +240,12 @@ public class TemplateRequestTests(ServerFixture server) : AppTest(server)
 		destinations = Run("answer Close", "back");
 		Assert.DoesNotContain("Rae Reader", destinations);
 		Assert.Contains("button \"Next\" (disabled)", destinations);
+
+		Tap("\"Change\"");
+		Run($"tap {N("tap \"2 |", "trash_bin")}");
+		destinations = Run($"tap {N("label \"Planning\"", "Delete")}");
+		Assert.DoesNotContain("tap \"2 |", destinations);
+		Assert.DoesNotContain("(disabled)", destinations);
 	}
 
 	[Fact]
