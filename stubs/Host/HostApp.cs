@@ -33,7 +33,7 @@ public sealed class HostApp
 {
     public static HostApp Current { get; private set; }
 
-    readonly HostSyncContext _sync = new();
+    internal HostSyncContext Sync { get; } = new();
     readonly List<string> _notices = new();
     HostScreen _screen;
     Task _pending = Task.CompletedTask;
@@ -85,19 +85,25 @@ public sealed class HostApp
             host.App = (Application)host.Services.GetRequiredService<IApplication>();
         });
         // Window creation waits for App.OnInitialized, which may wait for a dialog (the update
-        // dialog): it runs aside, so the dialog can be answered.
-        host._pending = Task.Factory.StartNew(() => host.OnUi(() =>
+        // dialog): it waits aside, while the app's continuations run on the UI thread, so the dialog can be answered.
+        host._pending = Task.Factory.StartNew(() =>
         {
-            var window = (Window)((IApplication)host.App).CreateWindow(new ActivationState(new MauiContext(host.Services)));
-            // A handler gives the window an animation manager (the scan screen animates).
-            window.Handler = new WindowHandler();
-            window.Handler.SetMauiContext(new MauiContext(new HostServiceProvider(host.Services)));
-            ((IWindow)window).Created();
-            ((IWindow)window).Activated();
-            host.Window = window;
-            // MainActivity.OnResume
-            Ioc.Current.Resolve<INfcScannerService>().StartListening();
-        }), TaskCreationOptions.LongRunning);
+            SynchronizationContext.SetSynchronizationContext(host.Sync);
+            Window window = null;
+            try { window = (Window)((IApplication)host.App).CreateWindow(new ActivationState(new MauiContext(host.Services))); }
+            catch (Exception e) { Fault(e); return; }
+            host.OnUi(() =>
+            {
+                // A handler gives the window an animation manager (the scan screen animates).
+                window.Handler = new WindowHandler();
+                window.Handler.SetMauiContext(new MauiContext(new HostServiceProvider(host.Services)));
+                ((IWindow)window).Created();
+                ((IWindow)window).Activated();
+                host.Window = window;
+                // MainActivity.OnResume
+                Ioc.Current.Resolve<INfcScannerService>().StartListening();
+            });
+        }, TaskCreationOptions.LongRunning);
         host.WaitUntilIdle();
         host.Refresh();
         return host;
@@ -188,14 +194,12 @@ public sealed class HostApp
 
     static readonly Size Size = new(390, 844);
 
+    /// <summary>Lays out and reads the screen on the UI thread, as the renderer does.</summary>
     HostScreen Render()
     {
-        OnUi(LayOut);
-        for (var attempt = 0; ; attempt++)
-        {
-            try { return HostScreen.Render(Window?.Page, Dialogs.Open); }
-            catch (InvalidOperationException) when (attempt < 5) { Thread.Sleep(20); }
-        }
+        HostScreen screen = null;
+        OnUi(() => { LayOut(); screen = HostScreen.Render(Window?.Page, Dialogs.Open); });
+        return screen;
     }
 
     /// <summary>
@@ -211,22 +215,19 @@ public sealed class HostApp
         while (clock.ElapsedMilliseconds < cap)
         {
             Thread.Sleep(25);
-            var busy = _sync.Posted > 0 || HostDispatcher.Pending > 0 || ((_sync.AsyncVoid > 0 || !_pending.IsCompleted) && Dialogs.Open.Count == 0);
+            var busy = Sync.Posted > 0 || HostDispatcher.Pending > 0 || ((Sync.AsyncVoid > 0 || !_pending.IsCompleted) && Dialogs.Open.Count == 0);
             var now = Render().ToString();
             if (busy || now != last) { last = now; stableSince = clock.ElapsedMilliseconds; }
             else if (clock.ElapsedMilliseconds - stableSince >= 200) return;
         }
     }
 
-    /// <summary>Runs app code as the UI thread would: under the host's synchronization context, exceptions reported.</summary>
-    internal void OnUi(Action action)
+    /// <summary>Runs app code on the UI thread and waits for it; exceptions reported.</summary>
+    internal void OnUi(Action action) => Sync.Send(_ =>
     {
-        var old = SynchronizationContext.Current;
-        SynchronizationContext.SetSynchronizationContext(_sync);
         try { action(); }
         catch (Exception e) { Fault(e); }
-        finally { SynchronizationContext.SetSynchronizationContext(old); }
-    }
+    }, null);
 
     string WithTarget(string arg, out HostTarget target, out string rest)
     {

@@ -1,6 +1,6 @@
 // Stand-in for Android's main thread and for MAUI Essentials on the console: a dispatcher, a
-// synchronization context that keeps async work countable, an animation ticker, and Preferences, SecureStorage, files,
-// device, network, app, browser, share and photo picker answered on the host.
+// synchronization context that runs UI work on one thread and keeps it countable, an animation ticker,
+// and Preferences, SecureStorage, files, device, network, app, browser, share and photo picker answered on the host.
 using System.Globalization;
 using System.Reflection;
 using Microsoft.Maui.Animations;
@@ -12,13 +12,13 @@ using Newtonsoft.Json;
 
 namespace AgreeApp.Host;
 
-/// <summary>Runs work at once on the calling thread; delayed work and timers on the thread pool.</summary>
+/// <summary>Runs work on the host's UI thread (at once when already on it); timers on the thread pool.</summary>
 sealed class HostDispatcher : IDispatcher, IDispatcherProvider
 {
     public static int Pending;
-    public bool IsDispatchRequired => false;
+    public bool IsDispatchRequired => !HostApp.Current.Sync.OnThread;
     public IDispatcher GetForCurrentThread() => this;
-    public bool Dispatch(Action action) { action(); return true; }
+    public bool Dispatch(Action action) { if (IsDispatchRequired) HostApp.Current.Sync.Post(_ => action(), null); else action(); return true; }
     public IDispatcherTimer CreateTimer() => new HostTimer();
 
     public bool DispatchDelayed(TimeSpan delay, Action action)
@@ -42,28 +42,45 @@ sealed class HostDispatcher : IDispatcher, IDispatcherProvider
 }
 
 /// <summary>
-/// Posts to the thread pool like no context at all, so blocking waits never deadlock, but counts
-/// posted work and running async void methods (commands, handlers) so the host can tell when the
-/// app is idle, and reports their exceptions instead of ending the process.
+/// The phone's main thread: one thread runs posted work from a queue, one item at a time, so app
+/// code never runs on it twice at once; Send runs work there and waits. Counts posted work and
+/// running async void methods (commands, handlers) so the host can tell when the app is idle, and
+/// reports their exceptions instead of ending the process.
 /// </summary>
 sealed class HostSyncContext : SynchronizationContext
 {
+    readonly System.Collections.Concurrent.BlockingCollection<Action> _queue = new();
+    readonly Thread _thread;
     public int Posted, AsyncVoid;
     public override void OperationStarted() => Interlocked.Increment(ref AsyncVoid);
     public override void OperationCompleted() => Interlocked.Decrement(ref AsyncVoid);
     public override SynchronizationContext CreateCopy() => this;
+    public bool OnThread => Thread.CurrentThread == _thread;
+
+    public HostSyncContext()
+    {
+        _thread = new Thread(() =>
+        {
+            SetSynchronizationContext(this);
+            foreach (var work in _queue.GetConsumingEnumerable())
+                try { work(); }
+                catch (Exception e) { HostApp.Fault(e); }
+        }) { IsBackground = true, Name = "UI" };
+        _thread.Start();
+    }
 
     public override void Post(SendOrPostCallback d, object state)
     {
         Interlocked.Increment(ref Posted);
-        ThreadPool.UnsafeQueueUserWorkItem(_ =>
-        {
-            var old = Current;
-            SetSynchronizationContext(this);
-            try { d(state); }
-            catch (Exception e) { HostApp.Fault(e); }
-            finally { SetSynchronizationContext(old); Interlocked.Decrement(ref Posted); }
-        }, null);
+        _queue.Add(() => { try { d(state); } finally { Interlocked.Decrement(ref Posted); } });
+    }
+
+    public override void Send(SendOrPostCallback d, object state)
+    {
+        if (OnThread) { d(state); return; }
+        using var done = new ManualResetEventSlim();
+        _queue.Add(() => { try { d(state); } finally { done.Set(); } });
+        done.Wait();
     }
 }
 
