@@ -184,12 +184,24 @@ public sealed class HostApp
         return Screen = notices + _screen;
     }
 
-    /// <summary>Gives the shown page and the pages holding it the phone's size (pages read their Width and Height).</summary>
+    /// <summary>
+    /// Gives the shown page and the pages holding it the phone's size (pages read their Width and Height),
+    /// then measures and arranges the shown page's tree as the renderer does (IView.Measure/Arrange of each view).
+    /// </summary>
     void LayOut()
     {
         for (Element e = CurrentPage; e is Page page; e = e.Parent)
             if (page.Width != Size.Width || page.Height != Size.Height)
                 page.Layout(new Rect(Point.Zero, Size));
+        if (CurrentPage is not ICrossPlatformLayout shown) return;
+        foreach (var view in ((IVisualTreeElement)CurrentPage).GetVisualTreeDescendants().OfType<View>().Where(v => v.Handler == null).ToList())
+        {
+            var handler = new SizeHandler();
+            handler.SetMauiContext(Window.Handler.MauiContext);
+            view.Handler = handler;
+        }
+        shown.CrossPlatformMeasure(Size.Width, Size.Height);
+        shown.CrossPlatformArrange(new Rect(Point.Zero, Size));
     }
 
     static readonly Size Size = new(390, 844);

@@ -262,11 +262,18 @@ sealed class HostAnimationManager : IAnimationManager
     }
 }
 
-/// <summary>The app's services, with the host's animation manager in place of MAUI's.</summary>
+/// <summary>
+/// The app's services, with the host's animation manager in place of MAUI's, and an effects factory
+/// without platform effects (views with handlers attach their effects through it).
+/// </summary>
 sealed class HostServiceProvider(IServiceProvider services) : IServiceProvider
 {
+    static readonly Type EffectsFactory = typeof(Element).Assembly.GetType("Microsoft.Maui.Controls.Hosting.EffectsFactory");
     readonly HostAnimationManager _animations = new();
-    public object GetService(Type serviceType) => serviceType == typeof(IAnimationManager) ? _animations : services.GetService(serviceType);
+    readonly object _effects = MauiApp.CreateBuilder(false).ConfigureEffects(_ => { }).Build().Services.GetService(EffectsFactory);
+
+    public object GetService(Type serviceType) =>
+        serviceType == typeof(IAnimationManager) ? _animations : serviceType == EffectsFactory ? _effects : services.GetService(serviceType);
 }
 
 static class HostPlatform

@@ -218,3 +218,33 @@ sealed class HostScreen
 
     void Line(string text) => _text.Append(' ', 2 * _depth).AppendLine(text);
 }
+
+/// <summary>
+/// The renderer's part in layout, set on each view of the shown page: a view wishes its size
+/// requests, else its text's size at its font size; a layout measures and places its children.
+/// </summary>
+sealed class SizeHandler() : Microsoft.Maui.Handlers.ViewHandler<IView, object>(new PropertyMapper<IView>(), new CommandMapper<IView>())
+{
+    protected override object CreatePlatformView() => new();
+
+    public override Size GetDesiredSize(double widthConstraint, double heightConstraint)
+    {
+        var view = VirtualView;
+        var size = view is ICrossPlatformLayout layout ? layout.CrossPlatformMeasure(widthConstraint, heightConstraint) : TextSize(view, widthConstraint);
+        return new(Microsoft.Maui.Primitives.Dimension.IsExplicitSet(view.Width) ? view.Width : size.Width, Microsoft.Maui.Primitives.Dimension.IsExplicitSet(view.Height) ? view.Height : size.Height);
+    }
+
+    public override void PlatformArrange(Rect frame) => (VirtualView as ICrossPlatformLayout)?.CrossPlatformArrange(new Rect(Point.Zero, frame.Size));
+
+    /// <summary>About 0.55 em a letter (1 em a wide one) and 1.2 em a line; a label that wraps takes more lines.</summary>
+    static Size TextSize(IView view, double width)
+    {
+        if (view is not ITextStyle style) return Size.Zero;
+        var text = (view as IText)?.Text is { Length: > 0 } t ? t : (view as IPlaceholder)?.Placeholder ?? "";
+        var em = style.Font.Size > 0 ? style.Font.Size : 14;
+        var lines = text.Split('\n').Select(line => line.Sum(c => c > 0x2E80 ? 1.0 : 0.55) * em).ToList();
+        var wraps = view is Label { MaxLines: not 1, LineBreakMode: LineBreakMode.WordWrap or LineBreakMode.CharacterWrap };
+        var count = wraps && width > 0 ? lines.Sum(w => Math.Max(1, Math.Ceiling(w / width))) : lines.Count;
+        return new(Math.Min(lines.Max(), width), count * 1.2 * em);
+    }
+}

@@ -214,10 +214,11 @@ public class DocumentDetailTests(ServerFixture server) : AppTest(server)
 	{
 		Home();
 		Open("Det pick envelope");
-		Run($"select {N("picker \"Sign it myself\"")} 1");
+		Assert.DoesNotContain("format is invalid", Run($"select {N("picker \"Sign it myself\"")} 1"));
 		Run($"type {N("(Email address or mobile number)")} not-an-address");
 		var refused = Tap("button \"Send\"");
 		Assert.StartsWith("== DocumentDetailPage", refused);
+		Assert.Contains("label \"The email address or phone number format is invalid.\"", refused);
 		Assert.Equal("det-a", (string)Envelope("Det pick envelope")["Signers"]![0]!["UserId"]);
 		Run($"select {N("picker \"\" [Dee Sender | Deb Other]")} 1");
 		Assert.Contains("== ChangeSignerCompletedPopup", Tap("button \"Send\""));
