@@ -7,6 +7,9 @@ public sealed class HostDialog
     public string Kind { get; init; }
     public string Title { get; init; }
     public string Message { get; init; }
+    /// <summary>A prompt's field: the text it starts with, else its placeholder.</summary>
+    public string InitialValue { get; init; }
+    public string Placeholder { get; init; }
     public string Cancel { get; init; }
     public string[] Buttons { get; init; }
     /// <summary>Free text is answered with any text; only the cancel label cancels (gives null).</summary>
@@ -14,7 +17,9 @@ public sealed class HostDialog
     internal TaskCompletionSource<string> Result { get; } = new(TaskCreationOptions.RunContinuationsAsynchronously);
 
     public override string ToString() =>
-        $"-- {Kind} \"{Title}\" \"{Message}\"" + string.Concat(Buttons.Append(Cancel).Where(b => b != null).Select(b => $" [{b}]"))
+        $"-- {Kind} \"{Title}\" \"{Message}\""
+        + (!string.IsNullOrEmpty(InitialValue) ? $" value \"{InitialValue}\"" : !string.IsNullOrEmpty(Placeholder) ? $" placeholder \"{Placeholder}\"" : "")
+        + string.Concat(Buttons.Append(Cancel).Where(b => b != null).Select(b => $" [{b}]"))
         + (FreeText ? " (answer text)" : "");
 }
 

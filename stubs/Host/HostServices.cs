@@ -75,7 +75,7 @@ public class ExtendedPageDialogService : IExtendedPageDialogService
 
     public Task<string> DisplayPromptAsync(string title, string message, string accept = "OK", string cancel = "Cancel", bool isPassword = false,
         string placeholder = null, int maxLength = -1, Keyboard keyboard = null, string initialValue = "") =>
-        HostApp.Current.Dialogs.Show(new HostDialog { Kind = "PROMPT", Title = title, Message = string.IsNullOrEmpty(initialValue) ? placeholder : initialValue, Cancel = cancel, Buttons = [accept], FreeText = true });
+        HostApp.Current.Dialogs.Show(new HostDialog { Kind = "PROMPT", Title = title, Message = message, InitialValue = initialValue, Placeholder = placeholder, Cancel = cancel, Buttons = [accept], FreeText = true });
 }
 
 public class AndroidSystemColorService : IAndroidSystemColorService

@@ -111,7 +111,7 @@ public class PreviewSigningTests(ServerFixture server) : AppTest(server)
 		Assert.StartsWith("== PreviewDocumentPage \"Fields form.pdf\"", form);
 		Assert.Contains("row \"Required | Sign\"\n", form);
 		Assert.Contains("row \"Optional | Check box\"\n", Tap("| Check box"));
-		Tap("| Comment");
+		Assert.Contains("-- PROMPT \"Comment\" \"Title\"", Tap("| Comment"));
 		Assert.Contains("row \"Required | Comment\"\n", Run("answer Director"));
 		var missing = Tap("\"Done\"");
 		Assert.Contains("row \"Required | Date | Not entered\"", missing);
