@@ -62,6 +62,8 @@ public sealed class HostApp
         foreach (var (name, value) in settings ?? new Dictionary<string, string>())
             Environment.SetEnvironmentVariable(name, value);
         DataDir = Directory.CreateDirectory(dataDir).FullName;
+        // The app's own folder on a phone (Environment.SpecialFolder.LocalApplicationData) is one under the data folder.
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateDirectory(Path.Combine(DataDir, "local")).FullName);
     }
 
     /// <summary>A setting: the environment variable (Boot's settings are put there), else the fallback.</summary>
