@@ -1,8 +1,11 @@
 // Stand-in for the e-signature service's REST API (https://sp.contracts.example/agree-api, which the app replaces by
 // AGREE_API_ROOT) and for the news JSON that NotificationsService fetches. Serves every Refit path of AgreeApp.Logics
 // under /v0/api (/v1/api for ISubContextRootServerApi) from an in-memory state loaded from the seed file, plus
-// /files/json/information_app[_en].json, /files/documents/{id}.pdf (download URLs) and GET /_state (the state, for tests).
+// /files/json/information_app[_en].json, /files/documents/{id}.pdf and /files/reports/{id}.pdf (download URLs) and
+// GET /_state (the state, for tests).
 // Start: dotnet run --project stubs/ApiServer -- --urls http://127.0.0.1:5080 --seed stubs/ApiServer/sample-seed.json
+using System.Globalization;
+using System.Text;
 using AgreeApp.Logics.ApiDefinitions.Authentication;
 using AgreeApp.Logics.ApiDefinitions.ChangePassword;
 using AgreeApp.Logics.ApiDefinitions.Contract;
@@ -334,8 +337,9 @@ Post(sp, "/document/getSignerReport", c =>
     var r = c.Req<DocumentGetSignerReportRequest>();
     var (e, d) = DocOf(c, r.XId, r.ControlNumber);
     Completed(e);
-    var (data, url) = Pdf(c, d, r.DownloadType);
-    return new DocumentGetSignerReportResponse { Result = new DocumentGetSignerReportResult { DocumentData = data, DocumentUrl = url } };
+    var byUrl = r.DownloadType == DownloadType.DownloadUrl;
+    return new DocumentGetSignerReportResponse { Result = new DocumentGetSignerReportResult { DocumentUrl = byUrl ? $"{c.Root}/files/reports/{d.InfosId}.pdf" : null,
+        DocumentData = byUrl ? null : "data:application/pdf;base64," + Convert.ToBase64String(SignerReport(e, d)) } };
 });
 
 Post(sp, "/document/additionalField", c =>
@@ -681,6 +685,12 @@ app.MapGet("/files/documents/{id}.pdf", (string id) =>
         ? Results.File(Convert.FromBase64String(d.Pdf), "application/pdf", (d.Name ?? id) + ".pdf") : Results.NotFound();
 });
 
+app.MapGet("/files/reports/{id}.pdf", (string id) =>
+{
+    lock (S) return S.Envelopes.SelectMany(e => e.Documents.Select(d => (e, d))).FirstOrDefault(x => x.d.InfosId == id) is ({ } e, { } d)
+        ? Results.File(SignerReport(e, d), "application/pdf", "report.pdf") : Results.NotFound();
+});
+
 app.MapGet("/_state", () => { lock (S) return Results.Text(JsonConvert.SerializeObject(S, Formatting.Indented, Json.Settings), "application/json"); });
 #endregion
 
@@ -799,6 +809,24 @@ void Completed(Envelope e)
 
 (string data, string url) Pdf(Call c, Doc d, DownloadType type) =>
     type == DownloadType.DownloadUrl ? (null, $"{c.Root}/files/documents/{d.InfosId}.pdf") : ("data:application/pdf;base64," + d.Pdf, null);
+
+// The signer report: a one-page PDF (uncompressed text) with the envelope's name and control number and a line per signer.
+byte[] SignerReport(Envelope e, Doc d)
+{
+    var lines = new[] { $"Signer report: {e.Name ?? d.Name}", $"Control number: {d.ControlNumber}" }.Concat(e.Signers.OrderBy(s => s.OrderNo)
+        .Select(s => $"{S.NameOf(s.UserId, s.Name)}   {s.Status}   {s.SignedAt?.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture) ?? "-"}"));
+    var text = string.Concat(lines.Select((l, i) => $"BT /F1 12 Tf 50 {790 - 20 * i} Td ({l.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)")}) Tj ET\n"));
+    string[] objects = [ "<< /Type /Catalog /Pages 2 0 R >>", "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+        "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Resources << /Font << /F1 4 0 R >> >> /Contents 5 0 R >>",
+        "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>", $"<< /Length {text.Length} >>\nstream\n{text}endstream" ];
+    // Latin-1: one byte a character, so lengths and offsets count characters.
+    var pdf = new StringBuilder("%PDF-1.4\n");
+    var offsets = objects.Select((o, i) => { var at = pdf.Length; pdf.Append($"{i + 1} 0 obj\n{o}\nendobj\n"); return at; }).ToList();
+    var xref = pdf.Length;
+    pdf.Append($"xref\n0 {objects.Length + 1}\n0000000000 65535 f \n").Append(string.Concat(offsets.Select(o => $"{o:D10} 00000 n \n")));
+    pdf.Append($"trailer\n<< /Size {objects.Length + 1} /Root 1 0 R >>\nstartxref\n{xref}\n%%EOF\n");
+    return Encoding.Latin1.GetBytes(pdf.ToString());
+}
 
 // One request: its JSON body (read by name where a 001 request class has only getters) and the caller's session.
 class Call(State s, HttpContext http, JObject body)

@@ -21,6 +21,8 @@ public class SignerReportTests(ServerFixture server) : AppTest(server)
 		Assert.StartsWith("== PreviewDocumentPage \"Lease.pdf\"", preview);
 		Assert.Contains("button \"Download\"", preview);
 		var model = (PreviewDocumentPageViewModel)Host.CurrentPage.BindingContext;
-		Assert.StartsWith("%PDF", File.ReadAllText(model.FilePath));
+		var report = File.ReadAllText(model.FilePath);
+		Assert.StartsWith("%PDF", report);
+		Assert.Contains("Bob Tanaka", report);
 	}
 }
