@@ -501,7 +501,8 @@ Post(sp, "/envelope/licenseFormatCheck", c =>
     var (_, s) = SignerOf(c, r.EnvelopeId, r.EnvelopeSignerId, r.EnvelopeSignToken ?? "");
     if (!s.LicenseCheck) throw NotNow();
     var over = s.LicenseErrors >= S.Settings.LicenseCheckLimit;
-    var ok = !over && r.SurfaceType != null && Base64(r.ImageData) != null;
+    // Only a JPEG or PNG image (by its first bytes) passes the format check.
+    var ok = !over && r.SurfaceType != null && Base64(r.ImageData) is [0xFF, 0xD8, 0xFF, ..] or [0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, ..];
     if (ok) s.LicenseChecked = true;
     else if (!over) s.LicenseErrors++;
     return new EnvelopeLicenseFormatCheckResponse { Result = new EnvelopeLicenseFormatCheckResult { ErrorCount = s.LicenseErrors,
