@@ -422,6 +422,7 @@ Post(sp, "/envelope/sign", c =>
     var folders = r.IsNotStore == IsAllowNotStoreDocument.Yes ? [] : (r.FolderList ?? []).Select(f => S.Folders.Any(x => x.FolderId == f.Id) ? f.Id : throw NotFound("folder")).ToList();
     foreach (var (sd, vals) in values) foreach (var (k, v) in vals) sd.Values[k] = v;
     e.FolderIds.AddRange(folders.Except(e.FolderIds));
+    (s.NotStore, s.CopyEmail, s.CopySms) = (r.IsNotStore == IsAllowNotStoreDocument.Yes, r.InPersonSignerEmail, r.InPersonSignerSms);
     s.Attachments.AddRange((r.AttachmentFileList ?? []).Select(a => new Attachment { Id = S.NewId(), FileName = a.FileName, Data = a.FileData }));
     s.VerificationImages.AddRange((r.EnvelopeSignRequestDocumentInfo ?? []).SelectMany(x => x.VerificationImage ?? []));
     S.Signed(e, s);

@@ -179,7 +179,7 @@ public class Doc
 
 public class Signer
 {
-    public string Id, Token, UserId, Name, Email, Organize, Phone, AccessCode, Comment, AttendantName, AttendantEmail, AttendantDivision;
+    public string Id, Token, UserId, Name, Email, Organize, Phone, AccessCode, Comment, AttendantName, AttendantEmail, AttendantDivision, CopyEmail, CopySms;
     public List<string> VerificationImages = new();
     public int OrderNo = 1, ResendCount, LicenseErrors;
     public EnvelopeSignerStatus Status = EnvelopeSignerStatus.Unopened;
@@ -188,7 +188,7 @@ public class Signer
     public ChangeSignerPermission CanChange = ChangeSignerPermission.Allow;
     public IsPayment Payment;
     public IsConfirmDocument Confirm;
-    public bool LicenseCheck, LicenseChecked;
+    public bool LicenseCheck, LicenseChecked, NotStore;
     public List<SignerDoc> Docs = new();
     public List<Attachment> Attachments = new();
 }

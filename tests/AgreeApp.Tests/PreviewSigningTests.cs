@@ -215,7 +215,8 @@ public class PreviewSigningTests(ServerFixture server) : AppTest(server)
 		Assert.Contains("== InPersonConfirmSigningPopup", Tap("\"Done\""));
 		Assert.Equal(2, (int)Signer("PV in-person deal")["Status"]);
 		Assert.Contains("== InPersonCompletedSigningPopup", Tap("\"Complete signing\""));
-		Assert.Equal(4, (int)Signer("PV in-person deal")["Status"]);
+		var signer = Signer("PV in-person deal");
+		Assert.Equal((4, "kim@guest.example", "09012345678"), ((int)signer["Status"], (string)signer["CopyEmail"], (string)signer["CopySms"]));
 	}
 
 	[Fact]

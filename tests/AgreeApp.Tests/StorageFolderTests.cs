@@ -28,4 +28,22 @@ public class StorageFolderTests(ServerFixture server) : AppTest(server)
 		Assert.Equal(["sto-f1"], envelope["FolderIds"]!.Select(f => (string)f));
 		Assert.Equal(4, (int)envelope["Signers"]![0]!["Status"]);
 	}
+
+	[Fact]
+	public void StorageOn_DoNotStore_SignerKeepsIt()
+	{
+		MemoryStorage.Instance.Reset();
+		Boot();
+		LogIn("storage-a@example.com", "storage-pass1");
+		Tap("STO unstored deal |");
+		Tap("\"Send\"");
+		Tap("\"Storage location\"");
+		Tap("tap \"Do not store");
+		Assert.StartsWith("== PreviewDocumentPage", Tap("\"Set the storage location\""));
+		Tap("| Sign");
+		Tap("sam.png");
+		Assert.StartsWith("(under PreviewDocumentPage", Tap("button \"Done\""));
+		var signer = Server.State()["Envelopes"]!.First(e => (string)e["Id"] == "sto-1002")["Signers"]![0]!;
+		Assert.True((bool)signer["NotStore"]);
+	}
 }
