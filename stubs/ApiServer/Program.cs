@@ -643,7 +643,8 @@ Post(sp, "/envelope/templateRegist", c =>
         // An in-person signer signs on the sender's phone: a name is enough.
         if (string.IsNullOrEmpty(email) && user == null && ((x.SignType ?? ts?.SignType) != SignType.FaceToFace || string.IsNullOrEmpty(x.name)))
             throw Bad($"email of signer {x.order}");
-        e.Signers.Add(new Signer { Id = S.NewId(), Token = State.NewToken(), UserId = user?.UserId, Email = email ?? user?.Email, Name = x.name ?? ts?.Name, Organize = x.org, Phone = x.phone,
+        // An in-person signer signs on its attendant's phone: it is the attendant user's turn.
+        e.Signers.Add(new Signer { Id = S.NewId(), Token = State.NewToken(), UserId = (S.UserByEmail(x.attendant) ?? user)?.UserId, Email = email ?? user?.Email, Name = x.name ?? ts?.Name, Organize = x.org, Phone = x.phone,
             OrderNo = x.order, Comment = x.Comment, AccessCode = x.AccessCode, SignType = x.SignType ?? ts?.SignType, CanChange = x.IsSignerChange ?? ChangeSignerPermission.DoNotAllow,
             AttendantEmail = x.attendant, Status = EnvelopeSignerStatus.BeforeRequesting, Docs = (t.DocumentList ?? []).Select(td =>
             {
@@ -661,6 +662,8 @@ Post(sp, "/envelope/templateRegist", c =>
             }).Where(sd => sd != null).ToList() });
     }
     if (e.Signers.Count == 0) throw Bad("signer list");
+    // An envelope with an in-person signer is an in-person request.
+    if (e.Signers.Any(s => s.SignType == SignType.FaceToFace)) (e.InPerson, e.SignType) = (true, SignType.FaceToFace);
     var approvers = (r.ApproverList ?? []).GroupBy(a => a.OrderNo).OrderBy(g => g.Key)
         .Select(g => g.Select(a => new Step { UserId = S.UserByEmail(a.Email)?.UserId ?? throw NotFound($"approver {a.Email}"), Token = State.NewToken() }).ToList()).ToList();
     if (approvers.Count > 0) (e.Workflow, e.Status) = (new Flow { Id = S.NewId(), Hierarchies = approvers }, EnvelopeFlowStatus.WaitingForWorkflowApproval);

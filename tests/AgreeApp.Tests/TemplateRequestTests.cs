@@ -195,7 +195,8 @@ public class TemplateRequestTests(ServerFixture server) : AppTest(server)
 		Assert.Equal(("3", "walk@customer.example", "req-sender@example.com"), ((string)signer["SignType"], (string)signer["Email"], (string)signer["AttendantEmail"]));
 		var list = Tap("Sign later");
 		Assert.StartsWith("== DocumentManagementPage", list);
-		Assert.Contains("Receipt in person", list);
+		Assert.Contains("row \"In person | Receipt in person", list);
+		Assert.Contains("button \"Sign\"", Tap("Receipt in person |"));
 	}
 
 	[Fact]
