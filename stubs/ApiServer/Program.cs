@@ -5,6 +5,7 @@
 // GET /_state (the state, for tests).
 // Start: dotnet run --project stubs/ApiServer -- --urls http://127.0.0.1:5080 --seed stubs/ApiServer/sample-seed.json
 using System.Globalization;
+using System.Reflection;
 using System.Text;
 using AgreeApp.Logics.ApiDefinitions.Authentication;
 using AgreeApp.Logics.ApiDefinitions.ChangePassword;
@@ -245,7 +246,9 @@ Post(app.MapGroup("/v1/api/sp"), "/contract/search", c =>
     return new ContractSearchResponse { Result = new ContractSearchResult { ContractList = list, Count = hits.Count } };
 });
 
-Post(sp, "/gmosign2/transLoginUrl/generate", c => new TransLoginUrlResponse { Result = new TransLoginUrlResult {
+// The path as 001's contract API declares it.
+var transLoginPath = typeof(IContractApiLegacy).GetMethod(nameof(IContractApiLegacy.GenerateTransLoginUrl))!.GetCustomAttribute<Refit.PostAttribute>()!.Path;
+Post(app.MapGroup("/v0/api"), transLoginPath, c => new TransLoginUrlResponse { Result = new TransLoginUrlResult {
     TransLoginUrl = $"{c.Root}/transLogin?token={State.NewToken()}&forward_url={Uri.EscapeDataString(c.Req<TransLoginUrlRequest>().ForwardUrl ?? "")}" } });
 #endregion
 
