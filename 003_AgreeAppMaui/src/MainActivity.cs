@@ -344,18 +344,18 @@ namespace AgreeAppMaui
                     {
                         switch (category)
                         {
-                            case PushNotificationsCategory.Document:
+                            case PushNotificationsCategory.Documents:
                             {
-                                // A missing or unrecognised version falls back to V1.
+                                // A missing or unrecognised version falls back to Version1.
                                 var notificationVersion = Enum.TryParse(intent.GetStringExtra("version"), out NotificationVersion versionParsing)
                                     ? versionParsing
-                                    : NotificationVersion.V1;
+                                    : NotificationVersion.Version1;
                                 var notificationPayload = new DocumentNotificationPayload() { Version = notificationVersion, Status = null };
                                 GoToAllDocsPageIfTokenAlive(notificationPayload);
                                 break;
                             }
 
-                            case PushNotificationsCategory.WebPage:
+                            case PushNotificationsCategory.Promotions:
                             {
                                 var url = intent.GetStringExtra("targetUrl");
                                 // Only URLs in trusted domains open. Anything else is dropped
@@ -375,16 +375,16 @@ namespace AgreeAppMaui
                     {
                         switch (category)
                         {
-                            case PushNotificationsCategory.Document:
+                            case PushNotificationsCategory.Documents:
                             {
                                 var notificationVersion = Enum.TryParse(intent.Extras?.Get("version")?.ToString(), out NotificationVersion versionParsing)
                                     ? versionParsing
-                                    : NotificationVersion.V1;
+                                    : NotificationVersion.Version1;
                                 var notificationPayload = new DocumentNotificationPayload() { Version = notificationVersion, Status = null };
                                 GoToAllDocsPageIfTokenAlive(notificationPayload);
                                 break;
                             }
-                            case PushNotificationsCategory.WebPage:
+                            case PushNotificationsCategory.Promotions:
                             {
                                 var url = intent.Extras?.Get("targetUrl").ToString();
                                 if (!string.IsNullOrWhiteSpace(url) && CommonUtilities.IsUrlInTrustedDomains(url))

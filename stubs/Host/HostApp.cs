@@ -399,8 +399,7 @@ public sealed class HostApp
 
     /// <summary>
     /// MainActivity.HandlePushNotificationTapped with the notification's extras as JSON, e.g.
-    /// {"category":"Documents","version":"Version1","status":"CorrespondenceRequired"} or {"category":"Promotions","targetUrl":"https://..."}.
-    /// MainActivity hands Status = null; an optional "status" (a DocumentState name) fills the payload's Status.
+    /// {"category":"Documents","version":"Version2"} or {"category":"Promotions","targetUrl":"https://..."}.
     /// </summary>
     string Push(string json)
     {
@@ -412,7 +411,7 @@ public sealed class HostApp
         {
             case PushNotificationsCategory.Documents:
                 var version = Enum.TryParse((string)extras["version"], out NotificationVersion parsed) ? parsed : NotificationVersion.Version1;
-                _pending = GetViewModelBase()?.GoToAllDocumentPageIfTokenAliveAsync(new DocumentNotificationPayload { Version = version, Status = Enum.TryParse((string)extras["status"], out DocumentState status) ? status : null }) ?? _pending;
+                _pending = GetViewModelBase()?.GoToAllDocumentPageIfTokenAliveAsync(new DocumentNotificationPayload { Version = version, Status = null }) ?? _pending;
                 break;
             case PushNotificationsCategory.Promotions:
                 var url = (string)extras["targetUrl"];

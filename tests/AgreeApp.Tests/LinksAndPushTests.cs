@@ -102,7 +102,7 @@ public class LinksAndPushTests(ServerFixture server) : AppTest(server), IDisposa
 	}
 
 	[Fact]
-	public void DocumentPush_OpensListAtItsStatusAndVersion()
+	public void DocumentPush_OpensListAtItsFilterAndVersion()
 	{
 		Start();
 		LogIn("links-push@example.com", "links-push1");
@@ -111,12 +111,6 @@ public class LinksAndPushTests(ServerFixture server) : AppTest(server), IDisposa
 		Assert.StartsWith("== DocumentManagementPage", list);
 		Assert.Contains("Links finished deal", list);
 		Assert.DoesNotContain("Links pending deal", list);
-
-		Run($"tap {N("tab \"Menu\"")}");
-		var actionRequired = Run(Push("Documents", "\"version\":\"Version1\",\"status\":\"CorrespondenceRequired\""));
-		Assert.StartsWith("== DocumentManagementPage", actionRequired);
-		Assert.Contains("Links pending deal", actionRequired);
-		Assert.DoesNotContain("Links finished deal", actionRequired);
 
 		Run($"tap {N("tab \"Menu\"")}");
 		var contracts = Run(Push("Documents", "\"version\":\"Version2\""));
