@@ -1,8 +1,12 @@
 // Stand-in for the e-signature service's REST API (https://sp.contracts.example/agree-api, which the app replaces by
 // AGREE_API_ROOT) and for the news JSON that NotificationsService fetches. Serves every Refit path of AgreeApp.Logics
 // under /v0/api (/v1/api for ISubContextRootServerApi) from an in-memory state loaded from the seed file, plus
-// /files/json/information_app[_en].json, /files/documents/{id}.pdf (download URLs) and GET /_state (the state, for tests).
+// /files/json/information_app[_en].json, /files/documents/{id}.pdf and /files/reports/{id}.pdf (download URLs) and
+// GET /_state (the state, for tests).
 // Start: dotnet run --project stubs/ApiServer -- --urls http://127.0.0.1:5080 --seed stubs/ApiServer/sample-seed.json
+using System.Globalization;
+using System.Reflection;
+using System.Text;
 using AgreeApp.Logics.ApiDefinitions.Authentication;
 using AgreeApp.Logics.ApiDefinitions.ChangePassword;
 using AgreeApp.Logics.ApiDefinitions.Contract;
@@ -242,7 +246,9 @@ Post(app.MapGroup("/v1/api/sp"), "/contract/search", c =>
     return new ContractSearchResponse { Result = new ContractSearchResult { ContractList = list, Count = hits.Count } };
 });
 
-Post(sp, "/gmosign2/transLoginUrl/generate", c => new TransLoginUrlResponse { Result = new TransLoginUrlResult {
+// The path as 001's contract API declares it.
+var transLoginPath = typeof(IContractApiLegacy).GetMethod(nameof(IContractApiLegacy.GenerateTransLoginUrl))!.GetCustomAttribute<Refit.PostAttribute>()!.Path;
+Post(app.MapGroup("/v0/api"), transLoginPath, c => new TransLoginUrlResponse { Result = new TransLoginUrlResult {
     TransLoginUrl = $"{c.Root}/transLogin?token={State.NewToken()}&forward_url={Uri.EscapeDataString(c.Req<TransLoginUrlRequest>().ForwardUrl ?? "")}" } });
 #endregion
 
@@ -334,8 +340,9 @@ Post(sp, "/document/getSignerReport", c =>
     var r = c.Req<DocumentGetSignerReportRequest>();
     var (e, d) = DocOf(c, r.XId, r.ControlNumber);
     Completed(e);
-    var (data, url) = Pdf(c, d, r.DownloadType);
-    return new DocumentGetSignerReportResponse { Result = new DocumentGetSignerReportResult { DocumentData = data, DocumentUrl = url } };
+    var byUrl = r.DownloadType == DownloadType.DownloadUrl;
+    return new DocumentGetSignerReportResponse { Result = new DocumentGetSignerReportResult { DocumentUrl = byUrl ? $"{c.Root}/files/reports/{d.InfosId}.pdf" : null,
+        DocumentData = byUrl ? null : "data:application/pdf;base64," + Convert.ToBase64String(SignerReport(e, d)) } };
 });
 
 Post(sp, "/document/additionalField", c =>
@@ -418,6 +425,7 @@ Post(sp, "/envelope/sign", c =>
     var folders = r.IsNotStore == IsAllowNotStoreDocument.Yes ? [] : (r.FolderList ?? []).Select(f => S.Folders.Any(x => x.FolderId == f.Id) ? f.Id : throw NotFound("folder")).ToList();
     foreach (var (sd, vals) in values) foreach (var (k, v) in vals) sd.Values[k] = v;
     e.FolderIds.AddRange(folders.Except(e.FolderIds));
+    (s.NotStore, s.CopyEmail, s.CopySms) = (r.IsNotStore == IsAllowNotStoreDocument.Yes, r.InPersonSignerEmail, r.InPersonSignerSms);
     s.Attachments.AddRange((r.AttachmentFileList ?? []).Select(a => new Attachment { Id = S.NewId(), FileName = a.FileName, Data = a.FileData }));
     s.VerificationImages.AddRange((r.EnvelopeSignRequestDocumentInfo ?? []).SelectMany(x => x.VerificationImage ?? []));
     S.Signed(e, s);
@@ -497,7 +505,8 @@ Post(sp, "/envelope/licenseFormatCheck", c =>
     var (_, s) = SignerOf(c, r.EnvelopeId, r.EnvelopeSignerId, r.EnvelopeSignToken ?? "");
     if (!s.LicenseCheck) throw NotNow();
     var over = s.LicenseErrors >= S.Settings.LicenseCheckLimit;
-    var ok = !over && r.SurfaceType != null && Base64(r.ImageData) != null;
+    // Only a JPEG or PNG image (by its first bytes) passes the format check.
+    var ok = !over && r.SurfaceType != null && Base64(r.ImageData) is [0xFF, 0xD8, 0xFF, ..] or [0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, ..];
     if (ok) s.LicenseChecked = true;
     else if (!over) s.LicenseErrors++;
     return new EnvelopeLicenseFormatCheckResponse { Result = new EnvelopeLicenseFormatCheckResult { ErrorCount = s.LicenseErrors,
@@ -638,7 +647,8 @@ Post(sp, "/envelope/templateRegist", c =>
         var user = (x.attendant ?? x.email) is { } given ? S.UserByEmail(given) : ts?.UserId != null ? S.UserById(ts.UserId) : S.UserByEmail(email);
         if (string.IsNullOrEmpty(email) && user == null && ((x.SignType ?? ts?.SignType) != SignType.FaceToFace || string.IsNullOrEmpty(x.name)))
             throw Bad($"email of signer {x.order}");
-        e.Signers.Add(new Signer { Id = S.NewId(), Token = State.NewToken(), UserId = user?.UserId, Email = email ?? user?.Email, Name = x.name ?? ts?.Name, Organize = x.org, Phone = x.phone,
+        // An in-person signer signs on its attendant's phone: it is the attendant user's turn.
+        e.Signers.Add(new Signer { Id = S.NewId(), Token = State.NewToken(), UserId = (S.UserByEmail(x.attendant) ?? user)?.UserId, Email = email ?? user?.Email, Name = x.name ?? ts?.Name, Organize = x.org, Phone = x.phone,
             OrderNo = x.order, Comment = x.Comment, AccessCode = x.AccessCode, SignType = x.SignType ?? ts?.SignType, CanChange = x.IsSignerChange ?? ChangeSignerPermission.DoNotAllow,
             AttendantEmail = x.attendant, Status = EnvelopeSignerStatus.BeforeRequesting, Docs = (t.DocumentList ?? []).Select(td =>
             {
@@ -656,7 +666,8 @@ Post(sp, "/envelope/templateRegist", c =>
             }).Where(sd => sd != null).ToList() });
     }
     if (e.Signers.Count == 0) throw Bad("signer list");
-    if (e.Signers.Any(s => s.SignType == SignType.FaceToFace)) (e.SignType, e.InPerson) = (SignType.FaceToFace, true);
+    // An envelope with an in-person signer is an in-person request.
+    if (e.Signers.Any(s => s.SignType == SignType.FaceToFace)) (e.InPerson, e.SignType) = (true, SignType.FaceToFace);
     var approvers = (r.ApproverList ?? []).GroupBy(a => a.OrderNo).OrderBy(g => g.Key)
         .Select(g => g.Select(a => new Step { UserId = S.UserByEmail(a.Email)?.UserId ?? throw NotFound($"approver {a.Email}"), Token = State.NewToken() }).ToList()).ToList();
     if (approvers.Count > 0) (e.Workflow, e.Status) = (new Flow { Id = S.NewId(), Hierarchies = approvers }, EnvelopeFlowStatus.WaitingForWorkflowApproval);
@@ -681,6 +692,12 @@ app.MapGet("/files/documents/{id}.pdf", (string id) =>
 {
     lock (S) return S.Envelopes.SelectMany(e => e.Documents).FirstOrDefault(d => d.InfosId == id) is { } d
         ? Results.File(Convert.FromBase64String(d.Pdf), "application/pdf", (d.Name ?? id) + ".pdf") : Results.NotFound();
+});
+
+app.MapGet("/files/reports/{id}.pdf", (string id) =>
+{
+    lock (S) return S.Envelopes.SelectMany(e => e.Documents.Select(d => (e, d))).FirstOrDefault(x => x.d.InfosId == id) is ({ } e, { } d)
+        ? Results.File(SignerReport(e, d), "application/pdf", "report.pdf") : Results.NotFound();
 });
 
 app.MapGet("/_state", () => { lock (S) return Results.Text(JsonConvert.SerializeObject(S, Formatting.Indented, Json.Settings), "application/json"); });
@@ -801,6 +818,24 @@ void Completed(Envelope e)
 
 (string data, string url) Pdf(Call c, Doc d, DownloadType type) =>
     type == DownloadType.DownloadUrl ? (null, $"{c.Root}/files/documents/{d.InfosId}.pdf") : ("data:application/pdf;base64," + d.Pdf, null);
+
+// The signer report: a one-page PDF (uncompressed text) with the envelope's name and control number and a line per signer.
+byte[] SignerReport(Envelope e, Doc d)
+{
+    var lines = new[] { $"Signer report: {e.Name ?? d.Name}", $"Control number: {d.ControlNumber}" }.Concat(e.Signers.OrderBy(s => s.OrderNo)
+        .Select(s => $"{S.NameOf(s.UserId, s.Name)}   {s.Status}   {s.SignedAt?.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture) ?? "-"}"));
+    var text = string.Concat(lines.Select((l, i) => $"BT /F1 12 Tf 50 {790 - 20 * i} Td ({l.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)")}) Tj ET\n"));
+    string[] objects = [ "<< /Type /Catalog /Pages 2 0 R >>", "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+        "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Resources << /Font << /F1 4 0 R >> >> /Contents 5 0 R >>",
+        "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>", $"<< /Length {text.Length} >>\nstream\n{text}endstream" ];
+    // Latin-1: one byte a character, so lengths and offsets count characters.
+    var pdf = new StringBuilder("%PDF-1.4\n");
+    var offsets = objects.Select((o, i) => { var at = pdf.Length; pdf.Append($"{i + 1} 0 obj\n{o}\nendobj\n"); return at; }).ToList();
+    var xref = pdf.Length;
+    pdf.Append($"xref\n0 {objects.Length + 1}\n0000000000 65535 f \n").Append(string.Concat(offsets.Select(o => $"{o:D10} 00000 n \n")));
+    pdf.Append($"trailer\n<< /Size {objects.Length + 1} /Root 1 0 R >>\nstartxref\n{xref}\n%%EOF\n");
+    return Encoding.Latin1.GetBytes(pdf.ToString());
+}
 
 // One request: its JSON body (read by name where a 001 request class has only getters) and the caller's session.
 class Call(State s, HttpContext http, JObject body)

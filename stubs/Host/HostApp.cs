@@ -33,7 +33,7 @@ public sealed class HostApp
 {
     public static HostApp Current { get; private set; }
 
-    readonly HostSyncContext _sync = new();
+    internal HostSyncContext Sync { get; } = new();
     readonly List<string> _notices = new();
     HostScreen _screen;
     Task _pending = Task.CompletedTask;
@@ -62,6 +62,8 @@ public sealed class HostApp
         foreach (var (name, value) in settings ?? new Dictionary<string, string>())
             Environment.SetEnvironmentVariable(name, value);
         DataDir = Directory.CreateDirectory(dataDir).FullName;
+        // The app's own folder on a phone (Environment.SpecialFolder.LocalApplicationData) is one under the data folder.
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateDirectory(Path.Combine(DataDir, "local")).FullName);
     }
 
     /// <summary>A setting: the environment variable (Boot's settings are put there), else the fallback.</summary>
@@ -85,19 +87,25 @@ public sealed class HostApp
             host.App = (Application)host.Services.GetRequiredService<IApplication>();
         });
         // Window creation waits for App.OnInitialized, which may wait for a dialog (the update
-        // dialog): it runs aside, so the dialog can be answered.
-        host._pending = Task.Factory.StartNew(() => host.OnUi(() =>
+        // dialog): it waits aside, while the app's continuations run on the UI thread, so the dialog can be answered.
+        host._pending = Task.Factory.StartNew(() =>
         {
-            var window = (Window)((IApplication)host.App).CreateWindow(new ActivationState(new MauiContext(host.Services)));
-            // A handler gives the window an animation manager (the scan screen animates).
-            window.Handler = new WindowHandler();
-            window.Handler.SetMauiContext(new MauiContext(new HostServiceProvider(host.Services)));
-            ((IWindow)window).Created();
-            ((IWindow)window).Activated();
-            host.Window = window;
-            // MainActivity.OnResume
-            Ioc.Current.Resolve<INfcScannerService>().StartListening();
-        }), TaskCreationOptions.LongRunning);
+            SynchronizationContext.SetSynchronizationContext(host.Sync);
+            Window window = null;
+            try { window = (Window)((IApplication)host.App).CreateWindow(new ActivationState(new MauiContext(host.Services))); }
+            catch (Exception e) { Fault(e); return; }
+            host.OnUi(() =>
+            {
+                // A handler gives the window an animation manager (the scan screen animates).
+                window.Handler = new WindowHandler();
+                window.Handler.SetMauiContext(new MauiContext(new HostServiceProvider(host.Services)));
+                ((IWindow)window).Created();
+                ((IWindow)window).Activated();
+                host.Window = window;
+                // MainActivity.OnResume
+                Ioc.Current.Resolve<INfcScannerService>().StartListening();
+            });
+        }, TaskCreationOptions.LongRunning);
         host.WaitUntilIdle();
         host.Refresh();
         return host;
@@ -178,24 +186,34 @@ public sealed class HostApp
         return Screen = notices + _screen;
     }
 
-    /// <summary>Gives the shown page and the pages holding it the phone's size (pages read their Width and Height).</summary>
+    /// <summary>
+    /// Gives the shown page and the pages holding it the phone's size (pages read their Width and Height),
+    /// then measures and arranges the shown page's tree as the renderer does (IView.Measure/Arrange of each view).
+    /// </summary>
     void LayOut()
     {
         for (Element e = CurrentPage; e is Page page; e = e.Parent)
             if (page.Width != Size.Width || page.Height != Size.Height)
                 page.Layout(new Rect(Point.Zero, Size));
+        if (CurrentPage is not ICrossPlatformLayout shown) return;
+        foreach (var view in ((IVisualTreeElement)CurrentPage).GetVisualTreeDescendants().OfType<View>().Where(v => v.Handler == null).ToList())
+        {
+            var handler = new SizeHandler();
+            handler.SetMauiContext(Window.Handler.MauiContext);
+            view.Handler = handler;
+        }
+        shown.CrossPlatformMeasure(Size.Width, Size.Height);
+        shown.CrossPlatformArrange(new Rect(Point.Zero, Size));
     }
 
     static readonly Size Size = new(390, 844);
 
+    /// <summary>Lays out and reads the screen on the UI thread, as the renderer does.</summary>
     HostScreen Render()
     {
-        OnUi(LayOut);
-        for (var attempt = 0; ; attempt++)
-        {
-            try { return HostScreen.Render(Window?.Page, Dialogs.Open); }
-            catch (InvalidOperationException) when (attempt < 5) { Thread.Sleep(20); }
-        }
+        HostScreen screen = null;
+        OnUi(() => { LayOut(); screen = HostScreen.Render(Window?.Page, Dialogs.Open); });
+        return screen;
     }
 
     /// <summary>
@@ -211,22 +229,19 @@ public sealed class HostApp
         while (clock.ElapsedMilliseconds < cap)
         {
             Thread.Sleep(25);
-            var busy = _sync.Posted > 0 || HostDispatcher.Pending > 0 || ((_sync.AsyncVoid > 0 || !_pending.IsCompleted) && Dialogs.Open.Count == 0);
+            var busy = Sync.Posted > 0 || HostDispatcher.Pending > 0 || ((Sync.AsyncVoid > 0 || !_pending.IsCompleted) && Dialogs.Open.Count == 0);
             var now = Render().ToString();
             if (busy || now != last) { last = now; stableSince = clock.ElapsedMilliseconds; }
             else if (clock.ElapsedMilliseconds - stableSince >= 200) return;
         }
     }
 
-    /// <summary>Runs app code as the UI thread would: under the host's synchronization context, exceptions reported.</summary>
-    internal void OnUi(Action action)
+    /// <summary>Runs app code on the UI thread and waits for it; exceptions reported.</summary>
+    internal void OnUi(Action action) => Sync.Send(_ =>
     {
-        var old = SynchronizationContext.Current;
-        SynchronizationContext.SetSynchronizationContext(_sync);
         try { action(); }
         catch (Exception e) { Fault(e); }
-        finally { SynchronizationContext.SetSynchronizationContext(old); }
-    }
+    }, null);
 
     string WithTarget(string arg, out HostTarget target, out string rest)
     {
@@ -384,8 +399,7 @@ public sealed class HostApp
 
     /// <summary>
     /// MainActivity.HandlePushNotificationTapped with the notification's extras as JSON, e.g.
-    /// {"category":"Documents","version":"Version1","status":"CorrespondenceRequired"} or {"category":"Promotions","targetUrl":"https://..."}.
-    /// MainActivity hands Status = null; an optional "status" (a DocumentState name) fills the payload's Status.
+    /// {"category":"Documents","version":"Version2"} or {"category":"Promotions","targetUrl":"https://..."}.
     /// </summary>
     string Push(string json)
     {
@@ -397,7 +411,7 @@ public sealed class HostApp
         {
             case PushNotificationsCategory.Documents:
                 var version = Enum.TryParse((string)extras["version"], out NotificationVersion parsed) ? parsed : NotificationVersion.Version1;
-                _pending = GetViewModelBase()?.GoToAllDocumentPageIfTokenAliveAsync(new DocumentNotificationPayload { Version = version, Status = Enum.TryParse((string)extras["status"], out DocumentState status) ? status : null }) ?? _pending;
+                _pending = GetViewModelBase()?.GoToAllDocumentPageIfTokenAliveAsync(new DocumentNotificationPayload { Version = version, Status = null }) ?? _pending;
                 break;
             case PushNotificationsCategory.Promotions:
                 var url = (string)extras["targetUrl"];

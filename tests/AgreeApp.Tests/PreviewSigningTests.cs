@@ -111,7 +111,7 @@ public class PreviewSigningTests(ServerFixture server) : AppTest(server)
 		Assert.StartsWith("== PreviewDocumentPage \"Fields form.pdf\"", form);
 		Assert.Contains("row \"Required | Sign\"\n", form);
 		Assert.Contains("row \"Optional | Check box\"\n", Tap("| Check box"));
-		Tap("| Comment");
+		Assert.Contains("-- PROMPT \"Comment\" \"Title\"", Tap("| Comment"));
 		Assert.Contains("row \"Required | Comment\"\n", Run("answer Director"));
 		var missing = Tap("\"Done\"");
 		Assert.Contains("row \"Required | Date | Not entered\"", missing);
@@ -180,9 +180,12 @@ public class PreviewSigningTests(ServerFixture server) : AppTest(server)
 		Assert.Contains("label \"Driver's licence not checked\"", Imprint());
 		Assert.Contains("button \"Done\" (disabled)", Host.Screen);
 		Tap("\"Driver's licence check\"");
-		Run($"tap {N("tap \"Front\"")}", "answer Take a photo", $"answer {Photo}");
+		Run($"tap {N("tap \"Front\"")}", "answer Take a photo", $"answer {Path.Combine(AppContext.BaseDirectory, "sample.pdf")}");
 		Assert.Contains("button \"Next\" (disabled)", Host.Screen);
 		Run($"tap {N("tap \"Back\"")}", "answer Choose from photo library", $"answer {Photo}");
+		Assert.Contains("label \"Verification failed\"", Tap("\"Next\""));
+		Assert.Equal(1, (int)Signer("PV licence deal")["LicenseErrors"]);
+		Run($"tap {N("tap \"Front\"")}", "answer Take a photo", $"answer {Photo}");
 		Assert.Contains("label \"Driver's licence verified\"", Tap("\"Next\""));
 		Assert.True((bool)Signer("PV licence deal")["LicenseChecked"]);
 		var back = Tap("\"Back to signing\"");
@@ -213,8 +216,9 @@ public class PreviewSigningTests(ServerFixture server) : AppTest(server)
 		Assert.Contains("== InPersonConfirmSigningPopup", Tap("\"Done\""));
 		Assert.Equal(2, (int)Signer("PV in-person deal")["Status"]);
 		Assert.Contains("== InPersonCompletedSigningPopup", Tap("\"Complete signing\""));
-		Assert.Equal(4, (int)Signer("PV in-person deal")["Status"]);
-		Assert.StartsWith("iVBORw0KGgo", (string)Values(Signer("PV in-person deal"))["sign"]);
+		var signer = Signer("PV in-person deal");
+		Assert.Equal((4, "kim@guest.example", "09012345678"), ((int)signer["Status"], (string)signer["CopyEmail"], (string)signer["CopySms"]));
+		Assert.StartsWith("iVBORw0KGgo", (string)Values(signer)["sign"]);
 	}
 
 	[Fact]

@@ -25,11 +25,13 @@ public class SignerReportTests(ServerFixture server) : AppTest(server)
 		Assert.StartsWith("== PreviewDocumentPage \"Framework.pdf\"", preview);
 		Assert.Contains("button \"Download\"", preview);
 		var model = (PreviewDocumentPageViewModel)Host.CurrentPage.BindingContext;
-		Assert.StartsWith("%PDF", File.ReadAllText(model.FilePath));
+		var report = File.ReadAllText(model.FilePath);
+		Assert.StartsWith("%PDF", report);
+		Assert.Contains("Bob Tanaka", report);
 		// ">" shows the next document's signer report, saved under the document's own name.
 		Assert.StartsWith("== PreviewDocumentPage \"Annex.pdf\"", Tap("button \">\""));
 		Assert.Equal("Annex.pdf", Path.GetFileName(model.FilePath));
-		var report = Ioc.Current.Resolve<IDocumentService>().GetSignerReport(new DocumentGetSignerReportRequest { ControlNumber = "rep-3002", DownloadType = DownloadType.DataUriScheme }, default).Result.Result.DocumentData;
-		Assert.Equal(Convert.FromBase64String(report[(report.IndexOf(',') + 1)..]), File.ReadAllBytes(model.FilePath));
+		var next = Ioc.Current.Resolve<IDocumentService>().GetSignerReport(new DocumentGetSignerReportRequest { ControlNumber = "rep-3002", DownloadType = DownloadType.DataUriScheme }, default).Result.Result.DocumentData;
+		Assert.Equal(Convert.FromBase64String(next[(next.IndexOf(',') + 1)..]), File.ReadAllBytes(model.FilePath));
 	}
 }
