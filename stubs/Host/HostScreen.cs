@@ -155,19 +155,22 @@ sealed class HostScreen
         (_inRow, _rowRoot) = (inRow, rowRoot);
     }
 
-    /// <summary>Makes the row from its template once per item, bound to the item.</summary>
+    /// <summary>Makes the row from its template once per item, bound to the item; a list's new row appears (every row is on screen).</summary>
     static Element Realize(Element list, object item, DataTemplate template)
     {
         var rows = Rows.GetOrCreateValue(list);
+        Element row;
         lock (rows)
         {
             if (rows.TryGetValue(item, out var made)) return made;
             if (template is DataTemplateSelector selector) template = selector.SelectTemplate(item, list);
-            var row = template?.CreateContent() as Element ?? new Label { Text = item.ToString() };
+            row = template?.CreateContent() as Element ?? new Label { Text = item.ToString() };
             row.BindingContext = item;
             row.Parent = list;
-            return rows[item] = row;
+            rows[item] = row;
         }
+        if (list is ListView listView && row is Cell cell) listView.SendCellAppearing(cell);
+        return row;
     }
 
     static Element Cell(Element row) => row switch

@@ -1,7 +1,4 @@
-using System.Reflection;
-using AgreeApp.Host;
 using AgreeApp.Logics.Util;
-using Microsoft.Maui.Controls;
 using Xunit;
 
 namespace AgreeApp.Tests;
@@ -46,15 +43,10 @@ public class HomeTests(ServerFixture server) : AppTest(server), IDisposable
 	[Fact]
 	public void List_LastRowShown_LoadsNextPage()
 	{
-		Assert.Contains("row \"105 | Requesting\"", Home("home-many@example.com", "home-many-pw1"));
-		var list = Host.CurrentPage.GetVisualTreeDescendants().OfType<ListView>().Single();
-		var rows = list.ItemsSource.Cast<object>();
-		Assert.Equal(100, rows.Count());
-		// The renderer shows the last row, as a phone does when the list is scrolled to its end.
-		typeof(HostApp).GetMethod("OnUi", BindingFlags.Instance | BindingFlags.NonPublic)!
-			.Invoke(Host, [(Action)(() => list.SendCellAppearing(new ViewCell { BindingContext = rows.Last() }))]);
-		Host.WaitUntilIdle();
-		Assert.Equal(105, rows.Count());
+		var home = Home("home-many@example.com", "home-many-pw1");
+		Assert.Contains("row \"105 | Requesting\"", home);
+		// The host shows every row, so the list's end appears and the next page is loaded.
+		Assert.Equal(105, home.Split('\n').Count(l => l.StartsWith("[") && l.Contains("row \"Many ")));
 	}
 
 	[Fact]
