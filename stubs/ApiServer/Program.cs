@@ -642,13 +642,12 @@ Post(sp, "/envelope/templateRegist", c =>
     {
         var ts = t.SignerList?.FirstOrDefault(s => s.OrderNo == x.order.ToString());
         var email = x.email ?? ts?.Email;
-        // The request's attendant (an in-person signer signs on the attendant's phone; a name is enough) or
-        // e-mail names the user, else the template's signer does.
+        // The request's attendant (an in-person signer signs on the attendant's phone, so it is the attendant
+        // user's turn; a name is enough) or e-mail names the user, else the template's signer does.
         var user = (x.attendant ?? x.email) is { } given ? S.UserByEmail(given) : ts?.UserId != null ? S.UserById(ts.UserId) : S.UserByEmail(email);
         if (string.IsNullOrEmpty(email) && user == null && ((x.SignType ?? ts?.SignType) != SignType.FaceToFace || string.IsNullOrEmpty(x.name)))
             throw Bad($"email of signer {x.order}");
-        // An in-person signer signs on its attendant's phone: it is the attendant user's turn.
-        e.Signers.Add(new Signer { Id = S.NewId(), Token = State.NewToken(), UserId = (S.UserByEmail(x.attendant) ?? user)?.UserId, Email = email ?? user?.Email, Name = x.name ?? ts?.Name, Organize = x.org, Phone = x.phone,
+        e.Signers.Add(new Signer { Id = S.NewId(), Token = State.NewToken(), UserId = user?.UserId, Email = email ?? user?.Email, Name = x.name ?? ts?.Name, Organize = x.org, Phone = x.phone,
             OrderNo = x.order, Comment = x.Comment, AccessCode = x.AccessCode, SignType = x.SignType ?? ts?.SignType, CanChange = x.IsSignerChange ?? ChangeSignerPermission.DoNotAllow,
             AttendantEmail = x.attendant, Status = EnvelopeSignerStatus.BeforeRequesting, Docs = (t.DocumentList ?? []).Select(td =>
             {

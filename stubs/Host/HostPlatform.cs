@@ -239,8 +239,8 @@ sealed class HostFilePicker : IFilePicker
 
 /// <summary>
 /// MAUI's animation manager taken one step at a time: on a phone its ticker and the code that adds
-/// animations share the main thread; on the host both run on pool threads, so adding, removing and
-/// each tick hold one lock, and ticks never overlap.
+/// animations share the main thread; on the host the ticker runs on a pool thread, so adding, removing
+/// and each tick hold one lock, and ticks never overlap.
 /// </summary>
 sealed class HostAnimationManager : IAnimationManager
 {
