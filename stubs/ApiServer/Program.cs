@@ -232,16 +232,16 @@ Post(app.MapGroup("/v1/api/sp"), "/contract/search", c =>
     var r = c.Req<ContractSearchRequest>();
     var states = c.Body["status"]?.ToObject<List<ContractState>>(Json.Serializer) ?? [];
     var word = c.Str("freeword");
-    var hits = S.Visible(c.User).Select(e => (e, st: S.ContractStateFor(e, c.User))).Where(x => (states.Count == 0 || states.Contains(x.st))
+    // A contract is an envelope (the web's /contracts/{uuid}); single documents are not listed.
+    var hits = S.Visible(c.User).Where(e => e.Id is not "").Select(e => (e, st: S.ContractStateFor(e, c.User))).Where(x => (states.Count == 0 || states.Contains(x.st))
         && (string.IsNullOrEmpty(word) || x.e.Name?.Contains(word, StringComparison.OrdinalIgnoreCase) == true)).OrderByDescending(x => x.e.CreatedAt).ToList();
     var list = r.SearchType == SearchType.GetCountInfo ? [] : Page(hits, r.Page, r.PerPage).Select(x =>
     {
         var s = S.InTurn(x.e).FirstOrDefault();
         var a = S.CurrentSteps(x.e).FirstOrDefault(a => a.Status == WorkflowApplyStatus.ApprovalRequired);
-        var uuid = x.e.Id is "" ? x.e.Documents.First().InfosId : x.e.Id;
-        return new ContractSearch { UUID = uuid, Status = x.st, ContractNumber = x.e.Documents.FirstOrDefault()?.ControlNumber, EnvelopeName = x.e.Name,
+        return new ContractSearch { UUID = x.e.Id, Status = x.st, ContractNumber = x.e.Documents.FirstOrDefault()?.ControlNumber, EnvelopeName = x.e.Name,
             AssigneeName = s != null ? S.NameOf(s.UserId, s.Name) : S.NameOf(a?.UserId, null), AssigneeOrganize = s != null ? S.OrganizeOf(s.UserId, s.Organize) : S.OrganizeOf(a?.UserId, null),
-            TransitionUrl = $"{c.Root}/contracts/{uuid}", SentAt = x.e.CreatedAt };
+            TransitionUrl = $"{c.Root}/contracts/{x.e.Id}", SentAt = x.e.CreatedAt };
     }).ToList();
     return new ContractSearchResponse { Result = new ContractSearchResult { ContractList = list, Count = hits.Count } };
 });
@@ -507,8 +507,10 @@ Post(sp, "/envelope/licenseFormatCheck", c =>
     var over = s.LicenseErrors >= S.Settings.LicenseCheckLimit;
     // Only a JPEG or PNG image (by its first bytes) passes the format check.
     var ok = !over && r.SurfaceType != null && Base64(r.ImageData) is [0xFF, 0xD8, 0xFF, ..] or [0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, ..];
-    if (ok) s.LicenseChecked = true;
-    else if (!over) s.LicenseErrors++;
+    // The licence is checked once its front and then its back pass; a failed side leaves it unchecked.
+    s.LicenseChecked = ok && r.SurfaceType == DriverLicenseSurfaceType.Back && s.LicenseFrontPassed;
+    s.LicenseFrontPassed = ok && r.SurfaceType == DriverLicenseSurfaceType.Front;
+    if (!ok && !over) s.LicenseErrors++;
     return new EnvelopeLicenseFormatCheckResponse { Result = new EnvelopeLicenseFormatCheckResult { ErrorCount = s.LicenseErrors,
         IsOk = ok ? IsDriverLicenseChecked.Completed : IsDriverLicenseChecked.Incomplete,
         IsLimitOver = s.LicenseErrors >= S.Settings.LicenseCheckLimit ? IsDriverLicenseCheckLimitOver.Yes : IsDriverLicenseCheckLimitOver.No } };
@@ -644,10 +646,12 @@ Post(sp, "/envelope/templateRegist", c =>
         var email = x.email ?? ts?.Email;
         // The request's attendant (an in-person signer signs on the attendant's phone, so it is the attendant
         // user's turn; a name is enough) or e-mail names the user, else the template's signer does.
+        // The attendant must be one of the service's users.
+        if (!string.IsNullOrEmpty(x.attendant) && S.UserByEmail(x.attendant) == null) throw Bad($"attendant_email of signer {x.order}");
         var user = (x.attendant ?? x.email) is { } given ? S.UserByEmail(given) : ts?.UserId != null ? S.UserById(ts.UserId) : S.UserByEmail(email);
         if (string.IsNullOrEmpty(email) && user == null && ((x.SignType ?? ts?.SignType) != SignType.FaceToFace || string.IsNullOrEmpty(x.name)))
             throw Bad($"email of signer {x.order}");
-        e.Signers.Add(new Signer { Id = S.NewId(), Token = State.NewToken(), UserId = user?.UserId, Email = email ?? user?.Email, Name = x.name ?? ts?.Name, Organize = x.org, Phone = x.phone,
+        e.Signers.Add(new Signer { Id = S.NewId(), Token = State.NewToken(), UserId = user?.UserId, Email = email ?? user?.Email, Name = x.name ?? (x.attendant == null ? user?.Name : null) ?? ts?.Name, Organize = x.org, Phone = x.phone,
             OrderNo = x.order, Comment = x.Comment, AccessCode = x.AccessCode, SignType = x.SignType ?? ts?.SignType, CanChange = x.IsSignerChange ?? ChangeSignerPermission.DoNotAllow,
             AttendantEmail = x.attendant, Status = EnvelopeSignerStatus.BeforeRequesting, Docs = (t.DocumentList ?? []).Select(td =>
             {

@@ -188,7 +188,7 @@ public class Signer
     public ChangeSignerPermission CanChange = ChangeSignerPermission.Allow;
     public IsPayment Payment;
     public IsConfirmDocument Confirm;
-    public bool LicenseCheck, LicenseChecked, NotStore;
+    public bool LicenseCheck, LicenseChecked, LicenseFrontPassed, NotStore;
     public List<SignerDoc> Docs = new();
     public List<Attachment> Attachments = new();
 }
@@ -233,5 +233,9 @@ public static class Json
 {
     public static readonly JsonSerializerSettings Settings = AgreeApp.Logics.Infrastructure.Network.Refit.RestFactory.CreateJsonSettings();
 
-    public static readonly JsonSerializer Serializer = JsonSerializer.Create(Settings);
+    /// <summary>
+    /// Reads into new lists, never into one that a get-only property gives: ContractSearchRequest.StatusList
+    /// gives the app's own shared lists (the tests run the app and this server in one process).
+    /// </summary>
+    public static readonly JsonSerializer Serializer = JsonSerializer.Create(new JsonSerializerSettings(Settings) { ObjectCreationHandling = ObjectCreationHandling.Replace });
 }

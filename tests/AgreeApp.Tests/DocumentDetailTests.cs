@@ -8,8 +8,11 @@ using Xunit;
 namespace AgreeApp.Tests;
 
 /// <summary>Document detail: the detail of a document or envelope and its actions (Seeds/detail.json).</summary>
-public class DocumentDetailTests(ServerFixture server) : AppTest(server)
+public class DocumentDetailTests(ServerFixture server) : AppTest(server), IDisposable
 {
+	/// <summary>Leaves no display mode behind for the next test (one process runs them all).</summary>
+	public void Dispose() => MemoryStorage.Instance.Reset();
+
 	/// <summary>A new start of the app logged in as det-s (sender) or det-a (signer and approver).</summary>
 	string Home(char who = 'a')
 	{
@@ -157,7 +160,10 @@ public class DocumentDetailTests(ServerFixture server) : AppTest(server)
 	public void Workflow_Approve_ServerRecordsIt_ListShowsRequesting()
 	{
 		Home();
-		Open("Det workflow envelope");
+		// In display mode ver2 the row is a contract, opened as its envelope's own row.
+		Run($"tap {N("button \"Envelopes (ver1)\"")}");
+		Run($"tap {N("Contracts (ver2)")}");
+		Assert.StartsWith("== WorkflowDetailPage", Open("Det workflow envelope"));
 		var apply = Tap("button \"Approve or reject\"");
 		Assert.StartsWith("== WorkflowApplyPage", apply);
 		Run($"type {N("editor")} Det looks good");
@@ -165,7 +171,7 @@ public class DocumentDetailTests(ServerFixture server) : AppTest(server)
 		var step = Envelope("Det workflow envelope")["Workflow"]!["Hierarchies"]![0]![0]!;
 		Assert.Equal(1, (int)step["Status"]);
 		Assert.Equal("Det looks good", (string)step["Comment"]);
-		Assert.Contains("row \"Det workflow envelope | From: | Dee Sender | Requesting |", Tap("button \"Close\""));
+		Assert.Contains("row \"Det workflow envelope | From: | Deb Other | Requesting |", Tap("button \"Close\""));
 	}
 
 	[Fact]

@@ -186,6 +186,10 @@ public class PreviewSigningTests(ServerFixture server) : AppTest(server)
 		Assert.Contains("label \"Verification failed\"", Tap("\"Next\""));
 		Assert.Equal(1, (int)Signer("PV licence deal")["LicenseErrors"]);
 		Run($"tap {N("tap \"Front\"")}", "answer Take a photo", $"answer {Photo}");
+		Run($"tap {N("tap \"Back\"")}", "answer Take a photo", $"answer {Path.Combine(AppContext.BaseDirectory, "sample.pdf")}");
+		Assert.Contains("label \"Verification failed\"", Tap("\"Next\""));
+		Assert.False((bool)Signer("PV licence deal")["LicenseChecked"]);
+		Run($"tap {N("tap \"Back\"")}", "answer Take a photo", $"answer {Photo}");
 		Assert.Contains("label \"Driver's licence verified\"", Tap("\"Next\""));
 		Assert.True((bool)Signer("PV licence deal")["LicenseChecked"]);
 		var back = Tap("\"Back to signing\"");

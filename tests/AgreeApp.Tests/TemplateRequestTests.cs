@@ -172,6 +172,7 @@ public class TemplateRequestTests(ServerFixture server) : AppTest(server)
 		Assert.NotNull(envelope);
 		Assert.Null(Envelope("Supply edit before"));
 		Assert.Equal(new[] { "zoe@partner.example", "req-inhouse@example.com" }, envelope["Signers"]!.Select(s => (string)s["Email"]));
+		Assert.Equal(new[] { "Zoe Partner", "Ina Inhouse" }, envelope["Signers"]!.Select(s => (string)s["Name"]));
 		Assert.Equal("700 JPY", (string)envelope["Documents"]![0]!["FillFields"]![0]!["comment"]);
 	}
 
@@ -186,12 +187,21 @@ public class TemplateRequestTests(ServerFixture server) : AppTest(server)
 		Assert.Contains("Not entered", destinations);
 		Run($"tap {N("label \"1\"", "Edit")}");
 		Run($"type {N("\"Name\"", "entry")} Walk Customer", $"type {N("\"Email address\"", "entry")} walk@customer.example",
-			$"type {N("Representative's name", "entry")} Rin Sender", $"type {N("Representative's email", "entry")} req-sender@example.com");
+			$"type {N("Representative's name", "entry")} Rin Sender", $"type {N("Representative's email", "entry")} req-sender@@example.com");
+		Assert.Contains("Enter a valid email address or mobile number.", Tap("\"Done\""));
+		Run("answer Close", $"type {N("Representative's email", "entry")} nobody@example.com");
 		destinations = Tap("\"Done\"");
 		Assert.Contains("button \"Next\"", destinations);
 		Assert.DoesNotContain("(disabled)", destinations);
 		Tap("\"Next\"");
 		Tap("\"Next\"");
+		// The service refuses an attendant who is none of its users.
+		Assert.Contains("attendant_email of signer 1", Tap("\"Send\""));
+		Run("answer Close", $"tap {N("Destinations", "Edit")}");
+		Run($"tap {N("label \"1\"", "Edit")}");
+		Run($"type {N("Representative's email", "entry")} req-sender@example.com");
+		Tap("\"Done\"");
+		Assert.StartsWith("== TemplateConfirmationBeforeSendingPage", Tap("\"Done\""));
 
 		var popup = Tap("\"Send\"");
 		Assert.Contains("== TemplateStartInPersonSigningPopup", popup);

@@ -134,6 +134,13 @@ public class DocumentManagementPageViewModel : ViewModelBase
         if (document == null || IsBusy)
             return;
         IsBusy = true;
+        // A contract row (ver2) names only its envelope: it opens as that envelope's own row.
+        if (IsVersion2)
+        {
+            var dto = await _envelopeService.SearchEnvelope(new EnvelopeSearchRequest { EnvelopeId = document.EnvelopeId, Page = 1, PerPage = 1 }, new ParallelInfo(), CancellationToken.None);
+            var envelope = dto.IsStatusOk ? dto.EnvelopeSearchInfoDtos.FirstOrDefault() : null;
+            document = envelope != null ? DocumentManagementModel.FromEnvelope(envelope) : document;
+        }
         // An approver's turn opens the workflow to approve; everything else opens the detail.
         var target = !string.IsNullOrEmpty(document.WorkflowToken) && document.Status == DocumentState.CorrespondenceRequired
             ? "WorkflowDetailPageViewModel" : "DocumentDetailPageViewModel";

@@ -55,7 +55,7 @@ public class SettingDestinationSignerEditPageViewModel : TemplateRequestViewMode
 
     public DelegateCommand DoneCommand => new(async () =>
     {
-        if (!IsValidContact(Email, Phone))
+        if (!IsValidContact(Email, Phone) || !IsValidContact(AttendantEmail, null))
         {
             await ShowMessageAsync(AppResources.SettingDestination_WrongFormatEmailOrPhone);
             return;
