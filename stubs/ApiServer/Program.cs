@@ -645,8 +645,7 @@ Post(sp, "/envelope/templateRegist", c =>
         var ts = t.SignerList?.FirstOrDefault(s => s.OrderNo == x.order.ToString());
         var email = x.email ?? ts?.Email;
         // The request's attendant (an in-person signer signs on the attendant's phone, so it is the attendant
-        // user's turn; a name is enough) or e-mail names the user, else the template's signer does.
-        // The attendant must be one of the service's users.
+        // user's turn; a name is enough, an e-mail must be a user's) or e-mail names the user, else the template's signer does.
         if (!string.IsNullOrEmpty(x.attendant) && S.UserByEmail(x.attendant) == null) throw Bad($"attendant_email of signer {x.order}");
         var user = (x.attendant ?? x.email) is { } given ? S.UserByEmail(given) : ts?.UserId != null ? S.UserById(ts.UserId) : S.UserByEmail(email);
         if (string.IsNullOrEmpty(email) && user == null && ((x.SignType ?? ts?.SignType) != SignType.FaceToFace || string.IsNullOrEmpty(x.name)))
