@@ -41,12 +41,12 @@ public static class Constant
     /// Regex matching the "$date-time" wrapper around a 14-digit value; its six groups capture
     /// year, month, day, hour, minute and second, in that order.
     /// </summary>
-    public const string SPECIFIED_DATE_OR_TIME_SERIALIZATION_CUSTOM_RELACE = @"{ ""$date-time"": ""(\d{4})(\d{2})(\d{2})(\d{2})(\d{2})(\d{2})"" }";
+    public const string SPECIFIED_DATE_OR_TIME_SERIALIZATION_CUSTOM_RELACE = @"{ ""\$date-time"": ""(\d{4})(\d{2})(\d{2})(\d{2})(\d{2})(\d{2})"" }";
     /// <summary>
     /// Regex matching the "$date" wrapper around an 8-digit value; its three groups capture year,
     /// month and day, for example "20240305" gives 2024, 03, 05.
     /// </summary>
-    public const string SPECIFIED_DATE_SERIALIZATION_CUSTOM_RELACE = @"{ ""$date"": ""(\d{4})(\d{2})(\d{2})"" }";
+    public const string SPECIFIED_DATE_SERIALIZATION_CUSTOM_RELACE = @"{ ""\$date"": ""(\d{4})(\d{2})(\d{2})"" }";
     /// <summary>
     /// Wraps a serialized list under an empty key. It differs from the short form only by the space
     /// after the colon, so whichever one matches the actual text must be used.
