@@ -43,7 +43,7 @@ public class DateTimeNullableConverter : JsonConverter
             return;
         }
 
-        // Formatting uses the current culture, while reading uses invariant culture.
-        writer.WriteValue(date.Value.ToString(_format));
+        // Formatting uses invariant culture, matching how values are read.
+        writer.WriteValue(date.Value.ToString(_format, CultureInfo.InvariantCulture));
     }
 }
