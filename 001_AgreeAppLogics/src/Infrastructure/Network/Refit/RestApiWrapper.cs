@@ -130,7 +130,7 @@ namespace AgreeApp.Logics.Infrastructure.Network.Refit
 							switch (refreshTokenResult.ConnectionResult)
 							{
 								case ConnectionResult.Succeeded:
-									if (refreshTokenResult.IsStatusOk)
+									if (refreshTokenResult.IsStatusOk && refreshTokenResult.Result != null)
 									{
 										// The new access token, expiry and refresh token are
 										// stored before the TCS is completed, so callers woken by
@@ -298,8 +298,8 @@ namespace AgreeApp.Logics.Infrastructure.Network.Refit
 			where TResponseBase : ResponseBase
 		{
 			// In silent mode the loop repeats only on TokenExpired; failures, timeouts and
-			// cancellation leave internalPhysical unchanged and end the loop with a Failed or
-			// Canceled result, without asking the user.
+			// cancellation break out of it with a Failed or Canceled result, without asking the
+			// user.
 			var internalPhysical = PhysicalResultInternal.Succeeded;
 			TResponseBase result;
 			do
@@ -334,7 +334,7 @@ namespace AgreeApp.Logics.Infrastructure.Network.Refit
 							switch (refreshTokenResult.ConnectionResult)
 							{
 								case ConnectionResult.Succeeded:
-									if (refreshTokenResult.IsStatusOk)
+									if (refreshTokenResult.IsStatusOk && refreshTokenResult.Result != null)
 									{
 										RequestBase.SetAccessToken(refreshTokenResult.Result?.AccessToken);
 										RequestBase.SetExpirationDate(refreshTokenResult.Result?.ExpirationDate);
@@ -369,6 +369,7 @@ namespace AgreeApp.Logics.Infrastructure.Network.Refit
 					_logger.Log(ex.Message, nameof(CallInSilent));
 					result = Activator.CreateInstance<TResponseBase>();
 					result.ConnectionResult = ConnectionResult.Canceled;
+					break;
 				}
 				catch (SessionTimeoutException ex)
 				{
@@ -383,6 +384,7 @@ namespace AgreeApp.Logics.Infrastructure.Network.Refit
 					_logger.LogExceptionToCrashlytics(ex);
 					result = Activator.CreateInstance<TResponseBase>();
 					result.ConnectionResult = ConnectionResult.Failed;
+					break;
 				}
 				catch (Exception ex)
 				{
@@ -390,6 +392,7 @@ namespace AgreeApp.Logics.Infrastructure.Network.Refit
 					_logger.LogExceptionToCrashlytics(ex);
 					result = Activator.CreateInstance<TResponseBase>();
 					result.ConnectionResult = ConnectionResult.Failed;
+					break;
 				}
 			} while (internalPhysical == PhysicalResultInternal.Failed
 						|| internalPhysical == PhysicalResultInternal.Timeout
