@@ -112,6 +112,7 @@ public class RestFactory : IRestFactory
                 _mainConfirmTask = null;
                 SetResult(result);
                 _resultSetterCompletionSource.SetResult(true);
+                _dismissionCompletionSource?.TrySetResult(true);
             });
         }
 
@@ -152,7 +153,7 @@ public class RestFactory : IRestFactory
 
     /// <summary>
     /// Cancels this request's earlier pending answer; if it was the last one, waits until the
-    /// dialog is dismissed by cancellation.
+    /// dialog is dismissed.
     /// </summary>
     async Task CancelPrevConfirmation(Uri requestedUri)
     {
@@ -163,8 +164,8 @@ public class RestFactory : IRestFactory
             var anyToConfirm = _attachedConfirmingTask.Any();
             if (!anyToConfirm)
             {
-                // Only completed by the cancelled branch in ConfirmOnMainThreadAsync, so this
-                // await lasts until the dialog ends that way.
+                // Completed by the continuation in ConfirmOnMainThreadAsync, so this await lasts
+                // until the dialog ends.
                 _dismissionCompletionSource = new TaskCompletionSource<bool>();
                 await _dismissionCompletionSource.Task;
             }
