@@ -8,7 +8,7 @@ using AgreeApp.Logics.Infrastructure.Network.Base;
 namespace AgreeApp.Logics.Infrastructure.Network.Refit;
 
 /// <summary>
-/// Never throws on reading: any read or parse failure yields an object built from "{}".
+/// Never throws on reading: any read or parse failure yields an object built from "{}", or the type's default if "{}" cannot be parsed into it.
 /// </summary>
 public class SafeJsonContentSerializer : IHttpContentSerializer
 {
@@ -48,7 +48,15 @@ public class SafeJsonContentSerializer : IHttpContentSerializer
         {
             // For a ResponseBase type the error is recorded on the empty object, so callers check
             // it instead of catching.
-            var defaultValue = JsonConvert.DeserializeObject<T>("{}");
+            T defaultValue;
+            try
+            {
+                defaultValue = JsonConvert.DeserializeObject<T>("{}");
+            }
+            catch (Exception)
+            {
+                defaultValue = default;
+            }
             (defaultValue as ResponseBase)?.OnError(e);
             return defaultValue;
         }
