@@ -17,7 +17,7 @@ namespace AgreeApp.Logics.Service.Implements.Common
         }
         /// <summary>
         /// The returned task completes only from the DownloadFileCompleted handler. It yields the
-        /// file path, or null if no file exists or an IOException occurs.
+        /// file path, or null if the download fails, no file exists or an IOException occurs.
         /// </summary>
         public Task<string> DownloadFile(string url, string fileName)
         {
@@ -30,6 +30,11 @@ namespace AgreeApp.Logics.Service.Implements.Common
                 try
                 { 
                     string b64 = null;
+                    if (e.Error != null || e.Cancelled)
+                    {
+                        taskCompleted.SetResult(null);
+                        return;
+                    }
                     // The plaintext download is read into memory and then overwritten in place
                     // with its encrypted form, so the file on disk is never left as plaintext once
                     // this succeeds.
@@ -53,6 +58,10 @@ namespace AgreeApp.Logics.Service.Implements.Common
                 catch(IOException)
                 {
                     taskCompleted.SetResult(null);
+                }
+                catch(Exception ex)
+                {
+                    taskCompleted.SetException(ex);
                 }
                 finally
                 {
