@@ -16,8 +16,7 @@ using System.Threading.Tasks;
 namespace AgreeApp.Logics.Service.Implements.Loading
 {
     /// <summary>
-    /// This is the result sent on a background tap. Only Parameters is set, so Result keeps its
-    /// default value.
+    /// A result that carries only Parameters, so Result keeps its default value.
     /// </summary>
     class DialogResult : IDialogResult
     {
@@ -147,11 +146,11 @@ namespace AgreeApp.Logics.Service.Implements.Loading
             // Add a tap gesture to the background overlay
             if (closeOnBackgroundTapped)
             {
-                // The tap only invokes the callback. Removing the popup is left to the close
+                // The tap requests a close. Removing the popup is left to the close
                 // listener registered below.
                 TapGestureRecognizer tap = new TapGestureRecognizer
                 {
-                    Command = new Command(() => callback?.Invoke(new DialogResult { Parameters = parameters }))
+                    Command = new Command(() => dialogAware.RequestClose.Invoke(parameters))
                 };
                 mask.GestureRecognizers.Add(tap);
             }
@@ -206,6 +205,7 @@ namespace AgreeApp.Logics.Service.Implements.Loading
             DialogUtilities.InitializeListener(dialogAware, (dialogResult) =>
             {
                 overlay.Children.Remove(popupContainer);
+                overlay.Children.Remove(mask);
                 dialogAware.OnDialogClosed();
                 callback?.Invoke(dialogResult);
                 return Task.CompletedTask;
@@ -320,7 +320,7 @@ namespace AgreeApp.Logics.Service.Implements.Loading
             var onShowPageOverlay = GetOverlayOnShowPage();
             if (onShowPageOverlay is not null) 
             {
-                return onShowPageOverlay.Children as IList<View>;
+                return onShowPageOverlay.Children.OfType<View>().ToList();
             }
 
             Page currentPage;
@@ -342,14 +342,14 @@ namespace AgreeApp.Logics.Service.Implements.Loading
             }
 
             if (navTabbedPage is not null)
-                return navTabbedPage.PopupView?.Children as IList<View>;
+                return navTabbedPage.PopupView?.Children.OfType<View>().ToList();
 
             if (currentPage is ITemplatedPage templatedPage &&
                 templatedPage.TemplateContainer == null &&
                 templatedPage.Content?.GetValue(IsPopupHostProperty) is bool isPopupHost &&
                 isPopupHost)
             {
-                return (templatedPage.Content as AbsoluteLayout)?.Children as IList<View>;
+                return (templatedPage.Content as AbsoluteLayout)?.Children.OfType<View>().ToList();
             }
 
             if (currentPage is ITemplatedPage templatedPage2 &&
@@ -357,7 +357,7 @@ namespace AgreeApp.Logics.Service.Implements.Loading
                 templatedPage2.TemplateContainer.GetValue(IsPopupHostProperty) is bool isPopupHost2 &&
                 isPopupHost2)
             {
-                return (templatedPage2.TemplateContainer as AbsoluteLayout)?.Children as IList<View>;
+                return (templatedPage2.TemplateContainer as AbsoluteLayout)?.Children.OfType<View>().ToList();
             }
 
             return null;
