@@ -96,13 +96,14 @@ public class NotificationsService : INotificationsService
 
             await Task.WhenAny(httpClientTask, timeOutTask);
 
-            if (httpClientTask.IsCompleted == false)
+            if (httpClientTask.IsCompleted == false && !cts.IsCancellationRequested)
             {
                 cts.Cancel();
                 return NotificationsDto.CommonError();
             }
 
-            var json = await httpClientTask.Result.Content.ReadAsStringAsync();
+            var httpResponse = await httpClientTask;
+            var json = await httpResponse.Content.ReadAsStringAsync();
             var response = JsonConvert.DeserializeObject<NotificationsResponse>(json);
             var notificationsStorage = await ReadNotificationsFromStorage();
             var notificationsByCurrentUser = await GetDidReadNotificationsForCurrentUser(notificationsStorage);
