@@ -174,9 +174,9 @@ public class SignatureService : ISignatureService
                 {
                     var bytes = Encoding.ASCII.GetBytes(item.SignatureData);
                     var fullPath = GetTargetFullPath(fileName);
-                    // File.OpenWrite does not truncate; if the new ciphertext is shorter than the
-                    // old file, trailing bytes of the old content remain.
-                    using var enryptionStream = File.OpenWrite(fullPath);
+                    // File.Create truncates an existing file, so no trailing bytes of the old
+                    // content remain.
+                    using var enryptionStream = File.Create(fullPath);
                     _encryptionService.EncryptBytesToStream(bytes, enryptionStream);
                     enryptionStream.Close();
                     await MainThread.InvokeOnMainThreadAsync(() =>
