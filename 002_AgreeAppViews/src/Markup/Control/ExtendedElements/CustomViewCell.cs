@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Linq;
 using AgreeApp.Views.Markup.Effect;
 using Microsoft.Maui.Controls;
 using Color = Microsoft.Maui.Graphics.Color;
@@ -88,13 +89,22 @@ public class CustomViewCell : ViewCell
         }
 
         // エフェクトを設定
-        this.View.Effects.Add(TouchEffectTemp);
+        if (!this.View.Effects.OfType<TouchEffect>().Any()) this.View.Effects.Add(CreateTouchEffect());
 
         // 設定済みなら何もしない
-        if (boxView.Effects.Contains(TouchEffectTemp)) return;
+        if (boxView.Effects.OfType<TouchEffect>().Any()) return;
         // エフェクト参照用
-        boxView.Effects.Add(TouchEffectTemp);
+        boxView.Effects.Add(CreateTouchEffect());
     }
+
+    /// <summary>
+    /// 要素ごとのエフェクトを生成
+    /// </summary>
+    private static TouchEffect CreateTouchEffect() => new()
+    {
+        ItemOpacity = TouchEffectTemp.ItemOpacity,
+        ItemYOffset = TouchEffectTemp.ItemYOffset
+    };
 
     #endregion
 }
