@@ -77,8 +77,10 @@ public class TemplateAdditionalFolderPickerModel : BindableBase
     {
         // Each change of the flag is published, so listeners see every toggle.
         _eventAggregator.GetEvent<IsDuplicatedFolderChangedEvent>().Publish(new FolderIsDuplicatedChangedEventModel() { IsDuplicated = IsDuplicated });
+        RaisePropertyChanged(nameof(BorderWidth));
+        RaisePropertyChanged(nameof(BorderColor));
     }
-    public double BorderWidth => !IsDuplicated ? 1 : 0;
+    public double BorderWidth => IsDuplicated ? 1 : 0;
     public Color BorderColor => !IsDuplicated ? Styles.Colors.ItemFreeTextBorderColor : Microsoft.Maui.Graphics.Colors.Green;
     private void PublicEventWhenPropertyFolderChanged()
     {
