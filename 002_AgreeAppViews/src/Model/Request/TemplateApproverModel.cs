@@ -84,7 +84,11 @@ public class TemplateApproverModel : BindableBase
         get => _approverAddedStatus;
         set
         {
-            SetProperty(ref _approverAddedStatus, value);
+            if (SetProperty(ref _approverAddedStatus, value))
+            {
+                RaisePropertyChanged(nameof(VisibleIconAdd));
+                RaisePropertyChanged(nameof(AddedStatus));
+            }
         }
     }
 
