@@ -381,14 +381,17 @@ public partial class DocumentDetailPage
             _entryAccessCode.PropertyChanged -= EntryAccessCodePropertyChanged;
         }
         
-        // Entered when at least one of the two entries is set. The body then unhooks handlers from
-        // both of them.
-        if (null != _entryDestinationSignerName || null != _entryDestinationSignerEmailOrSMS)
+        // Each of the two entries is unhooked on its own, and only when it is set.
+        if (null != _entryDestinationSignerName)
         {
             _entryDestinationSignerName.PropertyChanged -= EntryDestinationSignerNamePropertyChanged;
-            _entryDestinationSignerEmailOrSMS.PropertyChanged -= EntryDestinationSignerEmailOrSMSPropertyChanged;
             _entryDestinationSignerName.Focused -= EntryDestinationSignerNameFocused;
             _entryDestinationSignerName.Unfocused -= EntryDestinationSignerNameUnfocused;
+        }
+
+        if (null != _entryDestinationSignerEmailOrSMS)
+        {
+            _entryDestinationSignerEmailOrSMS.PropertyChanged -= EntryDestinationSignerEmailOrSMSPropertyChanged;
             _entryDestinationSignerEmailOrSMS.Focused -= EntryDestinationSignerEmailOrSMSFocused;
             _entryDestinationSignerEmailOrSMS.Unfocused -= EntryDestinationSignerEmailOrSMSUnfocused;
         }
