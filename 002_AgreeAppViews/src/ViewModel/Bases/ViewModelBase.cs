@@ -426,6 +426,11 @@ public abstract class ViewModelBase : BindableBase, INavigatedAware, IPageLifecy
             _processorTcs.TrySetResult(result);
             return result;
         }
+        catch (Exception)
+        {
+            _processorTcs?.TrySetResult(result);
+            throw;
+        }
     }
     
     public bool IsNotServerFatalOrSessionError(DtoBase dto)
