@@ -105,7 +105,7 @@ public partial class DocumentDetailPageViewModel : ViewModelBase, ISubmenu
             {
                 var envelopeSignInfoModel =
                     _envelopeSignInfoDto?.EnvelopeSignInfoDtos?.FirstOrDefault();
-                if (thiSsigner is null || DocumentInfo is null)
+                if (thiSsigner is null || DocumentInfo is null || envelopeSignInfoModel is null)
                     return;
 
                 // Payment or a sign reason sends the signer to the web instead of the preview.
@@ -118,7 +118,7 @@ public partial class DocumentDetailPageViewModel : ViewModelBase, ISubmenu
 
                 navigationDocParams.Add(
                     "KeyCoordinateSigner",
-                    SignatureField.Copy(envelopeSignInfoModel!.SignatureField));
+                    SignatureField.Copy(envelopeSignInfoModel.SignatureField));
                 navigationDocParams.Add("KeySignerInfo", thiSsigner);
                 navigationDocParams.Add("KeyVerificationUse", envelopeSignInfoModel?.IsVerificationUse);
                 navigationDocParams.Add("InvisibleSignature", envelopeSignInfoModel?.IsInvisibledSignature);

@@ -422,7 +422,7 @@ public partial class DocumentDetailPageViewModel : ViewModelBase, ISubmenu
                                         // envelope sign info entry only.
                                         var enveSignInfo = _envelopeSignInfoDto?.EnvelopeSignInfoDtos?.FirstOrDefault();
                                         
-                                        if (signerInfo == null || DocumentInfo == null) break;
+                                        if (signerInfo == null || DocumentInfo == null || enveSignInfo == null) break;
                                         doc.Add("KeyCoordinateSigner", SignatureField.Copy(enveSignInfo.SignatureField));
 
                                         doc.Add("KeySignerInfo", signerInfo);
@@ -617,7 +617,11 @@ public partial class DocumentDetailPageViewModel : ViewModelBase, ISubmenu
                                 {
                                     // ctl load tu dto
                                     if (signerInfo == null || DocumentInfo == null ||
-                                        _documentDetailDto?.SignatureField == null) break;
+                                        _documentDetailDto?.SignatureField == null)
+                                    {
+                                        HideBusyCursor();
+                                        break;
+                                    }
 
                                     doc.Add("KeyCoordinateSigner", SignatureField.Copy(_documentDetailDto?.SignatureField));
                                     doc.Add("KeySignerInfo", signerInfo);
@@ -627,9 +631,12 @@ public partial class DocumentDetailPageViewModel : ViewModelBase, ISubmenu
                                 else if (envelopeStatus == DocumentGroupingType.Envelope)
                                 {
                                     var enveSignInfo = _envelopeSignInfoDto?.EnvelopeSignInfoDtos?.FirstOrDefault();
-                                    // This early break skips HideBusyCursor, leaving the busy
-                                    // cursor showing.
-                                    if (signerInfo == null || DocumentInfo == null) break;
+                                    // This early break hides the busy cursor before leaving.
+                                    if (signerInfo == null || DocumentInfo == null || enveSignInfo == null)
+                                    {
+                                        HideBusyCursor();
+                                        break;
+                                    }
                                     doc.Add("KeyCoordinateSigner", SignatureField.Copy(enveSignInfo.SignatureField));
                                     doc.Add("KeySignerInfo", signerInfo);
                                     doc.Add("KeyVerificationUse", enveSignInfo?.IsVerificationUse);
