@@ -271,7 +271,7 @@ public partial class App : Application
             return;
 
         var username = HttpUtility.ParseQueryString(uri.Query)[0];
-        var token = HttpUtility.ParseQueryString(uri.Query)[1];
+        var token = HttpUtility.ParseQueryString(uri.Query).Count > 1 ? HttpUtility.ParseQueryString(uri.Query)[1] : null;
         if (string.IsNullOrWhiteSpace(username) || string.IsNullOrWhiteSpace(token))
             return;
 

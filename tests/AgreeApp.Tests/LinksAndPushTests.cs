@@ -34,6 +34,9 @@ public class LinksAndPushTests(ServerFixture server) : AppTest(server), IDisposa
 	{
 		Start();
 		Assert.StartsWith("== MailSendCompletedPage", LogIn("links-mail@example.com", "links-mail1"));
+		// A link without its token is left alone.
+		Assert.StartsWith("== MailSendCompletedPage", Run($"link {Site}/email_authenticate?id=links-mail@example.com"));
+		Assert.Empty(Host.Faults);
 		var token = (string)Server.User("links-mail@example.com")["EmailToken"];
 		var link = $"link {Site}/email_authenticate?id=links-mail@example.com&token={token}";
 		Assert.StartsWith("== DocumentManagementPage", Run(link));
