@@ -11,6 +11,7 @@ using Microsoft.Maui.Controls.Platform;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Platform;
 using System.ComponentModel;
+using System.Linq;
 
 namespace AgreeAppMaui.Platforms.Android.Markup.Effect;
 
@@ -36,6 +37,8 @@ public class ExtendedSizeToFitPlatformEffect : PlatformEffect
         // The starting size is read before auto-scaling is switched off and is the upper bound for
         // every later fit.
         _orgFontSize = GetOrgFontSize();
+
+        _extendedSizeToFitEffect = Element.Effects.OfType<AgreeApp.Views.Markup.Effect.ExtendedSizeToFitEffect>().FirstOrDefault();
 
         _textView.SetMaxLines(4);
         _textView.SetSingleLine(false);
@@ -174,12 +177,12 @@ public class ExtendedSizeToFitPlatformEffect : PlatformEffect
             }
             else
             {
-                // Outside circle mode only width is checked, measured as a single line.
+                // Outside circle mode only width is checked, measured across its lines.
                 while (textWidth + padingWidth > maxWidthInPixels && optimumSize > 0)
                 {
                     optimumSize -= 0.5f;
                     calc.SetTextSize(global::Android.Util.ComplexUnitType.Sp, optimumSize);
-                    textWidth = calc.MeasureTextWidthSingleLine();
+                    textWidth = calc.MeasureTextWidthMultiLines();
                 }
             }
         }
