@@ -8,6 +8,7 @@ namespace AgreeAppMaui.Platforms.Android.Markup.Handlers;
 class CustomWebClient : WebViewClient
 {
 	private string _titleWebViewContentEmpty = "about:blank";
+	private bool _reloadAttempted;
 
 	public override void OnPageFinished(WebView? view, string? url)
 	{
@@ -21,10 +22,18 @@ class CustomWebClient : WebViewClient
 		if (url != null && url.Contains("https://www.sign-service.example/order/pdf/agreement.pdf") || (url != null && url.Contains("https://www.sign-service.example/order/pdf/en/agreement.pdf")))
 		{
 			// A blank title or zero content height means the PDF rendered nothing, so the same URL
-			// is loaded again.
+			// is loaded again once.
 			if (view.Title!.Equals(_titleWebViewContentEmpty) || view.ContentHeight == 0)
 			{
-				view.LoadUrl(url);
+				if (!_reloadAttempted)
+				{
+					_reloadAttempted = true;
+					view.LoadUrl(url);
+				}
+			}
+			else
+			{
+				_reloadAttempted = false;
 			}
 		}
 	}
