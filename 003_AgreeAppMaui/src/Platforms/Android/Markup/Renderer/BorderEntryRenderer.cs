@@ -85,8 +85,10 @@ public class BorderEntryRenderer : EntryRenderer
         var width = Utilities.ConvertDpToPx((int)(_formEntry?.WidthRequest ?? 0));
         var height = Utilities.ConvertDpToPx((int)(_formEntry?.HeightRequest ?? 0));
 
-        nativeEntry.SetWidth((int)width);
-        nativeEntry.SetHeight((int)height);
+        if (_formEntry.WidthRequest >= 0)
+            nativeEntry.SetWidth((int)width);
+        if (_formEntry.HeightRequest >= 0)
+            nativeEntry.SetHeight((int)height);
 
         // Adds to the control's existing horizontal padding instead of replacing it; top and
         // bottom padding are set to 0.
@@ -140,7 +142,7 @@ public class BorderEntryRenderer : EntryRenderer
         var borderRadius = Utilities.ConvertDpToPx((int)(float)_formEntry.CornerRadius);
         rectShape = rectShape ?? new GradientDrawable();
         rectShape.SetShape(ShapeType.Rectangle);
-        rectShape.SetColor(_formEntry.BackgroundColor.ToAndroid());
+        rectShape.SetColor((_formEntry.BackgroundColor ?? Colors.Transparent).ToAndroid());
         rectShape.SetCornerRadius((float)borderRadius);
         // Sets the background here too, and callers set it again after adding their stroke to the
         // same drawable.
