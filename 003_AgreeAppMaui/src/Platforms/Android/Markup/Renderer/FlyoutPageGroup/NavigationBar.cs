@@ -53,7 +53,7 @@ namespace AgreeAppMaui.Platforms.Android.Markup.Renderer.FlyoutPageGroup {
             for(var i = 0; i < count; i++) {
                 var child = GetChildAt(i);
 
-                child.Layout(l, t, r, b - 10);
+                child.Layout(0, 0, r - l, b - t - 10);
 
                 var textView = child as TextView;
                 if(textView != null) {
@@ -66,12 +66,14 @@ namespace AgreeAppMaui.Platforms.Android.Markup.Renderer.FlyoutPageGroup {
 
         protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) {
             if(_height > 0d) {
-                heightMeasureSpec = Math.Min(heightMeasureSpec, (int)_height + 10);
+                heightMeasureSpec = MeasureSpec.MakeMeasureSpec(
+                    Math.Min(MeasureSpec.GetSize(heightMeasureSpec), (int)_height + 10),
+                    MeasureSpec.GetMode(heightMeasureSpec));
             }
 
-            double width = double.IsPositiveInfinity(widthMeasureSpec) ? double.PositiveInfinity : Math.Max(0, widthMeasureSpec);
+            double width = double.IsPositiveInfinity(widthMeasureSpec) ? double.PositiveInfinity : Math.Max(0, MeasureSpec.GetSize(widthMeasureSpec));
 
-            double height = double.IsPositiveInfinity(heightMeasureSpec) ? double.PositiveInfinity : Math.Max(0, heightMeasureSpec);
+            double height = double.IsPositiveInfinity(heightMeasureSpec) ? double.PositiveInfinity : Math.Max(0, MeasureSpec.GetSize(heightMeasureSpec));
 
             if(double.IsPositiveInfinity(widthMeasureSpec) && double.IsPositiveInfinity(heightMeasureSpec)) {
                 SetMeasuredDimension(0, 0);
