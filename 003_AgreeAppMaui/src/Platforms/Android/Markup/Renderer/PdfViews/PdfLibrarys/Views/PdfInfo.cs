@@ -164,11 +164,11 @@ public class PdfInfo
 
         while (heightTemp <= CanvasSize.Height && pageFrom < PdfFile.PageCount - 1)
         {
-            heightTemp += (PdfFile.SizePages[pageTo - 1].Height * PdfScale.CurrentScale);
             if (pageTo > PdfFile.PageCount - 1)
             {
                 return pageTo;
             }
+            heightTemp += (PdfFile.SizePages[pageTo].Height * PdfScale.CurrentScale);
 
             pageTo++;
         }
