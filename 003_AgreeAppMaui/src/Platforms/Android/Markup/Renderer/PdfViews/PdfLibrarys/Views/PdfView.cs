@@ -147,7 +147,7 @@ namespace AgreeAppMaui.Platforms.Android.Markup.Renderer.PdfViews.PdfLibrarys.Vi
                 {
                     DocumentLoaded?.Invoke(this, false);
                 }
-            }, _initDocumentCts.Token);
+            }, _initDocumentCts.Token, TaskContinuationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         public void GoToPage(int indexPage)
@@ -464,12 +464,11 @@ namespace AgreeAppMaui.Platforms.Android.Markup.Renderer.PdfViews.PdfLibrarys.Vi
                 canvas.DrawBitmap(bitmap, src, dstPage, _pdfInfo.PdfPaint.BitmapPaint);
             }
 
-            // The stored rect mixes conventions: left and top are positions but the third value is
-            // the page width, not its right edge, while the fourth is the bottom edge. Hit testing
-            // in GetAnnotaionSelected uses these rects as they are.
+            // The stored rect holds the page's left, top, right and bottom edges on screen. Hit
+            // testing in GetAnnotaionSelected uses these rects as they are.
             _pageShowningCurrent.Add(indexPage, new RectF(locationDraw.X,
                                                                  locationDraw.Y,
-                                                                 sizePageMatchScale.Width,
+                                                                 dstPage.Right,
                                                                  dstPage.Bottom));
 
             //paint background behind page size.
