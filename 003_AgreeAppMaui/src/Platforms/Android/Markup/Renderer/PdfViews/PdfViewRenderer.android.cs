@@ -48,6 +48,10 @@ public class PdfViewRenderer : ViewRenderer<AgreeApp.Views.Markup.Control.Extend
             _pdfView.AnnotationTapped += OnAnnotationTapped;
             SetNativeControl(_pdfView);
             LoadFile(Element?.Uri);
+            if (e.NewElement.IsEnableSingleTap)
+            {
+                _pdfView.SingleTapped += OnSingleTapped;
+            }
         }
     }
 
