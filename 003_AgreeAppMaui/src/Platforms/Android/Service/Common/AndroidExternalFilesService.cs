@@ -102,7 +102,8 @@ namespace AgreeAppMaui.Platforms.Android.Service.Common
                         var contentValues = new ContentValues();
                         contentValues.Put(MediaStore.IMediaColumns.DisplayName, fileName);
                         contentValues.Put(MediaStore.IMediaColumns.MimeType, "application/pdf");
-                        var x = MediaStore.Downloads.ExternalContentUri;
+                        contentValues.Put(MediaStore.IMediaColumns.RelativePath, androidExternalType);
+                        var x = MediaStore.Files.GetContentUri("external");
                         var fileDestUri = resolver.Insert(x, contentValues);
                         var output = resolver.OpenOutputStream(fileDestUri)!;
                         Utils.Utilities.ReadStream(new FileStream(fromPath, FileMode.Open, FileAccess.Read),
