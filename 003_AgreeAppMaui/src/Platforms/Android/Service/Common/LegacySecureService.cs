@@ -161,9 +161,8 @@ namespace AgreeAppMaui.Platforms.Android.Service.Common
             // throws here.
             var encDecoy = Convert.FromBase64String(encVal);
             var decVal = _androidKeyStore.Decrypt(encDecoy);
-            // The SetAsync task is not awaited, so the write may finish after this method returns.
-            SecureStorage.Default.SetAsync(key, decVal);
-            return Task.CompletedTask;
+            // The returned task completes when the SetAsync write finishes.
+            return SecureStorage.Default.SetAsync(key, decVal);
         }
 
         internal void RemoveKeysMoved(bool isRemoveAllKeys = false)
