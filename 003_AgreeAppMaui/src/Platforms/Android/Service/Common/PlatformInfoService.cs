@@ -192,7 +192,7 @@ public class PlatformInfoService : IPlatformInfoService
         var filePathTemp = Path.Combine(FileSystem.CacheDirectory, fileName);
         try
         {
-            using (var localFileStream = File.OpenWrite(filePathTemp))
+            using (var localFileStream = File.Create(filePathTemp))
             {
                 await stream.CopyToAsync(localFileStream);
 
@@ -224,7 +224,7 @@ public class PlatformInfoService : IPlatformInfoService
                 }
             }
 
-            return stream;
+            return stream.CanSeek ? stream : File.OpenRead(filePathTemp);
         }
         catch (Exception)
         {
