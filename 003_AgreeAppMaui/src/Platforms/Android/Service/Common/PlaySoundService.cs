@@ -38,6 +38,10 @@ namespace AgreeAppMaui.Platforms.Android.Service.Common
             {
                 player.Start();
             };
+            player.Completion += (s, e) =>
+            {
+                player.Release();
+            };
             // The descriptor points into the package file, so the asset's offset and length must
             // be passed along with it.
             player.SetDataSource(fd.FileDescriptor, fd.StartOffset, fd.Length);
