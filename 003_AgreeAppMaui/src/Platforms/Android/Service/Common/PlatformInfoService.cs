@@ -203,7 +203,7 @@ public class PlatformInfoService : IPlatformInfoService
                 }
             }
 
-            // X-4943 Exif library for Maui not supported yet, so only chekc with Android
+            // Exif library for Maui not supported yet, so only chekc with Android
             if (!File.Exists(filePathTemp))
             {
                 return stream;
