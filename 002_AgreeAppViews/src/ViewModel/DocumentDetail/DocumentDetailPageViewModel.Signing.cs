@@ -150,7 +150,7 @@ public partial class DocumentDetailPageViewModel : ViewModelBase, ISubmenu
         await _navigationService.PushAsync<PreviewDocumentPageViewModel>(navigationDocParams);
     }
 
-    private async Task OnConfirmFileDownloadClicked()
+    private async Task ReRequestUnlessCompleted()
     {
         ShowBusyCursor();
 
@@ -185,7 +185,7 @@ public partial class DocumentDetailPageViewModel : ViewModelBase, ISubmenu
         HideBusyCursor();
     }
 
-    private Task ProcessReRequest() => OnConfirmFileDownloadClicked();
+    private Task ProcessReRequest() => ReRequestUnlessCompleted();
 
     /// <summary>
     /// True when every signer has signed in the meantime, so there is nobody to ask again.
