@@ -103,8 +103,8 @@ namespace AgreeAppMaui.Platforms.Android.Service.Common
                         contentValues.Put(MediaStore.IMediaColumns.DisplayName, fileName);
                         contentValues.Put(MediaStore.IMediaColumns.MimeType, "application/pdf");
                         contentValues.Put(MediaStore.IMediaColumns.RelativePath, androidExternalType);
-                        var x = MediaStore.Files.GetContentUri("external");
-                        var fileDestUri = resolver.Insert(x, contentValues);
+                        var collectionUri = MediaStore.Files.GetContentUri("external");
+                        var fileDestUri = resolver.Insert(collectionUri, contentValues);
                         var output = resolver.OpenOutputStream(fileDestUri)!;
                         Utils.Utilities.ReadStream(new FileStream(fromPath, FileMode.Open, FileAccess.Read),
                             (buffer, length) => output.Write(buffer, 0, length), null);
