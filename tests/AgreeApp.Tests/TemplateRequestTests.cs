@@ -239,6 +239,8 @@ public class TemplateRequestTests(ServerFixture server) : AppTest(server)
 		Run($"type {N("\"Name\"", "entry")} Zed Partner", $"type {N("\"Email address\"", "entry")} zed@partner");
 		var refused = Tap("\"Done\"");
 		Assert.StartsWith("== SettingDestinationSignerEditPage", refused);
+		// The annex is shown to this signer without a signature, so it is there to confirm.
+		Assert.Matches("label \"Supply annex.pdf\"\n\\[\\d+\\] label \"Confirm\"\n", refused);
 		Assert.Contains("Enter a valid email address or mobile number.", refused);
 		Run("answer Close", $"type {N("\"Email address\"", "entry")} zed@partner.example", $"type {N("\"Mobile number\"", "entry")} phone");
 		Assert.Contains("Enter a valid email address or mobile number.", Tap("\"Done\""));

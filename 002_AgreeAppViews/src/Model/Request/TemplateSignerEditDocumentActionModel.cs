@@ -115,8 +115,8 @@ public class TemplateSignerEditDocumentActionModel : BindableBase
     public bool VisibleDriverLicenseCheck => IsDriversLicenseFormatCheckUse.GetValueOrDefault() == IsDriverLicenseCheckUse.Required;
     
     /// <summary>
-    /// A null in either value gives "-". IS_SEND with IS_SEND gives the do-not-send text, and
-    /// IS_SEND with IS_NOT_SEND gives the confirm text. IS_SIGN with IS_SEND gives the signature
+    /// A null in either value gives "-". IS_SEND with IS_SEND gives the confirm text, and
+    /// IS_SEND with IS_NOT_SEND gives the do-not-send text. IS_SIGN with IS_SEND gives the signature
     /// text, and IS_SIGN with IS_NOT_SEND gives "-". Unlisted values give an empty string.
     /// </summary>
     public string DocumentAction
@@ -133,10 +133,10 @@ public class TemplateSignerEditDocumentActionModel : BindableBase
                     switch (IsShow.Value)
                     {
                         case TemplateDocumentActionIsShow.Display:
-                            action = AppResources.SettingReceiver_DoNotSend;
+                            action = AppResources.SettingSigner_Confirm;
                             break;
                         case TemplateDocumentActionIsShow.NoDisplay:
-                            action = AppResources.SettingSigner_Confirm;
+                            action = AppResources.SettingReceiver_DoNotSend;
                             break;
                     }
                     break;
