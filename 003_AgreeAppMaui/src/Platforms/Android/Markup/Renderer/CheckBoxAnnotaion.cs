@@ -32,10 +32,9 @@ namespace AgreeAppMaui.Platforms.Android.Markup.Renderer
                 public CheckBoxAnnotaion(Context context, int indexPage, RectF bounds, StyleAnnotation unCheckBoxStyle, StyleAnnotation checkBoxStyle)
                     : base(context, indexPage, bounds, null)
                 {
-                    // Each property is set from the other parameter, so DrawCheckBox's background
-                    // comes from the unCheckBoxStyle argument.
-                    CheckBoxStyle = unCheckBoxStyle;
-                    UnCheckBoxStyle = checkBoxStyle;
+                    // DrawCheckBox's background comes from the checkBoxStyle argument.
+                    CheckBoxStyle = checkBoxStyle;
+                    UnCheckBoxStyle = unCheckBoxStyle;
 
                     Init();
                 }
